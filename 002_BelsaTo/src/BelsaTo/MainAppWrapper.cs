@@ -1,0 +1,181 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace BelsaTo
+{
+	public partial class MainAppWrapper : IDisposable
+	{
+		/// <summary>
+		/// Windows code page identifier for UTF-8, passed to WideCharToMultiByte.
+		/// </summary>
+		private const uint CP_UTF8 = 65001;
+
+		/// <summary>
+		/// Only SendVolume and both GetDeviceInfo overloads check this for null; every other member
+		/// dereferences it directly.
+		/// </summary>
+		private unsafe CMainApp* m_mainApp;
+
+		/// <summary>
+		/// A delegate handed to native code as a callback must stay referenced for as long as the
+		/// engine can call it, or the collector may reclaim it.
+		/// </summary>
+		private MainCallBack m_mainCallBack;
+		private AudioVideoFocusChangeCallBack m_audioVideoFocusChangeCallBack;
+		private AudioVideoStateChangeCallBack m_audioVideoStateChangeCallBack;
+		private StatusChangeCallBack m_statusChangeCallBack;
+		private FileShareCallBack m_fileShareCallBack;
+		private ChannelQualityCallBack m_channelQualityCallBack;
+		private GoogleLoginCallBack m_googleLoginCallBack;
+
+		[DllImport("kernel32.dll")]
+		private static extern unsafe int WideCharToMultiByte(uint codePage, uint flags, char* wideChars, int wideCount, sbyte* multiBytes, int multiBytesCount, IntPtr defaultChar, IntPtr usedDefaultChar);
+
+		public MainAppWrapper()
+		{
+			m_mainCallBack = null;
+		}
+		public unsafe void SetIgnoreBadCert(bool set){
+			m_mainApp->SetIgnoreBadCert(set);
+		}
+		public unsafe void UseTls(bool use){
+			m_mainApp->UseTls(use);
+		}
+		public unsafe void DoLogin(bool reg){
+			m_mainApp->DoLogin(reg);
+		}
+		public unsafe void DoLogOut(){
+			m_mainApp->DoLogOut();
+		}
+		public unsafe string GetSelectedVideoW(){
+			return new string(m_mainApp->GetSelectedVideoW());
+		}
+		public unsafe string GetSelectedAudioInputDeviceW(){
+			return new string(m_mainApp->GetSelectedAudioInputDeviceW());
+		}
+		public unsafe string GetSelectedAudioOutputDeviceW(){
+			return new string(m_mainApp->GetSelectedAudioOutputDeviceW());
+		}
+		public unsafe int GetSelectedVideoQualityW(){
+			return m_mainApp->GetSelectedVideoQualityW();
+		}
+		public unsafe bool GetVideoBufferWrapper(byte** videoBuffer, int* ht, int* wid){
+			return m_mainApp->GetVideoBufferWrapper(videoBuffer, ht, wid);
+		}
+		public unsafe bool GetVideoBufferWrapperSent(byte** videoBuffer, int* height, int* width){
+			return m_mainApp->GetVideoBufferWrapperSent(videoBuffer, height, width);
+		}
+		public unsafe bool GetNumberOFChannelsW(int countW){
+			return m_mainApp->GetNumberOFChannelsW(countW);
+		}
+		public unsafe bool GetChannelListW(sbyte** channelNameW, sbyte** channaelNumberW, sbyte** channelInfoW, int countW){
+			return m_mainApp->GetChannelListW(channelNameW, channaelNumberW, channelInfoW, countW);
+		}
+		public unsafe void MyFreeW(void* channelNameW){
+			m_mainApp->MyFreeW(channelNameW);
+		}
+		public unsafe void SendVolume(int level){
+			if(m_mainApp != null)
+				m_mainApp->SendVolume(level);
+		}
+		public unsafe void SetMyPreviousStatusWrapper(){
+			m_mainApp->SetMyPreviousStatusWrapper();
+		}
+		public unsafe void ClearJabberW(){
+			m_mainApp->ClearJabberW();
+		}
+		public unsafe void StartSmsListenerW(){
+			m_mainApp->StartSmsListenerW();
+		}
+		public unsafe void GetSkinW(){
+			m_mainApp->GetSkinW();
+		}
+
+		public unsafe void CancelFileSendingW(int idW){
+			m_mainApp->CancelFileSendingW(idW);
+		}
+		public unsafe void DenyIncomingFileW(int idW){
+			m_mainApp->DenyIncomingFileW(idW);
+		}
+
+		public unsafe string GetServer(){
+			return new string(m_mainApp->GetServer());
+		}
+		public unsafe string GetHostW(){
+			return new string(m_mainApp->GetHostW());
+		}
+		public unsafe string GetResourceW(){
+			return new string(m_mainApp->GetResourceW());
+		}
+		public unsafe string GetMyJidW(){
+			// The string is copied before MyFreeW releases the native buffer; swapping these steps
+			// would read freed memory.
+			sbyte* str = m_mainApp->GetMyJidW();
+			string retVal = new string(str);
+			m_mainApp->MyFreeW(str);
+			return retVal;
+		}
+		public unsafe void GetKey(){
+			m_mainApp->GetKey();
+		}
+		public void SetDeviceInfo(string id, string pwd, string deviceType){
+			SetDeviceInfo(id, pwd, deviceType,false);
+		}
+		public unsafe void GetDeviceInfo(){
+			if(m_mainApp != null)
+				m_mainApp->GetDeviceInfo(false);
+		}
+		public unsafe void GetDeviceInfo(bool delay){
+			if(m_mainApp != null)
+				m_mainApp->GetDeviceInfo(delay);
+		}
+		private unsafe void MarshalStringToUtf8(string s, std.SizedBlock28* os)
+		{
+			IntPtr p = Marshal.StringToHGlobalUni(s);
+			char* x = (char*) p.ToPointer();
+			// A null s makes StringToHGlobalUni return zero, so os is left untouched.
+			if(x != null)
+			{
+				os->clear();
+				int sz = WideLength(x);
+				// With a null output buffer the call only returns the number of bytes needed, e.g.
+				// 2 for "é".
+				int count = WideCharToMultiByte(CP_UTF8, 0, x, sz, null, 0, IntPtr.Zero, IntPtr.Zero);
+				// One extra byte for the terminator, because the length passed excludes the NUL
+				// and the converter writes none. An empty string gives count 0 and a buffer
+				// holding just the terminator.
+				sbyte* str = (sbyte*) Marshal.AllocHGlobal(count+1).ToPointer();
+				int length = WideLength(x);
+				count = WideCharToMultiByte(CP_UTF8, 0, x, length, str, count, IntPtr.Zero, IntPtr.Zero);
+				str[count] = 0;
+				os->assign(str);
+
+				// Both the UTF-8 buffer and the UTF-16 copy are freed only after os has been
+				// assigned.
+				Marshal.FreeHGlobal(new IntPtr(str));
+				IntPtr ptr = new IntPtr((void *) x);
+				Marshal.FreeHGlobal(ptr);
+			}
+		}
+		/// <summary>
+		/// Counts UTF-16 units before the first NUL, so "ab" gives 2 and a surrogate pair counts as
+		/// two.
+		/// </summary>
+		private static unsafe int WideLength(char* text)
+		{
+			int length = 0;
+			while (text[length] != '\0')
+				length++;
+			return length;
+		}
+		private void ReleaseNative()
+		{
+		}
+		public void Dispose()
+		{
+			Dispose(true);
+			// Stops the runtime from finalizing an object that Dispose has already released.
+			GC.SuppressFinalize(this);
+		}
+	}
+}
