@@ -8,7 +8,6 @@ using Coriander.Google.Services.Authentication;
 using Rest;
 using Rest.Http;
 using Rest.Transport;
-using Rest.Extensions;
 
 namespace Coriander.Google.Services
 {
@@ -143,10 +142,10 @@ namespace Coriander.Google.Services
 @"    <name>" + author + "</name>" +
 @"    <email>" + email + "</email>" +
 @"  </author>" +
-@"  <where valueString='" + location + "' />" +
-@"  <when startTime='" + FormatAtomDate(start) + @"'" +
-@"        endTime='" + FormatAtomDate(end) + " '>" +
-@"</when></entry>";
+@"  <gd:where valueString='" + location + "' />" +
+@"  <gd:when startTime='" + FormatAtomDate(start) + @"'" +
+@"        endTime='" + FormatAtomDate(end) + "'>" +
+@"</gd:when></entry>";
 
 			RestDataItem item = new RestDataItem( "atom", System.Text.Encoding.UTF8.GetBytes( xml ) );
 			item.ContentType = "application/atom+xml";

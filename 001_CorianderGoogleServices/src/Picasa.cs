@@ -4,7 +4,6 @@ using System.Text;
 using System.Xml;
 using System.Xml.XPath;
 using Coriander.Google.Services.Authentication;
-using Rest.Extensions;
 using Rest;
 using Rest.Http;
 using Rest.Transport;

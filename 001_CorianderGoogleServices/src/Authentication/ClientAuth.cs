@@ -14,8 +14,9 @@ namespace Coriander.Google.Services.Authentication
 		private const string IssueAuthTokenServiceUrl =
 			"https://www.google.com:443/accounts/IssueAuthToken";
 		
+		// The reply is rebuilt line by line with the platform's newline, so the "\r" is optional.
 		private static readonly Regex clientAuthRegex 
-			= new Regex(@"^SID=(?<sid>[A-Za-z0-9_-]+)\r\nLSID=(?<lsid>[A-Za-z0-9_-]+)\r\n$",
+			= new Regex(@"^SID=(?<sid>[A-Za-z0-9_-]+)\r?\nLSID=(?<lsid>[A-Za-z0-9_-]+)\r?\n$",
 			RegexOptions.Compiled);
 		
 		public static XGoogleToken Authenticate( NetworkCredential credential, string service )
@@ -35,7 +36,7 @@ namespace Coriander.Google.Services.Authentication
 			{
 				using ( StringWriter writer = new StringWriter() )
 				{
-					while ( reader.Peek() > 0 )
+					while ( !reader.EndOfStream )
 					{
 						writer.WriteLine( reader.ReadLine() );
 					}

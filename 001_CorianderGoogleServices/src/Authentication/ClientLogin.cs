@@ -89,7 +89,7 @@ namespace Coriander.Google.Services.Authentication
 					using ( System.IO.StreamReader reader = 
 						new System.IO.StreamReader( r.GetResponseStream() ) )
 					{
-						while ( reader.Peek() > 0 )
+						while ( !reader.EndOfStream )
 						{
 							retval.AppendLine( reader.ReadLine() );
 						}

@@ -11,8 +11,9 @@ namespace Coriander.Google.Services.Authentication
 	// Auth=DQAAAGgA...dk3fA5N
 	public class GoogleAuthTicket
 	{
+		// The reply is rebuilt line by line with the platform's newline, so the "\r" is optional.
 		private const string Pattern = 
-			@"^SID=(?<sid>[A-Za-z0-9_-]+)\r\nLSID=(?<lsid>[A-Za-z0-9_-]+)\r\nAuth=(?<auth>[A-Za-z0-9_-]+)\r\n$";
+			@"^SID=(?<sid>[A-Za-z0-9_-]+)\r?\nLSID=(?<lsid>[A-Za-z0-9_-]+)\r?\nAuth=(?<auth>[A-Za-z0-9_-]+)\r?\n$";
 
 		#region Private Fields
 		private string auth;
