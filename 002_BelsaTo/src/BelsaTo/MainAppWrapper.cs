@@ -1,15 +1,11 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace BelsaTo
 {
 	public partial class MainAppWrapper : IDisposable
 	{
-		/// <summary>
-		/// Windows code page identifier for UTF-8, passed to WideCharToMultiByte.
-		/// </summary>
-		private const uint CP_UTF8 = 65001;
-
 		/// <summary>
 		/// Only SendVolume and both GetDeviceInfo overloads check this for null; every other member
 		/// dereferences it directly.
@@ -28,12 +24,41 @@ namespace BelsaTo
 		private ChannelQualityCallBack m_channelQualityCallBack;
 		private GoogleLoginCallBack m_googleLoginCallBack;
 
-		[DllImport("kernel32.dll")]
-		private static extern unsafe int WideCharToMultiByte(uint codePage, uint flags, char* wideChars, int wideCount, sbyte* multiBytes, int multiBytesCount, IntPtr defaultChar, IntPtr usedDefaultChar);
-
 		public MainAppWrapper()
 		{
 			m_mainCallBack = null;
+		}
+		~MainAppWrapper()
+		{
+			Dispose(false);
+		}
+		/// <summary>
+		/// Creates the engine and hands it the callbacks and the application folder. The fields
+		/// keep the delegates alive for as long as the engine holds their function pointers.
+		/// </summary>
+		public unsafe void StartUp(MainCallBack mainCallBack, AudioVideoFocusChangeCallBack audioVideoFocusChangeCallBack,
+			AudioVideoStateChangeCallBack audioVideoStateChangeCallBack, StatusChangeCallBack statusChangeCallBack,
+			FileShareCallBack fileShareCallBack, ChannelQualityCallBack channelQualityCallBack,
+			GoogleLoginCallBack googleLoginCallBack, string appDir){
+			m_mainCallBack = mainCallBack;
+			m_audioVideoFocusChangeCallBack = audioVideoFocusChangeCallBack;
+			m_audioVideoStateChangeCallBack = audioVideoStateChangeCallBack;
+			m_statusChangeCallBack = statusChangeCallBack;
+			m_fileShareCallBack = fileShareCallBack;
+			m_channelQualityCallBack = channelQualityCallBack;
+			m_googleLoginCallBack = googleLoginCallBack;
+			m_mainApp = (CMainApp*) Marshal.AllocHGlobal(sizeof(CMainApp)).ToPointer();
+			*m_mainApp = default(CMainApp);
+			std.SizedBlock28 appDir8 = default(std.SizedBlock28);
+			MarshalStringToUtf8(appDir, &appDir8);
+			m_mainApp->StartUp(Marshal.GetFunctionPointerForDelegate(m_mainCallBack),
+				Marshal.GetFunctionPointerForDelegate(m_audioVideoFocusChangeCallBack),
+				Marshal.GetFunctionPointerForDelegate(m_audioVideoStateChangeCallBack),
+				Marshal.GetFunctionPointerForDelegate(m_statusChangeCallBack),
+				Marshal.GetFunctionPointerForDelegate(m_fileShareCallBack),
+				Marshal.GetFunctionPointerForDelegate(m_channelQualityCallBack),
+				Marshal.GetFunctionPointerForDelegate(m_googleLoginCallBack), &appDir8);
+			std.SizedBlock28.Release(&appDir8);
 		}
 		public unsafe void SetIgnoreBadCert(bool set){
 			m_mainApp->SetIgnoreBadCert(set);
@@ -138,15 +163,14 @@ namespace BelsaTo
 			{
 				os->clear();
 				int sz = WideLength(x);
-				// With a null output buffer the call only returns the number of bytes needed, e.g.
-				// 2 for "é".
-				int count = WideCharToMultiByte(CP_UTF8, 0, x, sz, null, 0, IntPtr.Zero, IntPtr.Zero);
+				// The framework's UTF-8 encoder gives the number of bytes needed, e.g. 2 for "é".
+				int count = Encoding.UTF8.GetByteCount(x, sz);
 				// One extra byte for the terminator, because the length passed excludes the NUL
-				// and the converter writes none. An empty string gives count 0 and a buffer
+				// and the encoder writes none. An empty string gives count 0 and a buffer
 				// holding just the terminator.
 				sbyte* str = (sbyte*) Marshal.AllocHGlobal(count+1).ToPointer();
 				int length = WideLength(x);
-				count = WideCharToMultiByte(CP_UTF8, 0, x, length, str, count, IntPtr.Zero, IntPtr.Zero);
+				count = Encoding.UTF8.GetBytes(x, length, (byte*) str, count);
 				str[count] = 0;
 				os->assign(str);
 
@@ -168,8 +192,21 @@ namespace BelsaTo
 				length++;
 			return length;
 		}
-		private void ReleaseNative()
+		/// <summary>
+		/// Shuts the engine down and frees it; a second call finds nothing left to free.
+		/// </summary>
+		private unsafe void ReleaseNative()
 		{
+			if(m_mainApp != null)
+			{
+				m_mainApp->Shutdown();
+				Marshal.FreeHGlobal(new IntPtr(m_mainApp));
+				m_mainApp = null;
+			}
+		}
+		protected virtual void Dispose(bool disposing)
+		{
+			ReleaseNative();
 		}
 		public void Dispose()
 		{

@@ -91,3 +91,28 @@ namespace BelsaTo
 	public delegate System.IntPtr GoogleLoginCallBack(
 		int code, System.IntPtr jid, System.IntPtr password);
 }
+
+namespace BelsaTo
+{
+	/// <summary>
+	/// The values index AvailableMediaEntryClass.types, so their order follows that table.
+	/// </summary>
+	public enum type_t
+	{
+		unknown = 0,
+		audio = 1,
+		video = 2
+	}
+
+	/// <summary>
+	/// The values index AvailableMediaEntryClass.statuses, so their order follows that table.
+	/// </summary>
+	public enum status_t
+	{
+		unknown = 0,
+		sendrecv = 1,
+		sendonly = 2,
+		recvonly = 3,
+		inactive = 4
+	}
+}

@@ -11,7 +11,7 @@ namespace std
     [NativeCppClass]
     [StructLayout(LayoutKind.Sequential, Size = 28)]
     [UnsafeValueType]
-    internal struct SizedBlock28
+    internal partial struct SizedBlock28
     {
         [SpecialName]
         public unsafe static void CopyFrom(SizedBlock28* A0, SizedBlock28* A1)

@@ -145,7 +145,8 @@ namespace Melvizo.Core
             emoticons = emoticons.Replace(":@", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\angry_smiley.png\"/> ");
             emoticons = emoticons.Replace(":X", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\angry_smiley.png\"/> ");
             emoticons = emoticons.Replace(":S", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\confused_smiley.png\"/> ");
-            emoticons = emoticons.Replace(":/", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\confused_smiley.png\"/> ");
+            // Not the ":/" of "http://", which MyLinkify still has to find.
+            emoticons = Regex.Replace(emoticons, ":/(?!/)", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\confused_smiley.png\"/> ");
             emoticons = emoticons.Replace(":-/", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\confused_smiley.png\"/> ");
             emoticons = emoticons.Replace(":)", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\smiley.png\"/> ");
             emoticons = emoticons.Replace(":-)", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\smiley.png\"/> ");
@@ -169,7 +170,7 @@ namespace Melvizo.Core
             emoticons = emoticons.Replace("OOPS:", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\embarrassed_smiley.png\"/> ");
             emoticons = emoticons.Replace("oops:", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\embarrassed_smiley.png\"/> ");
             emoticons = emoticons.Replace(":$", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\crying_face.png\"/> ");
-            emoticons = emoticons.Replace(":'(", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\crying_face.png\"/> ");
+            emoticons = emoticons.Replace(":&#39;(", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\crying_face.png\"/> ");
             return emoticons;
         }
 

@@ -51,7 +51,18 @@ namespace Melvizo.Core
         }
         internal static System.Drawing.Image CropImage(System.Drawing.Image img, System.Drawing.Rectangle cropArea)
         {
- 		    return null;
+            // The part of the area that lies outside the image is cut off; no image, or no overlap,
+            // gives null, which the callers take as "leave the background as it is".
+            if (img == null)
+            {
+                return null;
+            }
+            cropArea.Intersect(new Rectangle(Point.Empty, img.Size));
+            if (cropArea.IsEmpty)
+            {
+                return null;
+            }
+            return ImageProcessor.Crop(img, cropArea.Width, cropArea.Height, cropArea.X, cropArea.Y);
         }
         internal static System.Drawing.Image ConvertImageFromBase64(string base64EncodedString,string filenameWithExtension, System.Drawing.Imaging.ImageFormat format)
         {

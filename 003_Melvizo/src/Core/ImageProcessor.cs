@@ -120,7 +120,12 @@ namespace Melvizo.Core
         public static Bitmap Crop(Image OriginalImage, int Width, int Height, int X, int Y)
         {
             Bitmap Bitmap = new Bitmap(Width, Height);
-            Bitmap.SetResolution(OriginalImage.HorizontalResolution, OriginalImage.VerticalResolution);
+            // Mono's GDI+ gives 0 DPI for a bitmap copied in memory and refuses 0 in SetResolution,
+            // so such an image leaves the new bitmap's own resolution.
+            if (OriginalImage.HorizontalResolution > 0 && OriginalImage.VerticalResolution > 0)
+            {
+                Bitmap.SetResolution(OriginalImage.HorizontalResolution, OriginalImage.VerticalResolution);
+            }
             using (Graphics Graphics = Graphics.FromImage(Bitmap))
             {
                 Graphics.SmoothingMode = SmoothingMode.AntiAlias;

@@ -128,6 +128,16 @@ namespace Melvizo.Core
         MSG_INFO_SET_UPDATE = 364,
         MSG_SIP_REGISTER_QUERY_ERROR = 365,
         /// <summary>
+        /// Only named among the ignored codes; the engine sends none of them, so they take the
+        /// next free numbers.
+        /// </summary>
+        MSG_SIP_REGISTER_ERROR = 366,
+        MSG_SIP_UNREGISTER_ERROR = 367,
+        MSG_SIP_CALL_ERROR = 368,
+        MSG_MUC_JOIN_ERROR = 369,
+        MSG_MUC_LEAVE_ERROR = 370,
+        MSG_MUC_LOOKUP_RESPONSE = 371,
+        /// <summary>
         /// MESSAGE_TIME_STAMP and MESSAGE_TIME_STAMP_END are far from the other codes and look like
         /// range bounds, not single events.
         /// </summary>

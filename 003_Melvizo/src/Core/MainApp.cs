@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using CppCLINativeDllWrapper;
 using System.IO;
-using FacebookAPI;
 using System.Reflection;
 using Melvizo.Forms;
 using Melvizo.Properties;
@@ -65,6 +63,7 @@ namespace Melvizo.Core
         private int m_facebookNumberOfTries;
         private Timer m_facebookLoginRetryTimer;
         private Timer m_facebookLoggoutTimer;
+        private readonly FacebookApiWrapper m_facebookApi = new FacebookApiWrapper();
         private bool m_displayAllBuddies;
         #endregion
         private ResourceManager m_resourceManager;
@@ -645,8 +644,8 @@ namespace Melvizo.Core
             {
                 case JabberMessages.MSG_FILESTATE:
                     {
-                        var fileName = Marshal.PtrToStringAnsi(filename);
-                        object[] parameters = { jabbercode, id, type, fileName };
+                        var j = Marshal.PtrToStringAnsi(jid);
+                        object[] parameters = { jabbercode, id, type, j };
                         m_containerForm.BeginInvoke(m_thread, (object)parameters);
                         break;
                     }
@@ -1388,6 +1387,8 @@ namespace Melvizo.Core
                             m_buddyStore.AddBuddy(chatRoom);
 
                             Status status = new Status();
+                            status.Jid = roomJid;
+                            status.Show = ShowStatus.SHOW_ONLINE;
                             status.pmuc_capability = true;
                             status.VoiceCapability = true;
                             status.VideoCapability = true;
@@ -2492,6 +2493,7 @@ namespace Melvizo.Core
                     m_mainAppWrapper.AddCallToDb(m_myJid.node(), retBuddy.GetBuddyId().node(), (int)sessionType, retBuddy.CallDirection,
                         retBuddy.CallStartTime.ToString(), strdur, false, !missedCall);
                 }
+                CallHistoryForm.UpdateForm();
                 if (missedCall)
                 {
                     m_containerForm.MainForm.PaintMissedCall();
@@ -2943,6 +2945,7 @@ namespace Melvizo.Core
             m_containerForm.CreateAndShowMainform();
             m_mainAppWrapper.GetSkinW();
             m_displayAllBuddies = m_regConfig.GetDisplayList(m_myJid);
+            GetPDMFromRegistry();
             m_regConfig.GetSettings(ref m_settings);
 
             //Sip Stuff
@@ -3196,6 +3199,7 @@ namespace Melvizo.Core
             m_inFileTonePlayer.Play();
             incomingFileForm.Show();
             incomingFileForm.BringToFront();
+            m_openForms.Add(incomingFileForm);
         }
 
         private void HideIncomingFileDialog(int id)
@@ -3205,6 +3209,7 @@ namespace Melvizo.Core
             if (ificForm != null && !ificForm.IsDisposed)
             {
                 m_openForms.Remove(ificForm);
+                ificForm.Close();
             }
             EraseFormFileShareMap(id);
         }
@@ -3559,13 +3564,18 @@ namespace Melvizo.Core
         }
         private void HandleFacebookLoggedIn()
         {
-
+            m_facebookNumberOfTries = 0;
+            DeleteFacebookThread();
+            StartFacebookThread();
         }
         public void SetLoggedInOnFacebook(Boolean loggedIn)
         {
+            m_loggedInOnFacebook = loggedIn;
         }
         public void DoLogOutFromFacebookChat()
         {
+            DeleteFacebookThread();
+            m_friendInfo = null;
         }
         private void HandleFacebookLoggedOut(int loggedoutstate, int dologout)
         {
@@ -3606,28 +3616,28 @@ namespace Melvizo.Core
                     break;
                 case 3:
                     {
-                        ErrorBox1Form errorform2 = new ErrorBox1Form(ResourceManager.GetString("IDS_VERSION_JABBER_NOT_SUPPORTED" + "On Facebook"));
+                        ErrorBox1Form errorform2 = new ErrorBox1Form(ResourceManager.GetString("IDS_VERSION_JABBER_NOT_SUPPORTED") + "On Facebook");
                         errorform2.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
                         errorform2.ShowDialog();
                     }
                     break;
                 case 4:
                     {
-                        ErrorBox1Form errorform3 = new ErrorBox1Form(ResourceManager.GetString("IDS_USER_NOT_AUTHORISED" + "On Facebook"), ResourceManager.GetString("IDS_CHECK_USERNAME_PASSWORD"));
+                        ErrorBox1Form errorform3 = new ErrorBox1Form(ResourceManager.GetString("IDS_USER_NOT_AUTHORISED") + "On Facebook", ResourceManager.GetString("IDS_CHECK_USERNAME_PASSWORD"));
                         errorform3.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
                         errorform3.ShowDialog();
                     }
                     break;
                 case 5:
                     {
-                        ErrorBox1Form errorform4 = new ErrorBox1Form(ResourceManager.GetString("IDS_TLS_NOT_NEGOTIATED" + "On Facebook"));
+                        ErrorBox1Form errorform4 = new ErrorBox1Form(ResourceManager.GetString("IDS_TLS_NOT_NEGOTIATED") + "On Facebook");
                         errorform4.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
                         errorform4.ShowDialog();
                     }
                     break;
                 case 13:
                     {
-                        ErrorBox1Form errorform5 = new ErrorBox1Form(ResourceManager.GetString("IDS_USERNAME_ALREADY_INUSE" + "On Facebook"), ResourceManager.GetString("IDS_TRY_ANOTHER_USERNAME"));
+                        ErrorBox1Form errorform5 = new ErrorBox1Form(ResourceManager.GetString("IDS_USERNAME_ALREADY_INUSE") + "On Facebook", ResourceManager.GetString("IDS_TRY_ANOTHER_USERNAME"));
                         errorform5.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
                         errorform5.ShowDialog();
                     }
@@ -3667,11 +3677,13 @@ namespace Melvizo.Core
         }
         private void DoFacebookLogin()
         {
-
+            // The engine offers no Facebook chat sign-in, so the Graph session stands for it. It
+            // runs once the sign-in's caller is done, as FacebookPage sets the access token after it.
+            m_containerForm.BeginInvoke(new MethodInvoker(HandleFacebookLoggedIn));
         }
         public void SignInForFacebookChat()
         {
-
+            DoFacebookLogin();
         }
 
         public Boolean IsLoggedInOnFacebook()
@@ -3695,11 +3707,13 @@ namespace Melvizo.Core
 
         void m_facebookLoggoutTimer_Tick(object sender, EventArgs e)
         {
-           
+            m_facebookLoggoutTimer.Stop();
+            FacebookPage.LogoutFromFacebook();
+            DoLogOutFromFacebookChat();
         }
         public FacebookApiWrapper GetFacebookApi()
         {
-            return null;
+            return m_facebookApi;
         }
         public void StartFacebookThread()
         {
@@ -3711,7 +3725,21 @@ namespace Melvizo.Core
         }
         private void ThreadStart()
         {
-           
+            try
+            {
+                GetFriendsList();
+                for (int i = 0; m_friendInfo != null && i < m_friendInfo.Length; i++)
+                {
+                    m_friendInfo[i].image = GetImage(m_friendInfo[i].id);
+                }
+            }
+            catch (Facebook.FacebookAPIException)
+            {
+                // A refused token leaves the list as it is; nothing on this thread can show it.
+            }
+            catch (WebException)
+            {
+            }
         }
         public void DeleteFacebookThread()
         {
@@ -3731,8 +3759,8 @@ namespace Melvizo.Core
         }
         private Image GetImage(string idOfPersonForWhomImageisToBeGet)
         {
-            
-            return null;
+            WebClient wc = new WebClient();
+            return Image.FromStream(new MemoryStream(wc.DownloadData(Facebook.FacebookAPI.GraphAddress + "/" + idOfPersonForWhomImageisToBeGet + "/picture?access_token=" + m_facebookApi.AccessToken)));
         }
         private void GetFriendsList()
         {
@@ -3791,7 +3819,7 @@ namespace Melvizo.Core
         public void ExitApplication()
         {
             ClearJabber();
-            foreach (Form frm in m_openForms)
+            foreach (Form frm in m_openForms.ToArray())
             {
                 if (frm != null && !frm.IsDisposed)
                 {
@@ -4077,6 +4105,7 @@ namespace Melvizo.Core
 
             if (m_sipInfo.m_settingsMap.size() > 0)
             {
+                UnregisterSip();
                 if (m_sipRetryTimer == null)
                 {
                     m_sipRetryTimer = new Timer();
@@ -4084,7 +4113,6 @@ namespace Melvizo.Core
                 }
                 m_sipRetryTimer.Interval = HelperFunctions.TRANSPORT_LOGIN_RETRY_TIME;
                 m_sipRetryTimer.Start();
-                UnregisterSip();
                 m_sipInfo.m_registered = true;
                 m_mainAppWrapper.RegisterSip(m_sipInfo);
                 m_regConfig.SetSipInfoToRegistry(m_myJid, m_sipInfo);
@@ -4153,7 +4181,7 @@ namespace Melvizo.Core
             {
                 m_sipRetryTimer.Stop();
             }
-            if (timeFromLastConnect.Milliseconds >= HelperFunctions.TIMEGAP_BETWEEN_TRANSPORT_MSG)
+            if (timeFromLastConnect.TotalSeconds >= HelperFunctions.TIMEGAP_BETWEEN_TRANSPORT_MSG)
             {
                 reconnectCalls = true;
             }
@@ -4162,7 +4190,7 @@ namespace Melvizo.Core
                 if (reconnectCalls)
                 {
                     m_sipOp.m_numLoginRetry++;
-                    if (timeFromLastLoginAttempt.Milliseconds < HelperFunctions.TRANSPORT_LOGIN_RETRY_TIME)
+                    if (timeFromLastLoginAttempt.TotalMilliseconds < HelperFunctions.TRANSPORT_LOGIN_RETRY_TIME)
                     {
                         if (m_sipRetryTimer == null)
                         {
@@ -4170,6 +4198,7 @@ namespace Melvizo.Core
                             m_sipRetryTimer.Tick += SipRetryTimer_Tick;
                         }
                         m_sipRetryTimer.Interval = HelperFunctions.TRANSPORT_LOGIN_RETRY_TIME;
+                        m_sipRetryTimer.Start();
                         return;
                     }
                     RegisterSip();

@@ -1,5 +1,4 @@
 using System;
-using Melvizo.PControl;
 
 namespace Melvizo.Core
 {

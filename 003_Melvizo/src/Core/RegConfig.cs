@@ -115,7 +115,13 @@ namespace Melvizo.Core
         public string GetHost()
         {
             string value = string.Empty;
-            
+            const string key = @"Software\Melvizo, Inc.\MelvizoTalk\accounts";
+            var baseKey = m_currentUser.OpenSubKey(key);
+            if (baseKey != null)
+            {
+                value = (string)Registry.GetValue(baseKey.Name, "host", string.Empty);
+                baseKey.Close();
+            }
             return value;
         }
 
@@ -421,6 +427,13 @@ namespace Melvizo.Core
                 strt.streamToWebBuddy = (string)Registry.GetValue(key.Name, "streamToWebBuddy", "3001@voip-switch.example");
                 strt.sipServer = (string)Registry.GetValue(key.Name, "sipServer", "sip@voip-switch.example");
                 strt.conferenceServer = (string)Registry.GetValue(key.Name, "conferenceServer", "groupchat.google.com");
+                strt.videoDevice = (string)Registry.GetValue(key.Name, "videodevicename", null);
+                strt.sharedFolderPath = (string)Registry.GetValue(key.Name, "shared", null);
+                strt.speakerVolume = (int)Registry.GetValue(key.Name, "speakerVolume", 0);
+                strt.micVolume = (int)Registry.GetValue(key.Name, "micVolume", 0);
+                strt.timestamp = Convert.ToBoolean((int)Registry.GetValue(key.Name, "timeStamprec", 0));
+                strt.senderTimeStamp = Convert.ToBoolean((int)Registry.GetValue(key.Name, "senderTimeStamp", 0));
+                strt.compactBuddyList = Convert.ToBoolean((int)Registry.GetValue(key.Name, "compactBuddyList", 0));
                 key.Close();
             }
             else

@@ -13,7 +13,7 @@ namespace Melvizo.Forms
         private IContainer components;
         private Label label1;
         private Label label2;
-        private readonly string m_contactNumber;
+        private string m_contactNumber;
         private PicBox picYes;
         private PicBox picNo;
         private static AskToSaveForm m_askToSaveForm;
@@ -124,7 +124,7 @@ namespace Melvizo.Forms
         }
         /// <summary>
         /// Only one dialog exists at a time. A null or disposed instance is replaced, otherwise the
-        /// open one is reused and only its labels are rewritten.
+        /// open one is reused for the new number.
         /// </summary>
         public static void GetAskToSaveForm(string contact)
         {
@@ -155,9 +155,10 @@ namespace Melvizo.Forms
             m_askToSaveForm.Show();
             m_askToSaveForm.BringToFront();
         }
-        //This functions sets the value in labels
+        //This functions sets the value in labels and the number that Yes saves
         private void Setlabels(string contactNum)
         {
+            m_contactNumber = contactNum;
             // contactNum is passed as the first format argument of the localized text.
             label1.Text = string.Format(MainApp.m_mainApp.ResourceManager.GetString("IDS_NOT_IN_CONTACT_LIST"),contactNum);
             label2.Text = MainApp.m_mainApp.ResourceManager.GetString("IDS_SAVE_IN_CONTACT_LIST");

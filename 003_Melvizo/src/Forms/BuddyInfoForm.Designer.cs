@@ -201,6 +201,7 @@ namespace Melvizo.Forms
             this.txtStatus.Name = "txtStatus";
             this.txtStatus.MouseLeave += new System.EventHandler(this.txtStatus_MouseLeave);
             this.txtStatus.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtStatus_KeyDown);
+            this.txtStatus.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStatus_KeyPress);
             this.txtStatus.Leave += new System.EventHandler(this.txtStatus_Leave);
             // 
             // BuddyInfoForm

@@ -5,7 +5,6 @@ using System.IO;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Melvizo.Core;
-using Melvizo.Utilities;
 
 namespace Melvizo.Forms
 {

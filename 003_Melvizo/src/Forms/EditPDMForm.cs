@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 
 using Melvizo.Core;
-using Melvizo.Misc;
 using Melvizo.UserControls;
 
 namespace Melvizo.Forms

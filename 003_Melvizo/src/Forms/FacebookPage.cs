@@ -211,7 +211,7 @@ namespace Melvizo.Forms
 
                 // Aggregate only joins the six pieces in order. Nothing is escaped, so the values
                 // go into the query string as they are.
-                string url = new string[] { "https://graph.facebook.com/oauth/exchange_sessions?client_id=", m_facebookApi.ApplicationID, "&client_secret=", m_facebookApi.ApplicationSecret, "&sessions=", m_facebookApi.SessionKey }.Aggregate((prev, next) => (prev + next));
+                string url = new string[] { FacebookAPI.GraphAddress + "/oauth/exchange_sessions?client_id=", m_facebookApi.ApplicationID, "&client_secret=", m_facebookApi.ApplicationSecret, "&sessions=", m_facebookApi.SessionKey }.Aggregate((prev, next) => (prev + next));
                 // This is a synchronous download inside a browser event, so the form is blocked
                 // until it returns. A WebException escapes this handler uncaught.
                 currentUrl = wc.DownloadString(url);
@@ -656,7 +656,7 @@ namespace Melvizo.Forms
             try
             {
                 // Pass "me" for the signed-in user. The access token travels in the query string.
-                string url = "https://graph.facebook.com/" + idOfPersonForWhomImageisToBeGet + "/picture?access_token=" + m_facebookApi.AccessToken;
+                string url = FacebookAPI.GraphAddress + "/" + idOfPersonForWhomImageisToBeGet + "/picture?access_token=" + m_facebookApi.AccessToken;
                 HttpWebRequest myRequest = (HttpWebRequest)WebRequest.Create(url);
                 myRequest.AllowWriteStreamBuffering = true;
                 WebResponse myResponse = myRequest.GetResponse();
@@ -814,7 +814,7 @@ namespace Melvizo.Forms
             WebClient wc = new WebClient();
             // If this request throws, the method exits before the logged-in flag is cleared and
             // before the page is torn down.
-            wc.DownloadString("https://api.facebook.com/method/auth.expireSession?access_token=" + fbApi.AccessToken + "&format=json");
+            wc.DownloadString(FacebookAPI.ApiAddress + "/method/auth.expireSession?access_token=" + fbApi.AccessToken + "&format=json");
             MainApp.m_mainApp.SetLoggedInOnFacebook(false);
 
             if (m_facebookPage != null && !m_facebookPage.IsDisposed)

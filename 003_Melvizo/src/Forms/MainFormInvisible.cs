@@ -22,6 +22,7 @@ namespace Melvizo.Forms
         {
             InitializeComponent();
             this.Icon = Resources.melvizo_logo;
+            this.Resize += new System.EventHandler(this.MainFormInvisible_Resize);
 
             // Not kept in a field; code here reaches the app through MainApp.m_mainApp.
             MainApp tmpMainApp = new MainApp(this);
@@ -194,6 +195,15 @@ namespace Melvizo.Forms
                 return;
             }
             m_mainForm.StopAnimationMissed();
+        }
+
+        /// <summary>
+        /// Minimising hides the window to the tray icon.
+        /// </summary>
+        private void MainFormInvisible_Resize(object sender, System.EventArgs e)
+        {
+            if (this.WindowState == FormWindowState.Minimized)
+                HideThisForm();
         }
 
         public void HideThisForm()

@@ -159,7 +159,7 @@ namespace Melvizo.Forms
 
 		private void SetBackground()
 		{
-			string backGroundPath = MainApp.m_mainApp.GetBackGround();
+			int backGroundPath = MainApp.m_mainApp.GetBackGround();
 			string backgroundColor = string.Empty;
 			Buddy m_statBuddy = this.m_statBuddy;
 		}

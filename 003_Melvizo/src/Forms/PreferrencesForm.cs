@@ -123,7 +123,7 @@ namespace Melvizo.Forms
             DialogResult result = folderBrowserDialog1.ShowDialog();
             if (result == DialogResult.OK)
             {
-                txtIncoming.Text = folderBrowserDialog1.SelectedPath;
+                txtShared.Text = folderBrowserDialog1.SelectedPath;
             }
         }
 

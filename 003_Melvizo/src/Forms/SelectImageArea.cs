@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Melvizo.Core;
-using Melvizo.Languages;
 using Melvizo.Forms;
 using System.ComponentModel;
 
@@ -691,7 +690,7 @@ namespace Melvizo.Forms
             resources.ApplyResources(this.picCrop, "picCrop");
             this.picCrop.BackColor = System.Drawing.Color.Transparent;
             this.picCrop.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.picCrop.Image = global::CalreFen.Strings.PIC_CROP;
+            this.picCrop.Image = global::Melvizo.Strings.PIC_CROP;
             this.picCrop.ImageClick = null;
             this.picCrop.ImageHover = null;
             this.picCrop.ImageLeave = null;
@@ -704,7 +703,7 @@ namespace Melvizo.Forms
             resources.ApplyResources(this.picCancel, "picCancel");
             this.picCancel.BackColor = System.Drawing.Color.Transparent;
             this.picCancel.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.picCancel.Image = global::CalreFen.Strings.PIC_CANCEL_SMALL;
+            this.picCancel.Image = global::Melvizo.Strings.PIC_CANCEL_SMALL;
             this.picCancel.ImageClick = null;
             this.picCancel.ImageHover = null;
             this.picCancel.ImageLeave = null;

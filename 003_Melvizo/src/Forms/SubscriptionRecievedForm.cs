@@ -9,7 +9,6 @@ using System.Data;
 using System.Resources;
 using System.Text;
 using System.Windows.Forms;
-using Melvizo.NativeWrapper;
 using Melvizo.Core;
 using ImageHandle = System.IntPtr;
 using Melvizo.UserControls;

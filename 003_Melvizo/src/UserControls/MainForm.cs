@@ -1769,6 +1769,7 @@ namespace Melvizo.UserControls
             this.picchat = new PicBox();
             this.picMyAvatar = new PicBox();
             this.picSearch = new PicBox();
+            this.picFacebook = new PicBox();
             ((System.ComponentModel.ISupportInitialize)(this.picArrow)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picMissedCall)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picHoldCall)).BeginInit();
@@ -2205,6 +2206,17 @@ namespace Melvizo.UserControls
             this.picsearchbox.Name = "picsearchbox";
             this.picsearchbox.TabStop = false;
             // 
+            // picFacebook
+            // 
+            this.picFacebook.BackColor = System.Drawing.Color.Transparent;
+            this.picFacebook.Image = Resources.facebookIcon;
+            this.picFacebook.Location = new System.Drawing.Point(170, 48);
+            this.picFacebook.Name = "picFacebook";
+            this.picFacebook.Size = new System.Drawing.Size(24, 24);
+            this.picFacebook.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            this.picFacebook.TabStop = false;
+            this.picFacebook.MouseClick += new System.Windows.Forms.MouseEventHandler(this.picFacebook_MouseClick);
+            // 
             // pnlMainControls
             // 
             this.pnlMainControls.BackColor = System.Drawing.Color.Transparent;
@@ -2220,6 +2232,7 @@ namespace Melvizo.UserControls
             this.pnlMainControls.Controls.Add(this.picMyAvatar);
             this.pnlMainControls.Controls.Add(this.picMissedCall);
             this.pnlMainControls.Controls.Add(this.picHoldCall);
+            this.pnlMainControls.Controls.Add(this.picFacebook);
             this.pnlMainControls.DoubleBufferingOn = true;
             this.pnlMainControls.MinimumSize = new System.Drawing.Size(316, 7);
             this.pnlMainControls.Name = "pnlMainControls";
@@ -2395,5 +2408,6 @@ namespace Melvizo.UserControls
         private MyPanel myPanel2;
         private MyPanel myPanel3;
         private PicBox picSearch;
+        private PicBox picFacebook;
     }
 }

@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using Facebook;
+using Melvizo.Forms;
+using Stubs.Facebook;
+using Xunit;
+
+namespace Melvizo.Tests
+{
+    /// <summary>
+    /// The Facebook jobs (J1-J6) against the Graph server stand-in. The browser login itself has
+    /// no engine under Mono: the tests start behind it, from the session key the login page hands
+    /// out. All WinForms work runs on one STA thread that owns this class's MainFormInvisible.
+    /// </summary>
+    public class FacebookJobsTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        static readonly Assembly App = typeof(MainFormInvisible).Assembly;
+        static readonly FieldInfo MainAppField = App.GetType("Melvizo.Core.MainApp").GetField("m_mainApp", Any);
+        static readonly BlockingCollection<System.Action> s_work = new BlockingCollection<System.Action>();
+        static readonly FacebookGraphServer s_server = new FacebookGraphServer();
+        static MainFormInvisible s_container;
+        static object s_mainApp;
+
+        static FacebookJobsTests()
+        {
+            Environment.SetEnvironmentVariable("MELVIZO_FACEBOOK_URL", s_server.Address);
+            s_server.AddUser("100", "Ann Lee", Picture(Color.Red));
+            s_server.AddUser("300", "Cy Doe", Picture(Color.Green));
+            s_server.AddUser("200", "Bob Ray", Picture(Color.Blue));
+            s_server.AddUser("400", "Dan Fox", Picture(Color.Black));
+            s_server.AddFriends("100", "300");
+            s_server.AddFriends("100", "200");
+            var thread = new Thread(() => { foreach (var work in s_work.GetConsumingEnumerable()) work(); });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        static byte[] Picture(Color color)
+        {
+            using (var bitmap = new Bitmap(50, 50))
+            using (var stream = new MemoryStream())
+            {
+                using (Graphics g = Graphics.FromImage(bitmap)) g.Clear(color);
+                bitmap.Save(stream, ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary>Runs body on the UI thread with the application started and a user signed in.</summary>
+        static void OnUi(System.Action body)
+        {
+            Exception error = null;
+            var done = new ManualResetEventSlim();
+            s_work.Add(() =>
+            {
+                object previous = MainAppField.GetValue(null);
+                Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+                try
+                {
+                    if (s_container == null)
+                    {
+                        s_container = new MainFormInvisible();
+                        s_mainApp = MainAppField.GetValue(null);
+                        Set(s_mainApp, "m_myJid", Activator.CreateInstance(App.GetType("Melvizo.Core.Jid"), "fbtester@127.0.0.1"));
+                        IntPtr handle = s_container.Handle; // as once shown by Application.Run
+                    }
+                    MainAppField.SetValue(null, s_mainApp);
+                    body();
+                }
+                catch (Exception e) { error = e; }
+                finally
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Except(before).Where(f => f != s_container).ToArray()) f.Dispose();
+                    if (previous != null) MainAppField.SetValue(null, previous);
+                    done.Set();
+                }
+            });
+            done.Wait();
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        static object Call(object target, string method, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            return type.GetMethods(Any).Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target is Type ? null : target, args);
+        }
+        static T Get<T>(object target, string member)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(member, Any);
+                if (f != null) return (T)f.GetValue(target);
+                PropertyInfo p = t.GetProperty(member, Any);
+                if (p != null) return (T)p.GetValue(target);
+            }
+            throw new MissingMemberException(target.GetType().Name, member);
+        }
+        static void Set(object target, string field, object value) { target.GetType().GetField(field, Any).SetValue(target, value); }
+        static void Click(object control) { typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty }); }
+        static T Open<T>() where T : Form { return Application.OpenForms.OfType<T>().SingleOrDefault(); }
+        static object Api { get { return Call(s_mainApp, "GetFacebookApi"); } }
+        static bool LoggedIn { get { return (bool)Call(s_mainApp, "IsLoggedInOnFacebook"); } }
+
+        /// <summary>
+        /// Runs action while a timer hands each modal dialog it opens to answer once. answer runs
+        /// between messages, so a dialog it opens in turn is answered too.
+        /// </summary>
+        static void WithDialogs(System.Action action, Action<Form> answer)
+        {
+            var answered = new HashSet<Form>();
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && answered.Add(f)).ToArray())
+                        f.BeginInvoke(new System.Action(() => answer(f)));
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        /// <summary>Lets queued calls run, then waits for the Facebook thread to finish.</summary>
+        static void WaitForFacebookThread()
+        {
+            Application.DoEvents();
+            Thread thread = Get<Thread>(s_mainApp, "m_facebookThread");
+            Assert.NotNull(thread);
+            Assert.True(thread.Join(20000));
+        }
+
+        /// <summary>
+        /// Behind the login: the session key is exchanged for the token as FacebookPage's Navigated
+        /// handler does, and the chat sign-in loads the friends.
+        /// </summary>
+        static void SignIn(string userId)
+        {
+            string reply = new WebClient().DownloadString(FacebookAPI.GraphAddress + "/oauth/exchange_sessions?client_id=&client_secret=&sessions=" + s_server.Login(userId));
+            Api.GetType().GetProperty("AccessToken").SetValue(Api, Regex.Match(reply, "\"access_token\":\"([^\"]+)\"").Groups[1].Value);
+            Call(s_mainApp, "SignInForFacebookChat");
+            Call(s_mainApp, "SetLoggedInOnFacebook", true);
+            WaitForFacebookThread();
+        }
+
+        [Fact]
+        public void J1_J2_login_page_session_gives_token_friends_and_facebook_picture_as_avatar()
+        {
+            OnUi(() =>
+            {
+                Call(s_mainApp, "SetLoggedInOnFacebook", false);
+                string avatar = (string)Call(s_mainApp, "GetAvatarCacheFolder") + "fbtester@127.0.0.1.jpg";
+                File.Delete(avatar);
+                FacebookPage.GetFacebookPage();
+                FacebookPage page = Open<FacebookPage>();
+                // The address the login page redirects to once the user signed in.
+                string url = "https://www.facebook.com/connect/login_success.html?session={\"session_key\":\"" + s_server.Login("100") + "\",\"uid\":\"100\",\"expires\":0,\"secret\":\"s3cr3t\",\"sig\":\"x\"}";
+                Call(page, "facebookBrowser_Navigated", page, new WebBrowserNavigatedEventArgs(new Uri(url)));
+
+                Assert.True(LoggedIn);
+                Assert.Equal("s3cr3t", Get<string>(Api, "SessionSecret"));
+                Assert.Equal("Ann Lee", Get<FacebookAPI>(Api, "facebookAPI").Get("/me").Dictionary["name"].String);
+                Assert.False(page.Visible);
+                // First login: the 50x50 profile picture becomes the avatar, stretched to 96x96.
+                using (var saved = new Bitmap(avatar))
+                {
+                    Assert.Equal(new Size(96, 96), saved.Size);
+                    Assert.True(saved.GetPixel(48, 48).R > 200 && saved.GetPixel(48, 48).B < 60);
+                }
+                // ... and the friends are invited: the invite form opens.
+                Assert.NotNull(Open<InviteFriendsToFacebook>());
+
+                // The chat sign-in loads the friend list, sorted by name, with pictures.
+                WaitForFacebookThread();
+                Array friends = (Array)Call(s_mainApp, "GetFacebookFriendInfo");
+                Assert.Equal(new[] { "Bob Ray", "Cy Doe" }, friends.Cast<object>().Select(f => Get<string>(f, "name")));
+                Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)Get<Image>(friends.GetValue(0), "image")).GetPixel(1, 1).ToArgb());
+                page.Dispose();
+            });
+        }
+
+        [Fact]
+        public void J3_invite_posts_the_confirmed_message_on_each_checked_friends_wall()
+        {
+            OnUi(() =>
+            {
+                SignIn("100");
+                InviteFriendsToFacebook.InviteYourFriendsToFacebook();
+                InviteFriendsToFacebook form = Open<InviteFriendsToFacebook>();
+                CheckedListBox friends = Get<CheckedListBox>(form, "lstFriends");
+                Assert.Equal(new[] { "Bob Ray", "Cy Doe" }, friends.Items.Cast<string>());
+                friends.SetItemChecked(1, true);
+
+                WithDialogs(() => Click(Get<object>(form, "picInvite")), dialog =>
+                {
+                    Get<TextBox>(dialog, "txtMessage").Text = "Join me on CalreFen";
+                    Click(Get<object>(dialog, "picInvite"));
+                });
+
+                Assert.Contains("Join me on CalreFen", s_server.WallMessages("300"));
+                Assert.DoesNotContain("Join me on CalreFen", s_server.WallMessages("200"));
+                Assert.True(form.IsDisposed);
+            });
+        }
+
+        [Fact]
+        public void J3_invite_with_an_empty_message_is_refused_and_nothing_is_posted()
+        {
+            OnUi(() =>
+            {
+                SignIn("100");
+                InviteFriendsToFacebook.InviteYourFriendsToFacebook();
+                InviteFriendsToFacebook form = Open<InviteFriendsToFacebook>();
+                Get<CheckedListBox>(form, "lstFriends").SetItemChecked(0, true);
+                int before = s_server.WallMessages("200").Length;
+                string shown = null;
+
+                WithDialogs(() => Click(Get<object>(form, "picInvite")), dialog =>
+                {
+                    if (dialog is ConfirmInviteFacebookFriends)
+                    {
+                        Get<TextBox>(dialog, "txtMessage").Text = "";
+                        Click(Get<object>(dialog, "picInvite"));
+                        // The confirmation stays open for another try; the user cancels it.
+                        Assert.True(dialog.Visible);
+                        Click(Get<object>(dialog, "picCancel"));
+                        return;
+                    }
+                    shown = Get<Label>(dialog, "lblMessage").Text;
+                    dialog.Close();
+                });
+
+                Assert.Equal(Get<System.Resources.ResourceManager>(s_mainApp, "ResourceManager").GetString("IDS_TEXT_BLANK"), shown);
+                Assert.Equal(before, s_server.WallMessages("200").Length);
+                Assert.False(form.IsDisposed);
+            });
+        }
+
+        [Fact]
+        public void J4_post_on_wall_puts_the_text_on_the_users_own_wall()
+        {
+            OnUi(() =>
+            {
+                SignIn("100");
+                PostOnFacebookWallForm.GetFacebookForm();
+                PostOnFacebookWallForm form = Open<PostOnFacebookWallForm>();
+                Get<TextBox>(form, "txtMessage").Text = "Hello from my wall";
+                Click(Get<object>(form, "buttonPost"));
+
+                Assert.Equal("Hello from my wall", s_server.WallMessages("100").First());
+                Assert.True(form.IsDisposed);
+            });
+        }
+
+        [Fact]
+        public void J5_facebook_button_opens_the_menu_whose_like_us_opens_the_like_page()
+        {
+            OnUi(() =>
+            {
+                SignIn("100");
+                s_container.Show();
+                s_container.CreateAndShowMainform();
+                var mainForm = s_container.MainForm;
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+                typeof(Control).GetMethod("OnMouseClick", Any).Invoke(Get<object>(mainForm, "picFacebook"), new object[] { click });
+                Assert.True(Get<ContextMenuStrip>(mainForm, "facebookMenu").Visible);
+
+                bool likePageShown = false;
+                WithDialogs(() => Get<ToolStripMenuItem>(mainForm, "likeUs").PerformClick(), dialog =>
+                {
+                    likePageShown = dialog is FacebookLikePage;
+                    dialog.Close();
+                });
+                Assert.True(likePageShown);
+            });
+        }
+
+        [Fact]
+        public void J6_logout_ends_the_session_so_the_token_is_refused()
+        {
+            OnUi(() =>
+            {
+                SignIn("100");
+                s_container.CreateAndShowMainform();
+                Get<ToolStripMenuItem>(s_container.MainForm, "LogoutFromFacebook").PerformClick();
+
+                Assert.False(LoggedIn);
+                var ex = Assert.Throws<FacebookAPIException>(() => Get<FacebookAPI>(Api, "facebookAPI").Get("/me"));
+                Assert.Equal("Error validating access token.", ex.Message);
+            });
+        }
+
+        [Fact]
+        public void Expiry_timer_logs_out_and_drops_the_friend_list()
+        {
+            OnUi(() =>
+            {
+                SignIn("100");
+                Call(s_mainApp, "SetFacebookExpiryTime", "1");
+                DateTime end = DateTime.Now.AddSeconds(10);
+                while (LoggedIn && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Assert.False(LoggedIn);
+                Assert.Null(Call(s_mainApp, "GetFacebookFriendInfo"));
+                Assert.Throws<FacebookAPIException>(() => Get<FacebookAPI>(Api, "facebookAPI").Get("/me"));
+            });
+        }
+
+        [Fact]
+        public void Wrong_token_is_refused_with_FacebookAPIException()
+        {
+            OnUi(() =>
+            {
+                SignIn("100");
+                Api.GetType().GetProperty("AccessToken").SetValue(Api, "not-a-token");
+                var ex = Assert.Throws<TargetInvocationException>(() => Call(Api, "Get", "/me/friends"));
+                Assert.IsType<FacebookAPIException>(ex.InnerException);
+                // GetMyName hands back the refusal's text in place of a name.
+                Assert.Equal(ex.InnerException.Message, Call(Api, "GetMyName"));
+            });
+        }
+    }
+}

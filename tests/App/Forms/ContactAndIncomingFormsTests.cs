@@ -1,0 +1,276 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Melvizo.Forms;
+using Xunit;
+
+namespace Melvizo.Tests
+{
+    /// <summary>
+    /// AddContactForm, AskToSaveForm, PreferrencesForm, InComingCall and InComingFile, each opened
+    /// the way the application opens it. All WinForms work runs on one STA thread that owns the
+    /// application's MainFormInvisible (and so MainApp), as in the running program.
+    /// </summary>
+    public class ContactAndIncomingFormsTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        static readonly Assembly App = typeof(MainFormInvisible).Assembly;
+        static readonly Type MainAppType = App.GetType("Melvizo.Core.MainApp");
+        static readonly BlockingCollection<System.Action> s_work = new BlockingCollection<System.Action>();
+        static MainFormInvisible s_container;
+
+        static ContactAndIncomingFormsTests()
+        {
+            var thread = new Thread(() => { foreach (var work in s_work.GetConsumingEnumerable()) work(); });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        /// <summary>Runs body on the UI thread, with the application started and a user signed in.</summary>
+        static void OnUi(System.Action body)
+        {
+            Exception error = null;
+            var done = new ManualResetEventSlim();
+            s_work.Add(() =>
+            {
+                try
+                {
+                    if (s_container == null)
+                    {
+                        s_container = new MainFormInvisible();
+                        // The contact calls are keyed by the signed-in user's node.
+                        Set(MainApp, "m_myJid", NewJid("formtester@127.0.0.1"));
+                    }
+                    body();
+                }
+                catch (Exception e) { error = e; }
+                finally
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != s_container).ToArray()) f.Dispose();
+                    done.Set();
+                }
+            });
+            done.Wait();
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        static object MainApp { get { return MainAppType.GetField("m_mainApp", Any).GetValue(null); } }
+        static object NewJid(string s) { return Activator.CreateInstance(App.GetType("Melvizo.Core.Jid"), s); }
+        static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethods(Any).Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
+        }
+        static T Get<T>(object target, string member)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(member, Any);
+                if (f != null) return (T)f.GetValue(target);
+                PropertyInfo p = t.GetProperty(member, Any);
+                if (p != null) return (T)p.GetValue(target);
+            }
+            throw new MissingMemberException(target.GetType().Name, member);
+        }
+        static void Set(object target, string field, object value) { target.GetType().GetField(field, Any).SetValue(target, value); }
+        /// <summary>A click as the user makes it: raises Click, whatever the designer wired to it.</summary>
+        static void Click(object control) { typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty }); }
+        static T Open<T>() where T : Form { return Application.OpenForms.OfType<T>().SingleOrDefault(); }
+        static System.Collections.IList OpenFormsList { get { return Get<System.Collections.IList>(MainApp, "OpenFormsList"); } }
+
+        static string[] Contacts()
+        {
+            var args = new object[] { null };
+            Call(MainApp, "GetContactsList", args);
+            var list = (Array)args[0];
+            if (list == null) return new string[0];
+            return list.Cast<object>().Select(c => Get<string>(c, "number") + "|" + Get<string>(c, "firstName") + "|" + Get<string>(c, "lastname")).ToArray();
+        }
+
+        [Fact]
+        public void AddContactForm_adds_then_edits_a_contact_and_refreshes_the_open_address_book()
+        {
+            OnUi(() =>
+            {
+                Call(MainApp, "DeleteContact", "ALL");
+                AddressBookForm.GetAdressBookForm();
+                ListView book = Get<ListView>(Open<AddressBookForm>(), "listView1");
+
+                // An empty number is refused with a message; the dialog stays for correction.
+                AddContactForm.GetAddContactForm("", Melvizo.Core.Action.add, null, null);
+                Click(Get<object>(Open<AddContactForm>(), "picOK"));
+                Assert.NotNull(Open<ErrorBox1Form>());
+                Assert.NotNull(Open<AddContactForm>());
+                Assert.Empty(Contacts());
+                Open<ErrorBox1Form>().Dispose();
+
+                // Add: the number comes from the caller, the names are typed.
+                AddContactForm.GetAddContactForm("5551234", Melvizo.Core.Action.add, null, null);
+                AddContactForm form = Open<AddContactForm>();
+                Assert.Equal("5551234", Get<TextBox>(form, "txtNumber").Text);
+                Get<TextBox>(form, "txtFirstName").Text = "Ann";
+                Get<TextBox>(form, "txtLastName").Text = "Lee";
+                Click(Get<object>(form, "picOK"));
+                Assert.True(form.IsDisposed);
+                Assert.DoesNotContain(form, OpenFormsList.Cast<Form>());
+                Assert.Equal(new[] { "5551234|Ann|Lee" }, Contacts());
+                Assert.Equal("5551234", book.SelectedItems.Cast<ListViewItem>().Single().SubItems[2].Text);
+
+                // Edit from the address book's own Edit button: a new number replaces the old one.
+                Click(Get<object>(Open<AddressBookForm>(), "picEdit"));
+                form = Open<AddContactForm>();
+                Assert.Equal("Ann", Get<TextBox>(form, "txtFirstName").Text);
+                Get<TextBox>(form, "txtNumber").Text = "5554321";
+                Get<TextBox>(form, "txtLastName").Text = "Long";
+                Click(Get<object>(form, "picOK"));
+                Assert.Equal(new[] { "5554321|Ann|Long" }, Contacts());
+                Assert.Equal("5554321", book.SelectedItems.Cast<ListViewItem>().Single().SubItems[2].Text);
+                // Closed through its own close path, which clears the instance UpdateForm refreshes.
+                Call(Open<AddressBookForm>(), "pictureBox1_Click", null, EventArgs.Empty);
+            });
+        }
+
+        [Fact]
+        public void AskToSaveForm_reused_for_a_second_number_saves_that_number()
+        {
+            OnUi(() =>
+            {
+                AskToSaveForm.GetAskToSaveForm("5550001");
+                AskToSaveForm.GetAskToSaveForm("5550002");
+                Click(Get<object>(Open<AskToSaveForm>(), "picYes"));
+                Assert.Null(Open<AskToSaveForm>());
+                Assert.Equal("5550002", Get<TextBox>(Open<AddContactForm>(), "txtNumber").Text);
+                Open<AddContactForm>().Close();
+
+                // No number: Yes only closes the question.
+                AskToSaveForm.GetAskToSaveForm("");
+                Click(Get<object>(Open<AskToSaveForm>(), "picYes"));
+                Assert.Null(Open<AskToSaveForm>());
+                Assert.Null(Open<AddContactForm>());
+            });
+        }
+
+        [Fact]
+        public void Preferences_browse_shared_fills_the_shared_folder_box_and_cancel_keeps_it()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "melvizo-shared-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                OnUi(() =>
+                {
+                    PreferrencesForm.GetPrefferenceForm();
+                    PreferrencesForm prefs = Open<PreferrencesForm>();
+                    TextBox shared = Get<TextBox>(prefs, "txtShared");
+                    TextBox incoming = Get<TextBox>(prefs, "txtIncoming");
+                    string incomingBefore = incoming.Text;
+                    Get<FolderBrowserDialog>(prefs, "folderBrowserDialog1").SelectedPath = dir;
+
+                    AnswerFolderDialog(true);
+                    Click(Get<object>(prefs, "browseShared"));
+                    Assert.Equal(dir, shared.Text);
+                    Assert.Equal(incomingBefore, incoming.Text);
+
+                    shared.Text = "kept";
+                    AnswerFolderDialog(false);
+                    Click(Get<object>(prefs, "browseShared"));
+                    Assert.Equal("kept", shared.Text);
+                });
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        /// <summary>Presses OK or Cancel in the folder dialog once it is up.</summary>
+        static void AnswerFolderDialog(bool ok)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (dialog == null) return;
+                timer.Dispose();
+                (ok ? dialog.AcceptButton : dialog.CancelButton).PerformClick();
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void ShowPDMForm_lists_the_saved_quick_messages_including_one_just_added()
+        {
+            OnUi(() =>
+            {
+                var pdms = Get<System.Collections.Generic.List<string>>(MainApp, "PDMs");
+                Call(MainApp, "GetPDMFromRegistry");
+                Assert.NotEmpty(pdms);
+                string added = "back in five " + Guid.NewGuid().ToString("N");
+
+                // Added through the quick-message dialogs, which save the list.
+                ShowPDMForm.GetShowPDMForm();
+                Click(Get<object>(Open<ShowPDMForm>(), "AddpicBox"));
+                Get<TextBox>(Open<AddPDMForm>(), "textBox1").Text = added;
+                Click(Get<object>(Open<AddPDMForm>(), "picOK"));
+
+                // Loaded again as at the next sign-in, then shown.
+                pdms.Clear();
+                Call(MainApp, "GetPDMFromRegistry");
+                ShowPDMForm.GetShowPDMForm();
+                ListView list = Get<ListView>(Open<ShowPDMForm>(), "listView1");
+                Assert.Equal(pdms, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Contains(added, pdms);
+
+                pdms.Remove(added);
+                Call(MainApp, "SetPDMToRegistry");
+            });
+        }
+
+        [Fact]
+        public void InComingCall_accept_and_deny_each_clear_the_call_map_and_close()
+        {
+            OnUi(() =>
+            {
+                foreach (string picture in new[] { "picAccept", "picDeny" })
+                {
+                    object jid = NewJid("caller@127.0.0.1/res");
+                    Call(MainApp, "ShowIncomingCallDialogue", "caller is calling", "Accept?", jid);
+                    InComingCall dialog = Open<InComingCall>();
+                    Assert.Same(dialog, Call(MainApp, "GetFormFromAudioVideoMap", jid));
+
+                    Click(Get<object>(dialog, picture));
+                    Assert.Null(Call(MainApp, "GetFormFromAudioVideoMap", jid));
+                    Assert.True(dialog.IsDisposed);
+                    Assert.DoesNotContain(dialog, OpenFormsList.Cast<Form>());
+                }
+            });
+        }
+
+        [Fact]
+        public void InComingFile_deny_clears_the_file_map_and_a_remote_cancel_closes_the_dialog()
+        {
+            OnUi(() =>
+            {
+                var map = Get<System.Collections.IDictionary>(MainApp, "m_incomingFileMap");
+
+                Call(MainApp, "ShowIncomingFileDialogue", 41, "bob is sharing a file", "Accept?");
+                InComingFile dialog = Open<InComingFile>();
+                Assert.Contains(dialog, OpenFormsList.Cast<Form>());
+                Click(Get<object>(dialog, "picDeny"));
+                Assert.False(map.Contains(41));
+                Assert.True(dialog.IsDisposed);
+                Assert.DoesNotContain(dialog, OpenFormsList.Cast<Form>());
+
+                // The sender cancels while the question is still up.
+                Call(MainApp, "ShowIncomingFileDialogue", 42, "bob is sharing a file", "Accept?");
+                dialog = Open<InComingFile>();
+                Call(MainApp, "HideIncomingFileDialog", 42);
+                Assert.False(map.Contains(42));
+                Assert.True(dialog.IsDisposed);
+                Assert.DoesNotContain(dialog, OpenFormsList.Cast<Form>());
+            });
+        }
+    }
+}

@@ -1,0 +1,267 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Melvizo.Forms;
+using Melvizo.Tabs;
+using Xunit;
+
+namespace Melvizo.Tests
+{
+    /// <summary>
+    /// LoginForm, ChangepasswordForm, LicenseInfoForm, TaskbarNotifier and the dialer's MediaSlider,
+    /// each reached the way the application reaches it. All WinForms work runs on one STA thread
+    /// that owns this class's MainFormInvisible (and so its MainApp and engine), as in the program.
+    /// </summary>
+    public class LoginAndAppFormsTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        static readonly Assembly App = typeof(MainFormInvisible).Assembly;
+        static readonly FieldInfo MainAppField = App.GetType("Melvizo.Core.MainApp").GetField("m_mainApp", Any);
+        static readonly BlockingCollection<System.Action> s_work = new BlockingCollection<System.Action>();
+        static MainFormInvisible s_container;
+        static object s_mainApp;
+
+        static LoginAndAppFormsTests()
+        {
+            var thread = new Thread(() => { foreach (var work in s_work.GetConsumingEnumerable()) work(); });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        /// <summary>
+        /// Runs body on the UI thread with this class's application as MainApp.m_mainApp (the one
+        /// before is put back afterwards, so other test classes keep theirs).
+        /// </summary>
+        static void OnUi(System.Action body)
+        {
+            Exception error = null;
+            var done = new ManualResetEventSlim();
+            s_work.Add(() =>
+            {
+                object before = MainAppField.GetValue(null);
+                try
+                {
+                    if (s_container == null)
+                    {
+                        // Shown as Application.Run shows it; the engine's callbacks need its handle.
+                        s_container = new MainFormInvisible();
+                        s_container.Show();
+                        s_mainApp = MainAppField.GetValue(null);
+                    }
+                    MainAppField.SetValue(null, s_mainApp);
+                    body();
+                }
+                catch (Exception e) { error = e; }
+                finally
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != s_container).ToArray()) f.Dispose();
+                    if (before != null) MainAppField.SetValue(null, before);
+                    done.Set();
+                }
+            });
+            done.Wait();
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        static object MainApp { get { return s_mainApp; } }
+        static object NewJid(string s) { return Activator.CreateInstance(App.GetType("Melvizo.Core.Jid"), s); }
+        static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethods(Any).Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
+        }
+        static T Get<T>(object target, string member)
+        {
+            for (Type t = target as Type ?? target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(member, Any);
+                if (f != null) return (T)f.GetValue(target is Type ? null : target);
+                PropertyInfo p = t.GetProperty(member, Any);
+                if (p != null) return (T)p.GetValue(target is Type ? null : target);
+            }
+            throw new MissingMemberException(target.GetType().Name, member);
+        }
+        static string GetString(string id) { return Get<System.Resources.ResourceManager>(MainApp, "ResourceManager").GetString(id); }
+        /// <summary>A click as the user makes it: raises Click, whatever the designer wired to it.</summary>
+        static void Click(object control) { typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty }); }
+        static T Open<T>() where T : Form { return Application.OpenForms.OfType<T>().SingleOrDefault(); }
+        static System.Collections.IList OpenFormsList { get { return Get<System.Collections.IList>(MainApp, "OpenFormsList"); } }
+
+        /// <summary>
+        /// Lets the engine's callbacks run (they arrive through BeginInvoke) until done holds for the
+        /// caption of the last modal ErrorBox1Form, which is answered with OK as soon as it is up.
+        /// </summary>
+        static string PumpUntil(Func<string, bool> done)
+        {
+            string caption = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                ErrorBox1Form box = Application.OpenForms.OfType<ErrorBox1Form>().FirstOrDefault(f => f.Modal);
+                if (box == null) return;
+                caption = box.Text;
+                Click(Get<Button>(box, "buttonOK"));
+            };
+            timer.Start();
+            var watch = Stopwatch.StartNew();
+            while (!done(caption) && watch.ElapsedMilliseconds < 15000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            timer.Dispose();
+            Assert.True(done(caption), "the engine's answer did not arrive");
+            return caption;
+        }
+
+        [Fact]
+        public void LoginForm_refuses_an_empty_password_then_saves_the_account_and_signs_in()
+        {
+            OnUi(() =>
+            {
+                LoginForm login = s_container.LoginForm;
+                TextBox user = Get<TextBox>(login, "txtUserName");
+                TextBox password = Get<TextBox>(login, "txtPassword");
+                Label state = Get<Label>(login, "lblState");
+                user.Text = "nobody@127.0.0.1";
+                password.Text = "";
+                Get<TextBox>(login, "txtServer").Text = "127.0.0.1";
+                Get<TextBox>(login, "txtPort").Text = "5222";
+
+                Click(Get<Button>(login, "btnLogin"));
+                ErrorBox1Form box = Open<ErrorBox1Form>();
+                Assert.Equal(GetString("IDS_CHECK_USERNAME_PASSWORD"), Get<Label>(box, "lblMessage").Text);
+                Assert.Equal(GetString("IDS_TEXT_BLANK"), box.Text);
+                Assert.True(user.Enabled);
+                Click(Get<Button>(box, "buttonOK"));
+                Assert.True(box.IsDisposed);
+
+                // The engine knows no such user: it reports the connection closing and refuses.
+                password.Text = "secret";
+                Click(Get<Button>(login, "btnLogin"));
+                Assert.False(user.Enabled);
+                Assert.Equal("127.0.0.1", Get<string>(MainApp, "Server"));
+                Assert.Equal("127.0.0.1", Get<string>(MainApp, "Host"));
+                var saved = new object[] { "", "", "", "", 0, 0, "" };
+                Call(Get<object>(MainApp, "Registry"), "GetAccountsFromRegistry", saved);
+                Assert.Equal(new object[] { "nobody@127.0.0.1", "127.0.0.1", "5222", 1, 1, "secret" },
+                    new[] { saved[0], saved[2], saved[3], saved[4], saved[5], saved[6] });
+
+                string refusal = PumpUntil(caption => caption != null && user.Enabled);
+                Assert.Equal(GetString("IDS_LOGGED_OUT"), refusal);
+                Assert.NotEqual("", state.Text);
+                Assert.True(login.Visible);
+            });
+        }
+
+        [Fact]
+        public void ChangepasswordForm_refuses_a_mismatch_then_sends_the_new_password()
+        {
+            OnUi(() =>
+            {
+                // Change Password is offered only to a signed-in user.
+                MainApp.GetType().GetField("m_myJid", Any).SetValue(MainApp, NewJid("formtester@127.0.0.1"));
+                ChangepasswordForm.GetChangePasswordForm();
+                ChangepasswordForm form = Open<ChangepasswordForm>();
+                Assert.Contains(form, OpenFormsList.Cast<Form>());
+                Get<TextBox>(form, "txtNewPassword").Text = "n3w-pass";
+                Get<TextBox>(form, "txtConfirmPassword").Text = "n3w-pasS";
+
+                Click(Get<Button>(form, "buttonOK"));
+                Assert.Equal("Password Change Error", Open<ErrorBox1Form>().Text);
+                Assert.False(form.IsDisposed);
+                Assert.DoesNotContain(BelsaTo.EnginePeer.ActivityLog(), l => l.StartsWith("change password"));
+                Open<ErrorBox1Form>().Dispose();
+
+                Get<TextBox>(form, "txtConfirmPassword").Text = "n3w-pass";
+                Click(Get<Button>(form, "buttonOK"));
+                Assert.True(form.IsDisposed);
+                Assert.DoesNotContain(form, OpenFormsList.Cast<Form>());
+                Assert.Equal("change password formtester@127.0.0.1", BelsaTo.EnginePeer.ActivityLog().Last());
+                // MainApp shows the server's answer (this session is not the engine's, so it refuses).
+                PumpUntil(caption => caption != null);
+            });
+        }
+
+        [Fact]
+        public void LicenseInfoForm_shows_the_licence_details_and_follows_their_update()
+        {
+            OnUi(() =>
+            {
+                LicenseInfoForm.GetLicenseInfoForm();
+                LicenseInfoForm form = LicenseInfoForm.LicenseForm;
+                Assert.Same(Open<LicenseInfoForm>(), form);
+                Assert.Contains(form, OpenFormsList.Cast<Form>());
+
+                // What MainApp does when the engine reports the licence (MSG_INFO_SETUPDATE).
+                Call(MainApp, "HandleLicenseInfoSetUpdate", "Trial", "2027-01-31", "3.00.03", "uid-7", "http://127.0.0.1/", false);
+                Assert.Equal(new[] { "Trial", "2027-01-31", "3.00.03", "uid-7", "http://127.0.0.1/" },
+                    new[] { "lblType", "lblDate", "lblVersion", "lblUniqueId", "lblUrl" }.Select(l => Get<Label>(form, l).Text));
+
+                Click(Get<Button>(form, "buttonOK"));
+                Assert.Null(LicenseInfoForm.LicenseForm);
+                Assert.DoesNotContain(form, OpenFormsList.Cast<Form>());
+            });
+        }
+
+        [Fact]
+        public void TaskbarNotifier_shows_a_buddys_messages_until_they_are_cleared()
+        {
+            OnUi(() =>
+            {
+                var ann = new Melvizo.Core.Buddy(new Melvizo.Core.Jid("ann@127.0.0.1/pc"), "Ann", "");
+                var bob = new Melvizo.Core.Buddy(new Melvizo.Core.Jid("bob@127.0.0.1/pc"), "Bob", "");
+                var map = Get<System.Collections.IDictionary>(typeof(TaskbarNotifier), "m_messageMap");
+
+                TaskbarNotifier.GetTaskbarNotifier(ann, "Ann: hi");
+                TaskbarNotifier.GetTaskbarNotifier(ann, "Ann: are you there?");
+                TaskbarNotifier toast = Open<TaskbarNotifier>();
+                Assert.True(toast.Visible);
+                Assert.Equal("Ann: hi" + Environment.NewLine + "Ann: are you there?", Get<Label>(toast, "lblMessages").Text);
+
+                TaskbarNotifier.GetTaskbarNotifier(bob, "Bob: lunch?");
+                Assert.Equal("Bob: lunch?", Get<Label>(toast, "lblMessages").Text);
+                // Opening Bob's chat clears only his messages; the toast showing him goes away.
+                TaskbarNotifier.ClearMessagesFromMap(bob);
+                Assert.False(toast.Visible);
+                Assert.Equal(new object[] { ann }, map.Keys.Cast<object>());
+
+                // A new login clears everything.
+                TaskbarNotifier.GetTaskbarNotifier(ann, "Ann: bye");
+                Assert.Equal(3, ((System.Collections.ICollection)map[ann]).Count);
+                TaskbarNotifier.ClearMessagesFromMap();
+                Assert.False(toast.Visible);
+                Assert.Empty(map);
+            });
+        }
+
+        [Fact]
+        public void Dialer_volume_slider_sets_the_clicked_volume_and_stops_at_its_end()
+        {
+            OnUi(() =>
+            {
+                Call(MainApp, "SetAudioVideoVolume", 20);
+                // Built as MainForm builds it; the constructor also hides the caret (user32 stand-in).
+                var dialer = new Melvizo.UserControls.DialerTab();
+                var slider = Get<MediaSlider.MediaSlider>(dialer, "myMediaSlider");
+                Assert.Equal(20, slider.Value);
+                MethodInfo mouseClick = typeof(Control).GetMethod("OnMouseClick", Any);
+
+                mouseClick.Invoke(slider, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 60, 5, 0) });
+                Assert.Equal(60, slider.Value);
+                Assert.Equal(60, (int)Call(MainApp, "GetAudioVideoVolume"));
+
+                // A click past the end of the track: the value stops at Maximum.
+                mouseClick.Invoke(slider, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 500, 5, 0) });
+                Assert.Equal(100, slider.Value);
+                Assert.Equal(100, (int)Call(MainApp, "GetAudioVideoVolume"));
+                dialer.Dispose();
+            });
+        }
+    }
+}
