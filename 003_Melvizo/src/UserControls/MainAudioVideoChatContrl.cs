@@ -83,7 +83,7 @@ namespace Melvizo.UserControls
                     ShowChatDialog();
                     break;
             }
-            // Opening the conversation reads the messages that arrived while it was closed.
+            // Opening the conversation clears the unread mark the buddy list draws for it.
             buddy.NewMessage = false;
         }
 
@@ -251,15 +251,11 @@ namespace Melvizo.UserControls
         }
 
         /// <summary>
-        /// Lists the predefined messages; picking one sends it. The list is read from the registry
-        /// the first time, and the last item opens the window that edits it.
+        /// Lists the predefined messages; picking one sends it. The last item opens the window
+        /// that edits them.
         /// </summary>
         private void btnQuickMessages_Click(object sender, EventArgs e)
         {
-            if (MainApp.m_mainApp.PDMs.Count == 0)
-            {
-                MainApp.m_mainApp.GetPDMFromRegistry();
-            }
             cmsQuickMessages.Items.Clear();
             foreach (string pdm in MainApp.m_mainApp.PDMs)
             {

@@ -282,5 +282,30 @@ namespace Melvizo.Tests
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(saved));
             });
         }
+
+        [Fact]
+        public void Inviting_a_buddy_from_a_one_to_one_chat_opens_a_room_with_both_in_the_same_window()
+        {
+            OnUi(() =>
+            {
+                Buddy bob = BuddyOf(Bob);
+                MainAudioVideoChatContrl chat = OpenChat(bob);
+                MainAudioVideoChatForm form = bob.m_audioVideoChatForm;
+
+                Click(Get<PicBox>(chat, "picInvite"));
+                ContextMenuStrip buddies = Get<ContextMenuStrip>(chat, "cmsInvite");
+                Assert.Equal(new[] { "Carol" }, buddies.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray());
+                buddies.Items[0].PerformClick();
+
+                // The room is joined with Bob first; Carol is invited once it exists.
+                Buddy room = null;
+                PumpUntil(() => (room = Get<Buddy>(chat, "m_chatBuddy")).IsChatRoom && Get<Label>(chat, "lblStatus").Text.Contains("Carol"));
+                string roomJid = room.GetBuddyId().BareJid().Str();
+                Assert.Contains("invite " + Carol + " to " + roomJid, EnginePeer.ActivityLog());
+                Assert.Contains("invite " + Bob + " to " + roomJid, EnginePeer.ActivityLog());
+                Assert.Same(form, room.m_audioVideoChatForm);
+                Assert.Null(bob.m_audioVideoChatForm);
+            });
+        }
     }
 }

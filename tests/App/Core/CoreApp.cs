@@ -26,6 +26,20 @@ namespace Melvizo.Tests
         internal MainFormInvisible Container;
         internal object MainApp;
 
+        readonly string m_user, m_password;
+        readonly string[] m_buddies;
+
+        /// <summary>
+        /// An application that signs user@talkserver.example (an account of the engine stand-in's data)
+        /// in as it starts and brings the given buddies of its roster into the buddy list (see SignIn).
+        /// </summary>
+        internal CoreApp(string user, string password, params string[] buddies) : this()
+        {
+            m_user = user;
+            m_password = password;
+            m_buddies = buddies;
+        }
+
         internal CoreApp()
         {
             var thread = new Thread(() => { foreach (var work in m_work.GetConsumingEnumerable()) work(); });
@@ -47,8 +61,9 @@ namespace Melvizo.Tests
                     if (Container == null || Container.IsDisposed)
                     {
                         Container = new MainFormInvisible();
-                        IntPtr handle = Container.Handle;
                         MainApp = MainAppField.GetValue(null);
+                        if (m_user != null) SignIn();
+                        IntPtr handle = Container.Handle;
                     }
                     MainAppField.SetValue(null, MainApp);
                     body();
@@ -63,6 +78,39 @@ namespace Melvizo.Tests
             });
             done.Wait();
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>
+        /// Signs in through LoginForm's calls before the window has a handle: the engine's MSG_LOGGEDIN
+        /// then finds no window to post to, so HandleLoggedIn, and the licence check it starts (whose
+        /// stand-in always refuses and ends the application), never runs. The tests begin behind that
+        /// check: what HandleLoggedIn does after it, and the jobs rest on, is done here.
+        /// </summary>
+        void SignIn()
+        {
+            string host = "talkserver.example";
+            Call(MainApp, "SetServer", host, 5222);
+            Call(MainApp, "SetHost", host);
+            Call(MainApp, "SetResource", "Melvizo");
+            Call(MainApp, "DoLogin", m_user, m_password, false);
+            var watch = Stopwatch.StartNew();
+            while (!BelsaTo.EnginePeer.ActivityLog().Any(l => l.StartsWith("callback 201 failed")) && watch.ElapsedMilliseconds < 10000)
+                Thread.Sleep(10);
+            IntPtr handle = Container.Handle;
+            Set(MainApp, "m_myJid", new Melvizo.Core.Jid(m_user + "@" + host + "/Melvizo"));
+            object[] args = { Get<Melvizo.Core.SettingsStruct>(MainApp, "Settings") };
+            Call(Get<object>(MainApp, "Registry"), "GetSettings", args);
+            Set(MainApp, "m_settings", args[0]);
+            Container.CreateAndShowMainform();
+            PumpUntil(() => Container.MainForm != null);
+            // The roster came with MSG_LOGGEDIN and was lost with it: asking for each buddy again
+            // brings its roster entry and presence.
+            var store = Get<Melvizo.Core.BuddyStore>(MainApp, "BuddyStore");
+            foreach (string buddy in m_buddies)
+            {
+                Call(MainApp, "AddNewBuddy", buddy, "");
+                PumpUntil(() => store.GetBuddy(new Melvizo.Core.Jid(buddy)) != null);
+            }
         }
 
         /// <summary>Lets the engine's callbacks (posted with BeginInvoke) run until done holds.</summary>
