@@ -113,7 +113,8 @@ namespace BelsaTo
 		{
 			Main(MSG_JABBERSTATECHANGE, "getting token", show: STATE_GETTING_TOKEN);
 			int session = m_session;
-			IntPtr u = U(user), p = U(password), token = IntPtr.Zero;
+			// Google signs in with the whole address (user@gmail.com), not the node alone.
+			IntPtr u = U(jid), p = U(password), token = IntPtr.Zero;
 			Monitor.Exit(m_sync);
 			try { token = m_google(0, u, p); }
 			catch (Exception ex) { Log("callback google failed: " + ex.Message); }

@@ -878,7 +878,7 @@ namespace Melvizo.Core
                         if (sipJid != null && jid.BareEquals(sipJid))
                         {
                             if (m_containerForm.MainForm == null || m_containerForm.MainForm.DialerTab == null) { break; }
-                            m_containerForm.MainForm.DialerTab.UpdateChannelQuality(JabberMessages.MSG_CHANNEL_QUALITY_AUDIO,
+                            m_containerForm.MainForm.DialerTab.UpdateChannelQuality(JabberMessages.MSG_CHANNEL_QUALITY_VIDEO,
                                cInfo);
                         }
                         else
@@ -902,7 +902,9 @@ namespace Melvizo.Core
                         {
                             SendSubScription(subscribedTo, true);
                             string nickName = retBuddy.BuddyName;
-                            if (nickName.Equals(retBuddy.GetBuddyId()))
+                            // A buddy without a nickname goes by the JID's node: that is sent as
+                            // no nickname, so it is not stored as one.
+                            if (nickName.Equals(retBuddy.GetBuddyId().node()))
                             {
                                 nickName = string.Empty;
                             }
@@ -1689,7 +1691,8 @@ namespace Melvizo.Core
                 m_containerForm.MainForm.GetStatus(ref show, ref m_statusString);
                 m_statusIndex = (ShowStatus)show;
             }
-            if (sessionType == AudioVideoSessionType.ENone || sessionType == AudioVideoSessionType.EAudioVideo)
+            // Any outgoing call, audio (EAudio) or video, is "On call", as for incoming calls.
+            if (sessionType == AudioVideoSessionType.EAudio || sessionType == AudioVideoSessionType.EAudioVideo)
             {
                 m_containerForm.MainForm.SetMyStatus(ShowStatus.SHOW_DND, m_resourceManager.GetString("IDS_ONCALL"));
             }
@@ -1965,7 +1968,7 @@ namespace Melvizo.Core
             Bitmap tit = null;
             if (videoH > 0 && videoW > 0 && (IntPtr)bsp != IntPtr.Zero)
             {
-                tit = new Bitmap(videoW, videoH, videoW * 2, System.Drawing.Imaging.PixelFormat.Format16bppRgb565, (IntPtr)bsp);
+                tit = BitmapFromRgb565(bsp, videoW, videoH);
             }
             if (tit == null)
             {
@@ -1976,6 +1979,7 @@ namespace Melvizo.Core
                 m_activeAudioVideoBuddy.m_audioVideoChatForm.AudioVideoControl.SetVideoImage(tit, JabberMessages.MSG_DRAW_VIDEO_RECIEVED);
 
             }
+            tit.Dispose();
         }
         public unsafe void GetVideoBufferSent(JabberMessages InMessage)
         {
@@ -1990,12 +1994,34 @@ namespace Melvizo.Core
             {
                 return;
             }
-            Bitmap tit = new Bitmap(videoW, videoH, videoW * 2, System.Drawing.Imaging.PixelFormat.Format16bppRgb565, new IntPtr(bsp));
+            Bitmap tit = BitmapFromRgb565(bsp, videoW, videoH);
             if (tit != null && InMessage == JabberMessages.MSG_DRAW_VIDEO_SENT && m_activeAudioVideoBuddy != null && m_activeAudioVideoBuddy.m_audioVideoChatForm != null && !m_activeAudioVideoBuddy.m_audioVideoChatForm.IsDisposed)
             {
                 m_activeAudioVideoBuddy.m_audioVideoChatForm.AudioVideoControl.SetVideoImage(tit, JabberMessages.MSG_DRAW_VIDEO_SENT);
 
             }
+            tit.Dispose();
+        }
+        /// <summary>
+        /// The engine's RGB565 frame as a 32bpp copy: Mono's libgdiplus can't draw a
+        /// Format16bppRgb565 bitmap (OutOfMemoryException), so every frame would be dropped.
+        /// </summary>
+        private static unsafe Bitmap BitmapFromRgb565(byte* frame, int width, int height)
+        {
+            Bitmap bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
+            System.Drawing.Imaging.BitmapData data = bitmap.LockBits(new Rectangle(0, 0, width, height), System.Drawing.Imaging.ImageLockMode.WriteOnly, bitmap.PixelFormat);
+            for (int y = 0; y < height; y++)
+            {
+                ushort* src = (ushort*)(frame + y * width * 2);
+                uint* dst = (uint*)((byte*)data.Scan0 + y * data.Stride);
+                for (int x = 0; x < width; x++)
+                {
+                    uint r = (uint)src[x] >> 11, g = ((uint)src[x] >> 5) & 0x3F, b = (uint)src[x] & 0x1F;
+                    dst[x] = 0xFF000000 | ((r << 3 | r >> 2) << 16) | ((g << 2 | g >> 4) << 8) | (b << 3 | b >> 2);
+                }
+            }
+            bitmap.UnlockBits(data);
+            return bitmap;
         }
         public Image ImageFromBuffer(Byte[] bytes)
         {
@@ -2421,7 +2447,9 @@ namespace Melvizo.Core
                 {
                     if (m_containerForm.MainForm != null)
                     {
-                        if (sipJid != null && sipJid.BareEquals(jidString))
+                        // A missed SIP call only resets the dialer; any other SIP call is summed up and
+                        // logged under the number dialled or calling.
+                        if (missedCall)
                         {
                             if (retBuddy.CallStartTime != DateTime.MinValue)
                             {
@@ -2462,8 +2490,8 @@ namespace Melvizo.Core
                                 m_containerForm.MainForm.DialerTab.ClearDetailsTimerStart();
                             }
 
-                            m_mainAppWrapper.AddCallToDb(m_myJid.node(), retBuddy.GetBuddyId().node(), (int)sessionType, retBuddy.CallDirection,
-                                Convert.ToString(retBuddy.CallStartTime), strdur, false, !missedCall);
+                            m_mainAppWrapper.AddCallToDb(m_myJid.node(), retBuddy.SipPhoneNo, (int)sessionType, retBuddy.CallDirection,
+                                Convert.ToString(retBuddy.CallStartTime), strdur, true, !missedCall);
                         }
                     }
                 }

@@ -406,6 +406,11 @@ namespace Melvizo.Core
             Registry.SetValue(key.Name, "senderTimeStamp", Convert.ToInt32(strt.senderTimeStamp));
             Registry.SetValue(key.Name, "compactBuddyList", Convert.ToInt32(strt.compactBuddyList));
             Registry.SetValue(key.Name, "disableIncomingCall",Convert.ToInt32(strt.disableIncomingCall));
+            // Saved too, so that the next login hands the engine the quality and audio devices last
+            // handed to it here.
+            Registry.SetValue(key.Name, "videoquality", (int)strt.videoquality);
+            Registry.SetValue(key.Name, "inputaudiodevice", strt.inputaudiodevice);
+            Registry.SetValue(key.Name, "outputaudiodevice", strt.outputaudiodevice);
             key.Close();
         }
 
@@ -434,6 +439,9 @@ namespace Melvizo.Core
                 strt.timestamp = Convert.ToBoolean((int)Registry.GetValue(key.Name, "timeStamprec", 0));
                 strt.senderTimeStamp = Convert.ToBoolean((int)Registry.GetValue(key.Name, "senderTimeStamp", 0));
                 strt.compactBuddyList = Convert.ToBoolean((int)Registry.GetValue(key.Name, "compactBuddyList", 0));
+                strt.videoquality = (quality_t)(int)Registry.GetValue(key.Name, "videoquality", 0);
+                strt.inputaudiodevice = (string)Registry.GetValue(key.Name, "inputaudiodevice", null);
+                strt.outputaudiodevice = (string)Registry.GetValue(key.Name, "outputaudiodevice", null);
                 key.Close();
             }
             else

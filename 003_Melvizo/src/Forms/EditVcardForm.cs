@@ -99,8 +99,9 @@ namespace Melvizo.Forms
 
                 fileName = fileName.TrimEnd(fileExtn.ToCharArray());
 
-                // Target file is named after the user's JID inside the avatar cache folder.
-                string newpath = GetUniqueFileName(MainApp.m_mainApp.GetAvatarCacheFolder(), MainApp.m_mainApp.MyJid.Str());
+                // Target file is named after the user's bare JID inside the avatar cache folder
+                // (the full JID's "/resource" would name a folder that does not exist).
+                string newpath = GetUniqueFileName(MainApp.m_mainApp.GetAvatarCacheFolder(), MainApp.m_mainApp.MyJid.BareJid().Str());
 
                 if (!fi.Exists)
                 {

@@ -68,7 +68,10 @@ namespace Melvizo.UserControls
             
             bool facebookBuddy = dataBuddy.FacebookBuddy;
 
-            item.BackColor = Color.Transparent;
+            // Set only when it differs: under Mono every set repaints the item, so a set made while
+            // painting it repainted the list without end and starved every other window's paint.
+            if (item.BackColor != Color.Transparent)
+                item.BackColor = Color.Transparent;
             int avatarItemX = e.Bounds.X + 16;
             int avatarItemY = e.Bounds.Y + 10;
 

@@ -384,9 +384,10 @@ namespace Melvizo.UserControls
                 string extension = fileData.Extension;
                 strName = strName.TrimEnd(extension.ToCharArray());
 
-                // The cache file is named after the user's own Jid; see GetUniqueFileName for
+                // The cache file is named after the user's own bare Jid (the full Jid's
+                // "/resource" would name a folder that does not exist); see GetUniqueFileName for
                 // clashes.
-                string strFullName = GetUniqueFileName(MainApp.m_mainApp.GetAvatarCacheFolder(), MainApp.m_mainApp.MyJid.Str());
+                string strFullName = GetUniqueFileName(MainApp.m_mainApp.GetAvatarCacheFolder(), MainApp.m_mainApp.MyJid.BareJid().Str());
 
                 if (!fileData.Exists)
                 {

@@ -30,6 +30,15 @@ namespace Melvizo.Tests
         readonly string[] m_buddies;
 
         /// <summary>
+        /// The engine stand-in's data file the application starts with (MELVIZO_ENGINE_DATA);
+        /// null for its default data. Set it before the first Run.
+        /// </summary>
+        internal string EngineDataFile;
+
+        /// <summary>Runs on the UI thread each time the application has started, before the body.</summary>
+        internal System.Action Started;
+
+        /// <summary>
         /// An application that signs user@talkserver.example (an account of the engine stand-in's data)
         /// in as it starts and brings the given buddies of its roster into the buddy list (see SignIn).
         /// </summary>
@@ -60,10 +69,14 @@ namespace Melvizo.Tests
                 {
                     if (Container == null || Container.IsDisposed)
                     {
-                        Container = new MainFormInvisible();
+                        string data = Environment.GetEnvironmentVariable("MELVIZO_ENGINE_DATA");
+                        if (EngineDataFile != null) Environment.SetEnvironmentVariable("MELVIZO_ENGINE_DATA", EngineDataFile);
+                        try { Container = new MainFormInvisible(); }
+                        finally { Environment.SetEnvironmentVariable("MELVIZO_ENGINE_DATA", data); }
                         MainApp = MainAppField.GetValue(null);
                         if (m_user != null) SignIn();
                         IntPtr handle = Container.Handle;
+                        if (Started != null) Started();
                     }
                     MainAppField.SetValue(null, MainApp);
                     body();
@@ -96,6 +109,7 @@ namespace Melvizo.Tests
             var watch = Stopwatch.StartNew();
             while (!BelsaTo.EnginePeer.ActivityLog().Any(l => l.StartsWith("callback 201 failed")) && watch.ElapsedMilliseconds < 10000)
                 Thread.Sleep(10);
+            Assert.Contains(BelsaTo.EnginePeer.ActivityLog(), l => l.StartsWith("callback 201 failed"));
             IntPtr handle = Container.Handle;
             Set(MainApp, "m_myJid", new Melvizo.Core.Jid(m_user + "@" + host + "/Melvizo"));
             object[] args = { Get<Melvizo.Core.SettingsStruct>(MainApp, "Settings") };
@@ -132,14 +146,16 @@ namespace Melvizo.Tests
                 .Invoke(target is System.Type ? null : target, args);
         }
 
+        /// <summary>A field's or property's value; a Type as target reads a static one.</summary>
         internal static T Get<T>(object target, string member)
         {
-            for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+            object instance = target is System.Type ? null : target;
+            for (System.Type t = target as System.Type ?? target.GetType(); t != null; t = t.BaseType)
             {
                 FieldInfo f = t.GetField(member, Any);
-                if (f != null) return (T)f.GetValue(target);
+                if (f != null) return (T)f.GetValue(instance);
                 PropertyInfo p = t.GetProperty(member, Any);
-                if (p != null) return (T)p.GetValue(target);
+                if (p != null) return (T)p.GetValue(instance);
             }
             throw new MissingMemberException(target.GetType().Name, member);
         }
@@ -148,5 +164,11 @@ namespace Melvizo.Tests
         {
             target.GetType().GetField(field, Any).SetValue(target, value);
         }
+
+        /// <summary>A click as the user makes it: raises Click, whatever the designer wired to it.</summary>
+        internal static void Click(object control) { typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty }); }
+
+        /// <summary>The open form of type T, or null.</summary>
+        internal static T Open<T>() where T : Form { return Application.OpenForms.OfType<T>().SingleOrDefault(); }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -7,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -15,23 +13,19 @@ using Facebook;
 using Melvizo.Forms;
 using Stubs.Facebook;
 using Xunit;
+using static Melvizo.Tests.CoreApp;
 
 namespace Melvizo.Tests
 {
     /// <summary>
     /// The Facebook jobs (J1-J6) against the Graph server stand-in. The browser login itself has
     /// no engine under Mono: the tests start behind it, from the session key the login page hands
-    /// out. All WinForms work runs on one STA thread that owns this class's MainFormInvisible.
+    /// out. The application is started as the program starts it (see CoreApp), its user known.
     /// </summary>
     public class FacebookJobsTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        static readonly Assembly App = typeof(MainFormInvisible).Assembly;
-        static readonly FieldInfo MainAppField = App.GetType("Melvizo.Core.MainApp").GetField("m_mainApp", Any);
-        static readonly BlockingCollection<System.Action> s_work = new BlockingCollection<System.Action>();
         static readonly FacebookGraphServer s_server = new FacebookGraphServer();
-        static MainFormInvisible s_container;
-        static object s_mainApp;
+        static readonly CoreApp s_app = new CoreApp { Started = () => Set(s_app.MainApp, "m_myJid", new Melvizo.Core.Jid("fbtester@127.0.0.1")) };
 
         static FacebookJobsTests()
         {
@@ -42,10 +36,6 @@ namespace Melvizo.Tests
             s_server.AddUser("400", "Dan Fox", Picture(Color.Black));
             s_server.AddFriends("100", "300");
             s_server.AddFriends("100", "200");
-            var thread = new Thread(() => { foreach (var work in s_work.GetConsumingEnumerable()) work(); });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
         }
 
         static byte[] Picture(Color color)
@@ -59,60 +49,8 @@ namespace Melvizo.Tests
             }
         }
 
-        /// <summary>Runs body on the UI thread with the application started and a user signed in.</summary>
-        static void OnUi(System.Action body)
-        {
-            Exception error = null;
-            var done = new ManualResetEventSlim();
-            s_work.Add(() =>
-            {
-                object previous = MainAppField.GetValue(null);
-                Form[] before = Application.OpenForms.Cast<Form>().ToArray();
-                try
-                {
-                    if (s_container == null)
-                    {
-                        s_container = new MainFormInvisible();
-                        s_mainApp = MainAppField.GetValue(null);
-                        Set(s_mainApp, "m_myJid", Activator.CreateInstance(App.GetType("Melvizo.Core.Jid"), "fbtester@127.0.0.1"));
-                        IntPtr handle = s_container.Handle; // as once shown by Application.Run
-                    }
-                    MainAppField.SetValue(null, s_mainApp);
-                    body();
-                }
-                catch (Exception e) { error = e; }
-                finally
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Except(before).Where(f => f != s_container).ToArray()) f.Dispose();
-                    if (previous != null) MainAppField.SetValue(null, previous);
-                    done.Set();
-                }
-            });
-            done.Wait();
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        static object Call(object target, string method, params object[] args)
-        {
-            Type type = target as Type ?? target.GetType();
-            return type.GetMethods(Any).Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target is Type ? null : target, args);
-        }
-        static T Get<T>(object target, string member)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(member, Any);
-                if (f != null) return (T)f.GetValue(target);
-                PropertyInfo p = t.GetProperty(member, Any);
-                if (p != null) return (T)p.GetValue(target);
-            }
-            throw new MissingMemberException(target.GetType().Name, member);
-        }
-        static void Set(object target, string field, object value) { target.GetType().GetField(field, Any).SetValue(target, value); }
-        static void Click(object control) { typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty }); }
-        static T Open<T>() where T : Form { return Application.OpenForms.OfType<T>().SingleOrDefault(); }
-        static object Api { get { return Call(s_mainApp, "GetFacebookApi"); } }
-        static bool LoggedIn { get { return (bool)Call(s_mainApp, "IsLoggedInOnFacebook"); } }
+        static object Api { get { return Call(s_app.MainApp, "GetFacebookApi"); } }
+        static bool LoggedIn { get { return (bool)Call(s_app.MainApp, "IsLoggedInOnFacebook"); } }
 
         /// <summary>
         /// Runs action while a timer hands each modal dialog it opens to answer once. answer runs
@@ -137,7 +75,7 @@ namespace Melvizo.Tests
         static void WaitForFacebookThread()
         {
             Application.DoEvents();
-            Thread thread = Get<Thread>(s_mainApp, "m_facebookThread");
+            Thread thread = Get<Thread>(s_app.MainApp, "m_facebookThread");
             Assert.NotNull(thread);
             Assert.True(thread.Join(20000));
         }
@@ -150,18 +88,18 @@ namespace Melvizo.Tests
         {
             string reply = new WebClient().DownloadString(FacebookAPI.GraphAddress + "/oauth/exchange_sessions?client_id=&client_secret=&sessions=" + s_server.Login(userId));
             Api.GetType().GetProperty("AccessToken").SetValue(Api, Regex.Match(reply, "\"access_token\":\"([^\"]+)\"").Groups[1].Value);
-            Call(s_mainApp, "SignInForFacebookChat");
-            Call(s_mainApp, "SetLoggedInOnFacebook", true);
+            Call(s_app.MainApp, "SignInForFacebookChat");
+            Call(s_app.MainApp, "SetLoggedInOnFacebook", true);
             WaitForFacebookThread();
         }
 
         [Fact]
         public void J1_J2_login_page_session_gives_token_friends_and_facebook_picture_as_avatar()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
-                Call(s_mainApp, "SetLoggedInOnFacebook", false);
-                string avatar = (string)Call(s_mainApp, "GetAvatarCacheFolder") + "fbtester@127.0.0.1.jpg";
+                Call(s_app.MainApp, "SetLoggedInOnFacebook", false);
+                string avatar = (string)Call(s_app.MainApp, "GetAvatarCacheFolder") + "fbtester@127.0.0.1.jpg";
                 File.Delete(avatar);
                 FacebookPage.GetFacebookPage();
                 FacebookPage page = Open<FacebookPage>();
@@ -184,7 +122,7 @@ namespace Melvizo.Tests
 
                 // The chat sign-in loads the friend list, sorted by name, with pictures.
                 WaitForFacebookThread();
-                Array friends = (Array)Call(s_mainApp, "GetFacebookFriendInfo");
+                Array friends = (Array)Call(s_app.MainApp, "GetFacebookFriendInfo");
                 Assert.Equal(new[] { "Bob Ray", "Cy Doe" }, friends.Cast<object>().Select(f => Get<string>(f, "name")));
                 Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)Get<Image>(friends.GetValue(0), "image")).GetPixel(1, 1).ToArgb());
                 page.Dispose();
@@ -194,7 +132,7 @@ namespace Melvizo.Tests
         [Fact]
         public void J3_invite_posts_the_confirmed_message_on_each_checked_friends_wall()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 SignIn("100");
                 InviteFriendsToFacebook.InviteYourFriendsToFacebook();
@@ -218,7 +156,7 @@ namespace Melvizo.Tests
         [Fact]
         public void J3_invite_with_an_empty_message_is_refused_and_nothing_is_posted()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 SignIn("100");
                 InviteFriendsToFacebook.InviteYourFriendsToFacebook();
@@ -242,7 +180,7 @@ namespace Melvizo.Tests
                     dialog.Close();
                 });
 
-                Assert.Equal(Get<System.Resources.ResourceManager>(s_mainApp, "ResourceManager").GetString("IDS_TEXT_BLANK"), shown);
+                Assert.Equal(Get<System.Resources.ResourceManager>(s_app.MainApp, "ResourceManager").GetString("IDS_TEXT_BLANK"), shown);
                 Assert.Equal(before, s_server.WallMessages("200").Length);
                 Assert.False(form.IsDisposed);
             });
@@ -251,7 +189,7 @@ namespace Melvizo.Tests
         [Fact]
         public void J4_post_on_wall_puts_the_text_on_the_users_own_wall()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 SignIn("100");
                 PostOnFacebookWallForm.GetFacebookForm();
@@ -267,12 +205,12 @@ namespace Melvizo.Tests
         [Fact]
         public void J5_facebook_button_opens_the_menu_whose_like_us_opens_the_like_page()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 SignIn("100");
-                s_container.Show();
-                s_container.CreateAndShowMainform();
-                var mainForm = s_container.MainForm;
+                s_app.Container.Show();
+                s_app.Container.CreateAndShowMainform();
+                var mainForm = s_app.Container.MainForm;
                 MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
                 typeof(Control).GetMethod("OnMouseClick", Any).Invoke(Get<object>(mainForm, "picFacebook"), new object[] { click });
                 Assert.True(Get<ContextMenuStrip>(mainForm, "facebookMenu").Visible);
@@ -290,11 +228,11 @@ namespace Melvizo.Tests
         [Fact]
         public void J6_logout_ends_the_session_so_the_token_is_refused()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 SignIn("100");
-                s_container.CreateAndShowMainform();
-                Get<ToolStripMenuItem>(s_container.MainForm, "LogoutFromFacebook").PerformClick();
+                s_app.Container.CreateAndShowMainform();
+                Get<ToolStripMenuItem>(s_app.Container.MainForm, "LogoutFromFacebook").PerformClick();
 
                 Assert.False(LoggedIn);
                 var ex = Assert.Throws<FacebookAPIException>(() => Get<FacebookAPI>(Api, "facebookAPI").Get("/me"));
@@ -305,10 +243,10 @@ namespace Melvizo.Tests
         [Fact]
         public void Expiry_timer_logs_out_and_drops_the_friend_list()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 SignIn("100");
-                Call(s_mainApp, "SetFacebookExpiryTime", "1");
+                Call(s_app.MainApp, "SetFacebookExpiryTime", "1");
                 DateTime end = DateTime.Now.AddSeconds(10);
                 while (LoggedIn && DateTime.Now < end)
                 {
@@ -316,7 +254,7 @@ namespace Melvizo.Tests
                     Thread.Sleep(50);
                 }
                 Assert.False(LoggedIn);
-                Assert.Null(Call(s_mainApp, "GetFacebookFriendInfo"));
+                Assert.Null(Call(s_app.MainApp, "GetFacebookFriendInfo"));
                 Assert.Throws<FacebookAPIException>(() => Get<FacebookAPI>(Api, "facebookAPI").Get("/me"));
             });
         }
@@ -324,7 +262,7 @@ namespace Melvizo.Tests
         [Fact]
         public void Wrong_token_is_refused_with_FacebookAPIException()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 SignIn("100");
                 Api.GetType().GetProperty("AccessToken").SetValue(Api, "not-a-token");

@@ -1,86 +1,24 @@
 using System;
-using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
-using System.Threading;
 using System.Windows.Forms;
 using Melvizo.Forms;
 using Xunit;
+using static Melvizo.Tests.CoreApp;
 
 namespace Melvizo.Tests
 {
     /// <summary>
     /// AddContactForm, AskToSaveForm, PreferrencesForm, InComingCall and InComingFile, each opened
-    /// the way the application opens it. All WinForms work runs on one STA thread that owns the
-    /// application's MainFormInvisible (and so MainApp), as in the running program.
+    /// the way the application opens it, in an application started as the program starts it (see
+    /// CoreApp), its user known.
     /// </summary>
     public class ContactAndIncomingFormsTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        static readonly Assembly App = typeof(MainFormInvisible).Assembly;
-        static readonly Type MainAppType = App.GetType("Melvizo.Core.MainApp");
-        static readonly BlockingCollection<System.Action> s_work = new BlockingCollection<System.Action>();
-        static MainFormInvisible s_container;
+        // The contact calls are keyed by the signed-in user's node.
+        static readonly CoreApp s_app = new CoreApp { Started = () => Set(MainApp, "m_myJid", new Melvizo.Core.Jid("formtester@127.0.0.1")) };
 
-        static ContactAndIncomingFormsTests()
-        {
-            var thread = new Thread(() => { foreach (var work in s_work.GetConsumingEnumerable()) work(); });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
-        }
-
-        /// <summary>Runs body on the UI thread, with the application started and a user signed in.</summary>
-        static void OnUi(System.Action body)
-        {
-            Exception error = null;
-            var done = new ManualResetEventSlim();
-            s_work.Add(() =>
-            {
-                try
-                {
-                    if (s_container == null)
-                    {
-                        s_container = new MainFormInvisible();
-                        // The contact calls are keyed by the signed-in user's node.
-                        Set(MainApp, "m_myJid", NewJid("formtester@127.0.0.1"));
-                    }
-                    body();
-                }
-                catch (Exception e) { error = e; }
-                finally
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != s_container).ToArray()) f.Dispose();
-                    done.Set();
-                }
-            });
-            done.Wait();
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        static object MainApp { get { return MainAppType.GetField("m_mainApp", Any).GetValue(null); } }
-        static object NewJid(string s) { return Activator.CreateInstance(App.GetType("Melvizo.Core.Jid"), s); }
-        static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethods(Any).Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
-        }
-        static T Get<T>(object target, string member)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(member, Any);
-                if (f != null) return (T)f.GetValue(target);
-                PropertyInfo p = t.GetProperty(member, Any);
-                if (p != null) return (T)p.GetValue(target);
-            }
-            throw new MissingMemberException(target.GetType().Name, member);
-        }
-        static void Set(object target, string field, object value) { target.GetType().GetField(field, Any).SetValue(target, value); }
-        /// <summary>A click as the user makes it: raises Click, whatever the designer wired to it.</summary>
-        static void Click(object control) { typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty }); }
-        static T Open<T>() where T : Form { return Application.OpenForms.OfType<T>().SingleOrDefault(); }
+        static object MainApp { get { return s_app.MainApp; } }
         static System.Collections.IList OpenFormsList { get { return Get<System.Collections.IList>(MainApp, "OpenFormsList"); } }
 
         static string[] Contacts()
@@ -95,7 +33,7 @@ namespace Melvizo.Tests
         [Fact]
         public void AddContactForm_adds_then_edits_a_contact_and_refreshes_the_open_address_book()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 Call(MainApp, "DeleteContact", "ALL");
                 AddressBookForm.GetAdressBookForm();
@@ -138,7 +76,7 @@ namespace Melvizo.Tests
         [Fact]
         public void AskToSaveForm_reused_for_a_second_number_saves_that_number()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 AskToSaveForm.GetAskToSaveForm("5550001");
                 AskToSaveForm.GetAskToSaveForm("5550002");
@@ -162,7 +100,7 @@ namespace Melvizo.Tests
             Directory.CreateDirectory(dir);
             try
             {
-                OnUi(() =>
+                s_app.Run(() =>
                 {
                     PreferrencesForm.GetPrefferenceForm();
                     PreferrencesForm prefs = Open<PreferrencesForm>();
@@ -202,7 +140,7 @@ namespace Melvizo.Tests
         [Fact]
         public void ShowPDMForm_lists_the_saved_quick_messages_including_one_just_added()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 var pdms = Get<System.Collections.Generic.List<string>>(MainApp, "PDMs");
                 Call(MainApp, "GetPDMFromRegistry");
@@ -231,11 +169,11 @@ namespace Melvizo.Tests
         [Fact]
         public void InComingCall_accept_and_deny_each_clear_the_call_map_and_close()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 foreach (string picture in new[] { "picAccept", "picDeny" })
                 {
-                    object jid = NewJid("caller@127.0.0.1/res");
+                    object jid = new Melvizo.Core.Jid("caller@127.0.0.1/res");
                     Call(MainApp, "ShowIncomingCallDialogue", "caller is calling", "Accept?", jid);
                     InComingCall dialog = Open<InComingCall>();
                     Assert.Same(dialog, Call(MainApp, "GetFormFromAudioVideoMap", jid));
@@ -251,7 +189,7 @@ namespace Melvizo.Tests
         [Fact]
         public void InComingFile_deny_clears_the_file_map_and_a_remote_cancel_closes_the_dialog()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 var map = Get<System.Collections.IDictionary>(MainApp, "m_incomingFileMap");
 

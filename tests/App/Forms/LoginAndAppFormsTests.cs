@@ -1,95 +1,28 @@
 using System;
-using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Melvizo.Forms;
 using Melvizo.Tabs;
 using Xunit;
+using static Melvizo.Tests.CoreApp;
 
 namespace Melvizo.Tests
 {
     /// <summary>
     /// LoginForm, ChangepasswordForm, LicenseInfoForm, TaskbarNotifier and the dialer's MediaSlider,
-    /// each reached the way the application reaches it. All WinForms work runs on one STA thread
-    /// that owns this class's MainFormInvisible (and so its MainApp and engine), as in the program.
+    /// each reached the way the application reaches it, in an application started as the program
+    /// starts it (see CoreApp), its window shown.
     /// </summary>
     public class LoginAndAppFormsTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        static readonly Assembly App = typeof(MainFormInvisible).Assembly;
-        static readonly FieldInfo MainAppField = App.GetType("Melvizo.Core.MainApp").GetField("m_mainApp", Any);
-        static readonly BlockingCollection<System.Action> s_work = new BlockingCollection<System.Action>();
-        static MainFormInvisible s_container;
-        static object s_mainApp;
+        // Shown as Application.Run shows it.
+        static readonly CoreApp s_app = new CoreApp { Started = () => s_app.Container.Show() };
 
-        static LoginAndAppFormsTests()
-        {
-            var thread = new Thread(() => { foreach (var work in s_work.GetConsumingEnumerable()) work(); });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
-        }
-
-        /// <summary>
-        /// Runs body on the UI thread with this class's application as MainApp.m_mainApp (the one
-        /// before is put back afterwards, so other test classes keep theirs).
-        /// </summary>
-        static void OnUi(System.Action body)
-        {
-            Exception error = null;
-            var done = new ManualResetEventSlim();
-            s_work.Add(() =>
-            {
-                object before = MainAppField.GetValue(null);
-                try
-                {
-                    if (s_container == null)
-                    {
-                        // Shown as Application.Run shows it; the engine's callbacks need its handle.
-                        s_container = new MainFormInvisible();
-                        s_container.Show();
-                        s_mainApp = MainAppField.GetValue(null);
-                    }
-                    MainAppField.SetValue(null, s_mainApp);
-                    body();
-                }
-                catch (Exception e) { error = e; }
-                finally
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != s_container).ToArray()) f.Dispose();
-                    if (before != null) MainAppField.SetValue(null, before);
-                    done.Set();
-                }
-            });
-            done.Wait();
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        static object MainApp { get { return s_mainApp; } }
-        static object NewJid(string s) { return Activator.CreateInstance(App.GetType("Melvizo.Core.Jid"), s); }
-        static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethods(Any).Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
-        }
-        static T Get<T>(object target, string member)
-        {
-            for (Type t = target as Type ?? target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(member, Any);
-                if (f != null) return (T)f.GetValue(target is Type ? null : target);
-                PropertyInfo p = t.GetProperty(member, Any);
-                if (p != null) return (T)p.GetValue(target is Type ? null : target);
-            }
-            throw new MissingMemberException(target.GetType().Name, member);
-        }
+        static object MainApp { get { return s_app.MainApp; } }
         static string GetString(string id) { return Get<System.Resources.ResourceManager>(MainApp, "ResourceManager").GetString(id); }
-        /// <summary>A click as the user makes it: raises Click, whatever the designer wired to it.</summary>
-        static void Click(object control) { typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty }); }
-        static T Open<T>() where T : Form { return Application.OpenForms.OfType<T>().SingleOrDefault(); }
         static System.Collections.IList OpenFormsList { get { return Get<System.Collections.IList>(MainApp, "OpenFormsList"); } }
 
         /// <summary>
@@ -122,9 +55,9 @@ namespace Melvizo.Tests
         [Fact]
         public void LoginForm_refuses_an_empty_password_then_saves_the_account_and_signs_in()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
-                LoginForm login = s_container.LoginForm;
+                LoginForm login = s_app.Container.LoginForm;
                 TextBox user = Get<TextBox>(login, "txtUserName");
                 TextBox password = Get<TextBox>(login, "txtPassword");
                 Label state = Get<Label>(login, "lblState");
@@ -162,10 +95,10 @@ namespace Melvizo.Tests
         [Fact]
         public void ChangepasswordForm_refuses_a_mismatch_then_sends_the_new_password()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 // Change Password is offered only to a signed-in user.
-                MainApp.GetType().GetField("m_myJid", Any).SetValue(MainApp, NewJid("formtester@127.0.0.1"));
+                MainApp.GetType().GetField("m_myJid", Any).SetValue(MainApp, new Melvizo.Core.Jid("formtester@127.0.0.1"));
                 ChangepasswordForm.GetChangePasswordForm();
                 ChangepasswordForm form = Open<ChangepasswordForm>();
                 Assert.Contains(form, OpenFormsList.Cast<Form>());
@@ -191,7 +124,7 @@ namespace Melvizo.Tests
         [Fact]
         public void LicenseInfoForm_shows_the_licence_details_and_follows_their_update()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 LicenseInfoForm.GetLicenseInfoForm();
                 LicenseInfoForm form = LicenseInfoForm.LicenseForm;
@@ -212,7 +145,7 @@ namespace Melvizo.Tests
         [Fact]
         public void TaskbarNotifier_shows_a_buddys_messages_until_they_are_cleared()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 var ann = new Melvizo.Core.Buddy(new Melvizo.Core.Jid("ann@127.0.0.1/pc"), "Ann", "");
                 var bob = new Melvizo.Core.Buddy(new Melvizo.Core.Jid("bob@127.0.0.1/pc"), "Bob", "");
@@ -243,7 +176,7 @@ namespace Melvizo.Tests
         [Fact]
         public void Dialer_volume_slider_sets_the_clicked_volume_and_stops_at_its_end()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
                 Call(MainApp, "SetAudioVideoVolume", 20);
                 // Built as MainForm builds it; the constructor also hides the caret (user32 stand-in).

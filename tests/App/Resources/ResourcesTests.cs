@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
@@ -7,76 +6,27 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
-using System.Runtime.ExceptionServices;
-using System.Threading;
 using System.Windows.Forms;
-using Melvizo.Forms;
 using Xunit;
+using static Melvizo.Tests.CoreApp;
 
 namespace Melvizo.Tests
 {
     /// <summary>
     /// The application's resources as the program reads them: MainApp's constructor (strings,
     /// sounds, the chat page copied out) and every form or control whose designer code reads its
-    /// .resx. All WinForms work runs on one STA thread that owns this class's MainFormInvisible.
+    /// .resx, in an application started as the program starts it (see CoreApp).
     /// </summary>
     public class ResourcesTests
     {
-        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        static readonly Assembly App = typeof(MainFormInvisible).Assembly;
-        static readonly FieldInfo MainAppField = App.GetType("Melvizo.Core.MainApp").GetField("m_mainApp", Any);
-        static readonly BlockingCollection<System.Action> s_work = new BlockingCollection<System.Action>();
-        static MainFormInvisible s_container;
-        static object s_mainApp;
-
-        static ResourcesTests()
-        {
-            var thread = new Thread(() => { foreach (var work in s_work.GetConsumingEnumerable()) work(); });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
-        }
-
-        static void OnUi(System.Action body)
-        {
-            Exception error = null;
-            var done = new ManualResetEventSlim();
-            s_work.Add(() =>
-            {
-                object before = MainAppField.GetValue(null);
-                try
-                {
-                    if (s_container == null)
-                    {
-                        s_container = new MainFormInvisible();
-                        s_mainApp = MainAppField.GetValue(null);
-                    }
-                    MainAppField.SetValue(null, s_mainApp);
-                    body();
-                }
-                catch (Exception e) { error = e; }
-                finally
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != s_container).ToArray()) f.Dispose();
-                    if (before != null) MainAppField.SetValue(null, before);
-                    done.Set();
-                }
-            });
-            done.Wait();
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        static object Prop(object target, string name)
-        {
-            return target.GetType().GetProperty(name, Any).GetValue(target, null);
-        }
+        static readonly CoreApp s_app = new CoreApp();
 
         [Fact]
         public void MainApp_reads_its_strings_and_sounds_and_copies_the_chat_page_out()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
-                var strings = (ResourceManager)Prop(s_mainApp, "ResourceManager");
+                var strings = Get<ResourceManager>(s_app.MainApp, "ResourceManager");
                 Assert.Equal("On CalreFen", strings.GetString("IDS_ONCALREFEN"));
                 Assert.Equal("Monday", strings.GetString(DayOfWeek.Monday.ToString()));
                 // Format strings take the arguments their callers pass.
@@ -84,7 +34,7 @@ namespace Melvizo.Tests
                 Assert.Equal("Last message sent at 9:05 AM on Monday", string.Format(strings.GetString("IDS_LAST_MESSAGE_SENT_AT"), "9:05", "AM", "Monday"));
                 Assert.IsType<Bitmap>(strings.GetObject("PIC_CLOSE_MOUSE_CLICK"));
 
-                string dir = (string)Prop(s_mainApp, "TemporaryDirectory");
+                string dir = Get<string>(s_app.MainApp, "TemporaryDirectory");
                 string[] copied = { "Main.html", "chat.js", "style.css", "facebookLikeButton.html", "smiley.png", "winking_smiley.png", "crying_face.png" };
                 foreach (string name in copied)
                 {
@@ -102,14 +52,14 @@ namespace Melvizo.Tests
         [Fact]
         public void Every_form_and_control_that_reads_a_resx_is_built_with_its_layout()
         {
-            OnUi(() =>
+            s_app.Run(() =>
             {
-                Type buddyType = App.GetType("Melvizo.Core.Buddy");
-                object jid = Activator.CreateInstance(App.GetType("Melvizo.Core.Jid"), "friend@talk.example/home");
+                Type buddyType = Exe.GetType("Melvizo.Core.Buddy");
+                object jid = Activator.CreateInstance(Exe.GetType("Melvizo.Core.Jid"), "friend@talk.example/home");
                 object buddy = Activator.CreateInstance(buddyType, jid, "Friend", "Friends");
-                object chat = Enum.Parse(App.GetType("Melvizo.Core.AudioVideoSessionType"), "EChat");
+                object chat = Enum.Parse(Exe.GetType("Melvizo.Core.AudioVideoSessionType"), "EChat");
                 // MainForm is made after sign-in, when MainApp knows the user's Jid.
-                s_mainApp.GetType().GetField("m_myJid", Any).SetValue(s_mainApp, Activator.CreateInstance(App.GetType("Melvizo.Core.Jid"), "me@talk.example/home"));
+                Set(s_app.MainApp, "m_myJid", Activator.CreateInstance(Exe.GetType("Melvizo.Core.Jid"), "me@talk.example/home"));
                 var made = new[]
                 {
                     New("Forms.AboutBoxForm"), New("Forms.AddBuddyForm"), New("Forms.AddPDMForm"), New("Forms.AddressBookForm"),
@@ -121,7 +71,7 @@ namespace Melvizo.Tests
                     New("Forms.ShowPDMForm"), New("Forms.SubscriptionRecievedForm"),
                     New("UserControls.BuddyListTab"), New("UserControls.DialerTab"), New("UserControls.MainForm"), New("UserControls.SIPTab"),
                 };
-                Assert.NotNull(s_container.Icon);
+                Assert.NotNull(s_app.Container.Icon);
                 foreach (Control control in made)
                 {
                     // The designer code applied the .resx: a form gets its icon, and a child that the
@@ -148,7 +98,7 @@ namespace Melvizo.Tests
 
         static Control New(string type, params object[] args)
         {
-            return (Control)Activator.CreateInstance(App.GetType("Melvizo." + type), Any, null, args, null);
+            return (Control)Activator.CreateInstance(Exe.GetType("Melvizo." + type), Any, null, args, null);
         }
     }
 }
