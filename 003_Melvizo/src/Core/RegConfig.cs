@@ -169,8 +169,10 @@ namespace Melvizo.Core
             var key = m_currentUser.CreateSubKey(keyName);
             if (key != null)
             {
+                // Named by the bare JID: by the node alone, alice@a and alice@b would share one
+                // entry, and a buddy's picture could replace the user's own.
                 Registry.SetValue(key.Name,
-                   inJid.node(), (string)Convert.ToString(filename, CultureInfo.InvariantCulture));
+                   inJid.BareJid().Str(), (string)Convert.ToString(filename, CultureInfo.InvariantCulture));
                 key.Close();
             }
         }
@@ -182,7 +184,7 @@ namespace Melvizo.Core
             if (key != null)
             {
                 filename = (string)Registry.GetValue(key.Name,
-                    inJid.node(), string.Empty);
+                    inJid.BareJid().Str(), string.Empty);
                 key.Close();
             }
         }

@@ -292,7 +292,9 @@ namespace Melvizo.Forms
         private void picAllow_Click(object sender, EventArgs e)
         {
             bool itemSelected = false;
-            foreach (ListViewItem item in subscriptionList.Items)
+            // Ticked items are removed inside the loop, so it walks a copy of the list (walking
+            // the list itself skips the item after each one removed).
+            foreach (ListViewItem item in new System.Collections.ArrayList(subscriptionList.Items))
             {
                 if (item.Checked)
                 {
@@ -314,7 +316,9 @@ namespace Melvizo.Forms
         private void picDeny_Click(object sender, EventArgs e)
         {
             bool itemSelected = false;
-            foreach (ListViewItem item in subscriptionList.Items)
+            // Ticked items are removed inside the loop, so it walks a copy of the list (walking
+            // the list itself skips the item after each one removed).
+            foreach (ListViewItem item in new System.Collections.ArrayList(subscriptionList.Items))
             {
                 if (item.Checked)
                 {

@@ -464,9 +464,11 @@ namespace Melvizo.UserControls
 				}
 				else if(buddy.BuddyName.ToLower().Contains(editString.ToLower()))
 				{
+                    // Every match is let in, not only the first one after an unfiltered refresh.
+                    m_canAddItems = true;
 					UpdateBuddyList(buddy,false,UpdateBuddiesInBuddyList.Reseted );
                     // After this, UpdateBuddyList ignores every call that does not use Update
-                    // mode. Only a refresh with an empty filter sets the flag back to true.
+                    // mode until the next refresh.
                     m_canAddItems = false;
 				}
 					

@@ -112,6 +112,8 @@ namespace Melvizo.Tests
             Assert.Contains(BelsaTo.EnginePeer.ActivityLog(), l => l.StartsWith("callback 201 failed"));
             IntPtr handle = Container.Handle;
             Set(MainApp, "m_myJid", new Melvizo.Core.Jid(m_user + "@" + host + "/Melvizo"));
+            // The engine's "open" state change was dropped with the other sign-in callbacks.
+            Set(MainApp, "m_jabberState", Melvizo.Core.JabberState.STATE_OPEN);
             object[] args = { Get<Melvizo.Core.SettingsStruct>(MainApp, "Settings") };
             Call(Get<object>(MainApp, "Registry"), "GetSettings", args);
             Set(MainApp, "m_settings", args[0]);

@@ -33,6 +33,8 @@ namespace Melvizo.Tests
 
         static void ShowAll()
         {
+            // The list sorts and lays out its entries once it has a window, as on screen.
+            IntPtr handle = List.Handle;
             if (!Get<bool>(MainApp, "DisplayAllBuddies"))
                 Call(Main, "showOnlineBuddiesToolStripMenuItem_Click", Main, EventArgs.Empty);
             Call(Main, "txtSearchContact_TextChanged", Main, EventArgs.Empty);
@@ -53,7 +55,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void Buddy_list_shows_the_roster_available_buddies_first_and_the_invited_in_grey()
+        public void Buddy_list_shows_the_roster_available_buddies_first_and_new_ones_invited()
         {
             s_app.Run(() =>
             {
@@ -62,6 +64,10 @@ namespace Melvizo.Tests
                 Assert.Equal(new[] { Jose, Bob, Carol, Dave }, Shown.Where(j => new[] { Bob, Carol, Jose, Dave }.Contains(j)).ToArray());
                 Assert.Equal("Fixing things", BuddyOf(Bob).BuddyStatusString);
                 Assert.Equal("Bob Builder", BuddyOf(Bob).BuddyName);
+                // One the server does not know stays invited (drawn grey, "Invited" for its status).
+                Call(MainApp, "AddNewBuddy", "kim@talkserver.example", "");
+                PumpUntil(() => Shown.Contains("kim@talkserver.example"));
+                Assert.False(BuddyOf("kim@talkserver.example").IsSubscribed);
 
                 // A new presence moves the buddy up.
                 EnginePeer.ChangesPresence(Dave, 5, "Back");
@@ -79,6 +85,8 @@ namespace Melvizo.Tests
             {
                 ShowAll();
                 TextBox search = Get<TextBox>(Main, "txtSearchContact");
+                search.Text = "o";
+                Assert.Equal(new[] { Jose, Bob, Carol }, Shown);
                 search.Text = "bUiL";
                 Assert.Equal(new[] { Bob }, Shown);
                 // The placeholder is no filter.

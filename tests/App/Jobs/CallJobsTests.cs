@@ -56,6 +56,10 @@ namespace Melvizo.Tests
         {
             s_app.Container.Show();
             ListView list = Get<ListView>(List, "buddyList");
+            // Mono lays tiles out 150 pixels wide, side by side where they fit, while MouseUp
+            // finds the row at x = 5: a list one tile wide keeps one buddy per row, as on Windows.
+            list.Dock = DockStyle.None;
+            list.Width = 200;
             BuddyListViewItem item = ItemOf(buddy);
             item.Selected = true;
             Rectangle icon = Rectangle.Empty;
@@ -65,7 +69,8 @@ namespace Melvizo.Tests
                 icon = video ? item.m_videoIconRec : item.m_audioIconRec;
                 return !icon.IsEmpty;
             });
-            Call(List, "buddyList_MouseUp", list, new MouseEventArgs(MouseButtons.Left, 1, icon.X + icon.Width / 2, icon.Y + icon.Height / 2, 0));
+            // Mono's rows are 18 pixels high, so the icon's top edge is where it overlaps its row.
+            Call(List, "buddyList_MouseUp", list, new MouseEventArgs(MouseButtons.Left, 1, icon.X + icon.Width / 2, icon.Y + 1, 0));
         }
 
         /// <summary>Bob's call answered by him, with its window.</summary>
@@ -97,6 +102,9 @@ namespace Melvizo.Tests
                 SettingsStruct settings = Get<SettingsStruct>(s_app.MainApp, "m_settings");
                 settings.disableIncomingCall = false;
                 Set(s_app.MainApp, "m_settings", settings);
+                // The connection's state came with the sign-in callbacks that were dropped (see
+                // CoreApp.SignIn); held calls are listed only while it is open.
+                Set(s_app.MainApp, "m_jabberState", JabberState.STATE_OPEN);
                 s_logMark = EnginePeer.ActivityLog().Length;
                 try { body(); }
                 finally { HangUpAll(); }
@@ -122,7 +130,7 @@ namespace Melvizo.Tests
                 Assert.Equal(1, Count("call " + Bob + " audio"));
                 PumpUntil(() => bob.IsCallCalling && bob.m_audioVideoChatForm != null);
                 MainAudioVideoChatContrl chat = bob.m_audioVideoChatForm.AudioVideoControl;
-                Assert.Equal("Calling", Get<Control>(chat, "rtbTimer").Text);
+                Assert.Equal("Calling...", Get<Control>(chat, "rtbTimer").Text);
                 Assert.True(Get<Timer>(chat, "animationTimer").Enabled);
                 // Bob answers: the audio window counts the call's time.
                 PumpUntil(() => bob.IsCallActive);
@@ -352,7 +360,8 @@ namespace Melvizo.Tests
                 Assert.Null(Call(s_app.MainApp, "GetFormFromAudioVideoMap", new Jid(Jose)));
                 CallLogStruct call = CallLog(Buddy.CALL_DIRECTION_MISSED).Last();
                 Assert.Equal(missed + 1, CallLog(Buddy.CALL_DIRECTION_MISSED).Length);
-                Assert.Equal("jose", call.iNumber);
+                // Unseen, so the history marks it.
+                Assert.Equal("*jose", call.iNumber);
                 Assert.True((bool)Call(s_app.MainApp, "HasUnseenMissedCalls"));
                 Assert.True(Get<Timer>(Main, "missedTtimer").Enabled);
 

@@ -94,7 +94,9 @@ namespace Melvizo.Tests
                 PumpUntil(() => !bar.Visible);
 
                 // Erin's client takes no files; with file transfer disabled nobody is offered one.
-                Assert.False(Get<Button>(OpenChat(BuddyOf(Erin)), "btnSendFile").Enabled);
+                Buddy erin = BuddyOf(Erin);
+                Assert.False(Get<Button>(OpenChat(erin), "btnSendFile").Enabled);
+                BuddyOf(Bob).m_audioVideoChatForm.Close();
                 Settings(true, Path.Combine(s_dir, "in"));
                 Assert.False(Get<Button>(OpenChat(BuddyOf(Bob)), "btnSendFolder").Enabled);
                 Settings(false, Path.Combine(s_dir, "in"));

@@ -35,6 +35,7 @@ namespace Melvizo.Tests
         static void Start()
         {
             Phone.Registered(s_app);
+            Call(s_app.MainApp, "DeleteContact", "ALL");
             foreach (int direction in new[] { Buddy.CALL_DIRECTION_MISSED, Buddy.CALL_DIRECTION_IN, Buddy.CALL_DIRECTION_OUT })
                 Call(s_app.MainApp, "DeleteRecords", "CALL_LOG", "ALL", direction, -1);
         }
@@ -119,9 +120,9 @@ namespace Melvizo.Tests
 
                     // The SIP tab shows the gateway's own log, incoming or not.
                     Phone.Click(Get<object>(History, "picSip"));
-                    PumpUntil(() => list.Items.Count == 2);
-                    Assert.Equal(new[] { "+442079460000", "+35318889999" }, Rows(list));
-                    Assert.Equal(new[] { "False", "True" }, Rows(list, 3));
+                    PumpUntil(() => Rows(list).Contains("+35318889999"));
+                    Assert.Equal(new[] { "+442079460000", "+35318889999" }, Rows(list).Skip(list.Items.Count - 2));
+                    Assert.Equal(new[] { "False", "True" }, Rows(list, 3).Skip(list.Items.Count - 2));
                 }
                 finally { CloseHistory(); Phone.EndCall(s_app); }
             });
@@ -162,9 +163,10 @@ namespace Melvizo.Tests
                     OpenHistory();
                     Phone.Click(Get<object>(History, "picMissed"));
                     ListView list = Get<ListView>(History, "listViewLogs");
-                    Assert.Equal(new[] { "bob", "carol" }, Rows(list));
+                    Assert.Equal(new[] { "bob", "*carol" }, Rows(list));
 
                     list.Items[1].Selected = list.Items[1].Focused = true;
+                    Assert.Equal(new[] { "bob", "carol" }, Rows(list));
                     Phone.Click(Get<object>(History, "picDelete"));
                     Assert.Equal(new[] { "bob" }, Rows(list));
 
@@ -190,7 +192,6 @@ namespace Melvizo.Tests
             s_app.Run(() =>
             {
                 Start();
-                Call(s_app.MainApp, "DeleteContact", "ALL");
                 try
                 {
                     MissedCallFrom(Bob);

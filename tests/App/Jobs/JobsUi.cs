@@ -9,9 +9,6 @@ namespace Melvizo.Tests
     /// <summary>What the user does with the mouse and keyboard, and what the jobs' tests read back.</summary>
     internal static class JobsUi
     {
-        /// <summary>A click as the user makes it: raises Click, whatever the designer wired to it.</summary>
-        internal static void Click(Control control) { Call(control, "OnClick", EventArgs.Empty); }
-
         /// <summary>A string of the application's resources (Strings.resx).</summary>
         internal static string Text(string id)
         {

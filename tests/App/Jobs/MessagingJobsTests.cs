@@ -33,7 +33,11 @@ namespace Melvizo.Tests
 
         static BuddyListViewItem Entry(string jid)
         {
-            Call(s_app.Container.MainForm, "txtSearchContact_TextChanged", s_app.Container.MainForm, EventArgs.Empty);
+            // The list lays out its entries once it has a window, as on screen.
+            IntPtr handle = List.Handle;
+            // Found through the search box, so it is the first entry: the list picks the row by
+            // its left edge.
+            Get<TextBox>(s_app.Container.MainForm, "txtSearchContact").Text = BuddyOf(jid).BuddyName;
             return List.Items.Cast<BuddyListViewItem>().Single(i => i.m_dataBuddy.GetBuddyId().BareJid().Str() == jid);
         }
 
@@ -149,7 +153,7 @@ namespace Melvizo.Tests
                 PumpUntil(() => jose.NewMessage);
                 TaskbarNotifier toast = Application.OpenForms.OfType<TaskbarNotifier>().Single(f => f.Visible);
                 Assert.Contains("José Müller: ¿Estás?", Get<Label>(toast, "lblMessages").Text);
-                Assert.True(played.Reads > 0);
+                PumpUntil(() => played.Reads > 0);
 
                 BuddyListViewItem entry = Painted(Jose);
                 ClickAt(entry, entry.m_messageRecvRect);
@@ -164,6 +168,7 @@ namespace Melvizo.Tests
                 int reads = played.Reads;
                 EnginePeer.Writes(Jose, "¿Hola?");
                 PumpUntil(() => jose.NewMessage);
+                System.Threading.Thread.Sleep(300);
                 Assert.Equal(reads, played.Reads);
             });
         }

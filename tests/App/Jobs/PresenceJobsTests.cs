@@ -215,6 +215,11 @@ namespace Melvizo.Tests
                     // The square was cut from the middle: red on the left, blue on the right.
                     Assert.True(avatar.GetPixel(10, 48).R > 200 && avatar.GetPixel(85, 48).B > 200);
                 }
+                // A buddy of the same name elsewhere keeps a picture of their own.
+                Call(Get<object>(MainApp, "Registry"), "SetFileAvtaar", new Jid("alice@elsewhere.example"), "elsewhere.jpg");
+                args[1] = null;
+                Call(Get<object>(MainApp, "Registry"), "GetFileAvtaar", args);
+                Assert.Equal(saved, args[1]);
                 // The engine confirms the new vCard: the header shows it and its hash goes out.
                 PumpUntil(() => Get<Control>(Main, "picMyAvatar").BackgroundImage != before);
                 Assert.Equal(new Size(96, 96), Get<Control>(Main, "picMyAvatar").BackgroundImage.Size);

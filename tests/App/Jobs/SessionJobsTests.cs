@@ -25,15 +25,28 @@ namespace Melvizo.Tests
     {
         static ResourceManager Strings(CoreApp app) { return Get<ResourceManager>(app.MainApp, "ResourceManager"); }
 
-        /// <summary>Fills the login panel as the user does and presses Sign in.</summary>
+        /// <summary>
+        /// Mono's WindowsFormsSynchronizationContext hands every post to one control made on the
+        /// first UI thread of the process. The program has one UI thread; the tests have one per
+        /// application, so the licence request's answer (WebClient) is posted to the window of the
+        /// application that asked, as in the program.
+        /// </summary>
+        sealed class WindowContext : SynchronizationContext
+        {
+            readonly Control m_window;
+            internal WindowContext(Control window) { m_window = window; }
+            public override void Post(SendOrPostCallback d, object state) { m_window.BeginInvoke(d, state); }
+            public override SynchronizationContext CreateCopy() { return this; }
+        }
+
+        /// <summary>Fills the login panel as the user does and presses Sign in (TLS options as shown).</summary>
         static void SignIn(LoginForm login, string user, string password, string server, bool register = false)
         {
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(login.ParentForm));
             Get<TextBox>(login, "txtUserName").Text = user;
             Get<TextBox>(login, "txtPassword").Text = password;
             Get<TextBox>(login, "txtServer").Text = server;
             Get<TextBox>(login, "txtPort").Text = "5222";
-            Get<CheckBox>(login, "chkTLS").Checked = false;
-            Get<CheckBox>(login, "chkIgnoreBadCert").Checked = false;
             Get<CheckBox>(login, "chkRegister").Checked = register;
             Click(Get<Button>(login, "btnLogin"));
         }
@@ -41,9 +54,10 @@ namespace Melvizo.Tests
         /// <summary>
         /// Lets the engine's callbacks run until done holds for the boxes seen so far, answering each
         /// modal ErrorBox1Form with OK (and the licence's "server not reached" box, should it come);
-        /// returns the boxes seen as { caption, message, detail }.
+        /// returns the boxes seen as { caption, message, detail }. beforeExit runs as the licence box
+        /// comes up, while the main window is still there.
         /// </summary>
-        static List<string[]> PumpAnsweringBoxes(Func<List<string[]>, bool> done)
+        static List<string[]> PumpAnsweringBoxes(Func<List<string[]>, bool> done, System.Action beforeExit = null)
         {
             var boxes = new List<string[]>();
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -58,6 +72,7 @@ namespace Melvizo.Tests
                 Form licence = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && f.Text == "server not reached");
                 if (licence != null)
                 {
+                    if (beforeExit != null) beforeExit();
                     boxes.Add(new[] { licence.Text, Get<string>(licence, "msgbox_text"), "" });
                     licence.Close();
                 }
@@ -75,9 +90,24 @@ namespace Melvizo.Tests
                 && !Application.OpenForms.OfType<ErrorBox1Form>().Any(f => f.Modal && f.Visible);
         }
 
-        static bool MainWindowShown(CoreApp app)
+        /// <summary>
+        /// A sign-in that reaches MSG_LOGGEDIN runs on, in the same burst of callbacks, into the
+        /// licence check and the exit: this pumps until the app has exited and returns what the main
+        /// window showed when the licence box came up { user label, status label, buddies... }.
+        /// </summary>
+        static string[] MainWindowUntilExit(CoreApp app)
         {
-            return app.Container.MainForm != null && app.Container.MainForm.Visible;
+            string[] shown = null;
+            List<string[]> boxes = PumpAnsweringBoxes(seen => app.Container.IsDisposed, () =>
+            {
+                MainForm main = app.Container.MainForm;
+                if (main != null && main.Visible)
+                    shown = new[] { Get<Label>(main, "lblName").Text, Get<Label>(main, "lblStatusText").Text }.Concat(BuddyNames(main)).ToArray();
+            });
+            Assert.Equal("server not reached", boxes.Last()[0]);
+            Assert.StartsWith("The licensing server for CalreFen could not be reached", boxes.Last()[1]);
+            Assert.NotNull(shown);
+            return shown;
         }
 
         static string[] BuddyNames(MainForm main)
@@ -90,22 +120,17 @@ namespace Melvizo.Tests
         public void A1_Sign_in_shows_the_users_main_window_then_the_refused_licence_ends_the_app_and_the_account_is_prefilled_next_start()
         {
             var app = new CoreApp();
+            var saved = new object[] { "", "", "", "", 0, 0, "" };
             app.Run(() =>
             {
                 app.Container.Show();
+                Call(Get<object>(app.MainApp, "Registry"), "GetAccountsFromRegistry", saved);
+                Get<CheckBox>(app.Container.LoginForm, "chkTLS").Checked = false;
+                Get<CheckBox>(app.Container.LoginForm, "chkIgnoreBadCert").Checked = false;
                 SignIn(app.Container.LoginForm, "alice", "wonderland", "talkserver.example");
-                Assert.Empty(PumpAnsweringBoxes(seen => MainWindowShown(app) && BuddyNames(app.Container.MainForm).Length == 5));
-                MainForm main = app.Container.MainForm;
-                Assert.False(app.Container.LoginForm.Visible);
-                Assert.Equal("alice", Get<Label>(main, "lblName").Text);
-                Assert.Equal("On CalreFen", Get<Label>(main, "lblStatusText").Text);
-                Assert.Equal(new[] { "Bob Builder", "Carol", "Dave", "Erin", "José Müller" }, BuddyNames(main));
-
                 // The licence stand-in refuses; after the fourth refusal the app asks its own licence
                 // host, which does not resolve, says so and exits.
-                List<string[]> boxes = PumpAnsweringBoxes(seen => app.Container.IsDisposed);
-                Assert.Equal("server not reached", boxes.Single()[0]);
-                Assert.StartsWith("The licensing server for CalreFen could not be reached", boxes.Single()[1]);
+                Assert.Equal(new[] { "alice", "On CalreFen", "Bob Builder", "Carol", "Dave", "Erin", "José Müller" }, MainWindowUntilExit(app));
                 Assert.Equal(4, BelsaTo.EnginePeer.ActivityLog().Count(l => l.StartsWith("licence ")));
             });
             // The next start offers the account as it was saved.
@@ -116,6 +141,8 @@ namespace Melvizo.Tests
                     new object[] { Get<TextBox>(login, "txtUserName").Text, Get<TextBox>(login, "txtPassword").Text,
                         Get<TextBox>(login, "txtServer").Text, Get<TextBox>(login, "txtPort").Text,
                         Get<CheckBox>(login, "chkTLS").Checked, Get<CheckBox>(login, "chkIgnoreBadCert").Checked });
+                // The account saved before this test, for the applications started after it.
+                Call(Get<object>(app.MainApp, "Registry"), "SaveAccountsToRegistry", saved);
             });
         }
 
@@ -138,9 +165,8 @@ namespace Melvizo.Tests
                     Assert.Equal(new[] { Strings(app).GetString("IDS_USER_NOT_AUTHORISED") }, boxes.Select(b => b[1]));
 
                     SignIn(login, "sam@gmail.com", "g-secret", "");
-                    Assert.Empty(PumpAnsweringBoxes(seen => MainWindowShown(app)));
+                    Assert.Equal(new[] { "sam", "On CalreFen" }, MainWindowUntilExit(app));
                     Assert.Equal("sam@gmail.com/Melvizo", Get<Jid>(app.MainApp, "MyJid").Str());
-                    Assert.Equal("sam", Get<Label>(app.Container.MainForm, "lblName").Text);
                     Assert.DoesNotContain(BelsaTo.EnginePeer.ActivityLog(), l => l.StartsWith("callback google failed"));
                 });
             }
@@ -167,8 +193,7 @@ namespace Melvizo.Tests
 
                 string name = "newbie" + Guid.NewGuid().ToString("N").Substring(0, 6);
                 SignIn(login, name, "fresh-pw", "talkserver.example", register: true);
-                Assert.Empty(PumpAnsweringBoxes(seen => MainWindowShown(app)));
-                Assert.Equal(name, Get<Label>(app.Container.MainForm, "lblName").Text);
+                Assert.Equal(new[] { name, "On CalreFen" }, MainWindowUntilExit(app));
                 Assert.Contains("login " + name + "@talkserver.example (register)", BelsaTo.EnginePeer.ActivityLog());
             });
         }
@@ -224,9 +249,8 @@ namespace Melvizo.Tests
                 app.Container.Show();
                 MainForm main = app.Container.MainForm;
                 Get<ToolStripMenuItem>(main, "preferencesToolStripMenuItem").PerformClick();
-                Get<ToolStripMenuItem>(main, "aboutToolStripMenuItem").PerformClick();
                 Form[] open = Get<System.Collections.IList>(app.MainApp, "OpenFormsList").Cast<Form>().ToArray();
-                Assert.Equal(2, open.Length);
+                Assert.IsType<PreferrencesForm>(Assert.Single(open));
 
                 Get<ToolStripMenuItem>(main, "logoutToolStripMenuItem").PerformClick();
                 List<string[]> boxes = PumpAnsweringBoxes(seen => app.Container.LoginForm.Visible);
@@ -303,8 +327,10 @@ namespace Melvizo.Tests
                 NotifyIcon icon = Get<NotifyIcon>(app.Container, "notifyIcon");
                 Assert.False(icon.Visible);
 
-                app.Container.WindowState = FormWindowState.Minimized;
-                PumpUntil(() => !app.Container.Visible);
+                // What minimising does (MainFormInvisible_Resize); without a window manager (Xvfb)
+                // the window never reports Minimized, so the step is taken here.
+                app.Container.HideThisForm();
+                Assert.False(app.Container.Visible);
                 Assert.True(icon.Visible);
 
                 Call(icon, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));

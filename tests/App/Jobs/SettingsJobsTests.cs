@@ -189,21 +189,14 @@ namespace Melvizo.Tests
             Set(s_app.MainApp, "m_upgrade", mandatory);
         }
 
-        /// <summary>Answers each message box with the given button and notes its caption.</summary>
-        static System.Windows.Forms.Timer AnswerBoxes(string button, List<string> captions)
+        /// <summary>Answers the next message box with the given button and notes its caption.</summary>
+        static void AnswerBox(string button, List<string> captions)
         {
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            var answered = new HashSet<Form>();
-            timer.Tick += (s, e) =>
+            JobsUi.WhenShown(f => f.GetType().Name == "MessageBoxForm", box =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && !answered.Contains(f));
-                if (box == null) return;
-                answered.Add(box);
                 captions.Add(box.Text);
                 box.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
-            };
-            timer.Start();
-            return timer;
+            });
         }
 
         static ApplicationUpdateForm HalfDownloaded()
@@ -226,8 +219,8 @@ namespace Melvizo.Tests
                 {
                     OfferUpdate(url, false);
                     var captions = new List<string>();
-                    using (AnswerBoxes("Yes", captions))
-                        Call(s_app.MainApp, "UpgradeToNewVersion");
+                    AnswerBox("Yes", captions);
+                    Call(s_app.MainApp, "UpgradeToNewVersion");
                     Assert.Equal(new[] { "CalreFen new version available" }, captions);
 
                     ApplicationUpdateForm progress = HalfDownloaded();
@@ -263,14 +256,13 @@ namespace Melvizo.Tests
                 {
                     OfferUpdate(url, true);
                     var captions = new List<string>();
-                    using (AnswerBoxes("OK", captions))
-                    {
-                        Call(s_app.MainApp, "UpgradeToNewVersion");
-                        ApplicationUpdateForm progress = HalfDownloaded();
-                        Click(Get<Button>(progress, "btnCancel"));
-                        PumpUntil(() => s_app.Container.IsDisposed);
-                        Assert.True(progress.IsDisposed);
-                    }
+                    AnswerBox("OK", captions);
+                    Call(s_app.MainApp, "UpgradeToNewVersion");
+                    ApplicationUpdateForm progress = HalfDownloaded();
+                    AnswerBox("OK", captions);
+                    Click(Get<Button>(progress, "btnCancel"));
+                    PumpUntil(() => s_app.Container.IsDisposed);
+                    Assert.True(progress.IsDisposed);
                     Assert.Equal(new[] { "Download CalreFen new version", "update Error" }, captions);
                 });
             }

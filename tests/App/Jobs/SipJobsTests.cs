@@ -52,6 +52,7 @@ namespace Melvizo.Tests
                     Phone.Click(Get<object>(tab, "btnSave"));
                     Phone.Field(form, "username").Text = "4471001";
                     Phone.Click(Get<object>(tab, "btnSave"));
+                    PumpUntil(() => boxes.Texts.Count == 2);
                     Assert.Equal(new[] { "Please provide the details", "Please provide the details" }, boxes.Texts);
                 }
                 Assert.Equal(0, Get<ListView>(tab, "listViewPreviousConfiguredSipAccounts").Items.Count);
@@ -421,6 +422,12 @@ namespace Melvizo.Tests
         internal static void Prepare(CoreApp app)
         {
             Set(app.MainApp, "m_jabberState", JabberState.STATE_OPEN);
+            // The gateway the Preferences name, incoming calls taken (a test elsewhere may have
+            // saved other Preferences).
+            SettingsStruct settings = Get<SettingsStruct>(app.MainApp, "Settings");
+            settings.sipServer = Gateway;
+            settings.disableIncomingCall = false;
+            Set(app.MainApp, "m_settings", settings);
             Click(Get<object>(Main(app), "picphone"));
             if (Main(app).DialerTab != null)
             {
