@@ -51,10 +51,28 @@ namespace Melvizo.Tests
 
         internal CoreApp()
         {
-            var thread = new Thread(() => { foreach (var work in m_work.GetConsumingEnumerable()) work(); });
+            var thread = new Thread(() =>
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                foreach (var work in m_work.GetConsumingEnumerable()) work();
+            });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
+        }
+
+        /// <summary>
+        /// Mono's WinForms posts every asynchronous completion (WebClient's, for one) to the first UI
+        /// thread of the process; in a program there is one, here each application has its own, so
+        /// completions are posted to the application's own window (and WinForms is kept from putting
+        /// its own context back, as each modal loop would).
+        /// </summary>
+        sealed class WindowContext : SynchronizationContext
+        {
+            readonly Control m_window;
+            internal WindowContext(Control window) { m_window = window; }
+            public override void Post(SendOrPostCallback d, object state) { m_window.BeginInvoke(d, state); }
+            public override SynchronizationContext CreateCopy() { return this; }
         }
 
         /// <summary>Runs body on the UI thread; a closed application is started again first.</summary>
@@ -79,6 +97,7 @@ namespace Melvizo.Tests
                         if (Started != null) Started();
                     }
                     MainAppField.SetValue(null, MainApp);
+                    SynchronizationContext.SetSynchronizationContext(new WindowContext(Container));
                     body();
                 }
                 catch (Exception e) { error = e; }

@@ -150,6 +150,7 @@ namespace Melvizo.Tests
                 var ann = new Melvizo.Core.Buddy(new Melvizo.Core.Jid("ann@127.0.0.1/pc"), "Ann", "");
                 var bob = new Melvizo.Core.Buddy(new Melvizo.Core.Jid("bob@127.0.0.1/pc"), "Bob", "");
                 var map = Get<System.Collections.IDictionary>(typeof(TaskbarNotifier), "m_messageMap");
+                TaskbarNotifier.ClearMessagesFromMap(); // the map is the process's: other tests' toasts go
 
                 TaskbarNotifier.GetTaskbarNotifier(ann, "Ann: hi");
                 TaskbarNotifier.GetTaskbarNotifier(ann, "Ann: are you there?");

@@ -25,24 +25,9 @@ namespace Melvizo.Tests
     {
         static ResourceManager Strings(CoreApp app) { return Get<ResourceManager>(app.MainApp, "ResourceManager"); }
 
-        /// <summary>
-        /// Mono's WindowsFormsSynchronizationContext hands every post to one control made on the
-        /// first UI thread of the process. The program has one UI thread; the tests have one per
-        /// application, so the licence request's answer (WebClient) is posted to the window of the
-        /// application that asked, as in the program.
-        /// </summary>
-        sealed class WindowContext : SynchronizationContext
-        {
-            readonly Control m_window;
-            internal WindowContext(Control window) { m_window = window; }
-            public override void Post(SendOrPostCallback d, object state) { m_window.BeginInvoke(d, state); }
-            public override SynchronizationContext CreateCopy() { return this; }
-        }
-
         /// <summary>Fills the login panel as the user does and presses Sign in (TLS options as shown).</summary>
         static void SignIn(LoginForm login, string user, string password, string server, bool register = false)
         {
-            SynchronizationContext.SetSynchronizationContext(new WindowContext(login.ParentForm));
             Get<TextBox>(login, "txtUserName").Text = user;
             Get<TextBox>(login, "txtPassword").Text = password;
             Get<TextBox>(login, "txtServer").Text = server;
