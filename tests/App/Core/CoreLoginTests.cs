@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using Melvizo.Core;
 using Xunit;
 using static Melvizo.Tests.CoreApp;
@@ -8,7 +10,7 @@ namespace Melvizo.Tests
 {
     /// <summary>
     /// A sign-in through the engine stand-in, in an application of its own: the licence check that
-    /// follows it ends that application, so nothing else runs there after the sign-in.
+    /// follows it ends that application, which the test lets happen.
     /// </summary>
     public class CoreLoginTests
     {
@@ -31,6 +33,17 @@ namespace Melvizo.Tests
                 PumpUntil(() => s_app.Container.MainForm != null);
                 Assert.Equal(user + "/Melvizo", Get<Jid>(mainApp, "MyJid").Str());
                 Assert.Equal(new[] { "Back in five", "Call me later" }, Get<List<string>>(mainApp, "PDMs"));
+
+                // The licence check the sign-in started (its stand-in refuses) ends the application.
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Text == "server not reached").ToArray())
+                        box.Close();
+                };
+                timer.Start();
+                try { PumpUntil(() => s_app.Container.IsDisposed); }
+                finally { timer.Dispose(); }
             });
         }
     }
