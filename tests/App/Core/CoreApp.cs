@@ -104,6 +104,8 @@ namespace Melvizo.Tests
                 finally
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Container).ToArray()) f.Dispose();
+                    // A ring left playing would loop on (under Mono, without a sound card, busily).
+                    if (MainApp != null) Get<System.Media.SoundPlayer>(MainApp, "m_incallTonePlayer").Stop();
                     if (before != null) MainAppField.SetValue(null, before);
                     done.Set();
                 }

@@ -28,13 +28,8 @@ namespace Melvizo.Tests
                 Call(mainApp, "SetHost", "127.0.0.1");
                 Call(mainApp, "SetResource", "Melvizo");
 
-                // A new account, registered as it signs in.
-                Call(mainApp, "DoLogin", user, "secret", true);
-                PumpUntil(() => s_app.Container.MainForm != null);
-                Assert.Equal(user + "/Melvizo", Get<Jid>(mainApp, "MyJid").Str());
-                Assert.Equal(new[] { "Back in five", "Call me later" }, Get<List<string>>(mainApp, "PDMs"));
-
-                // The licence check the sign-in started (its stand-in refuses) ends the application.
+                // The licence check the sign-in starts (its stand-in refuses) ends the application:
+                // its box is answered whenever it comes.
                 var timer = new System.Windows.Forms.Timer { Interval = 50 };
                 timer.Tick += (s, e) =>
                 {
@@ -42,7 +37,15 @@ namespace Melvizo.Tests
                         box.Close();
                 };
                 timer.Start();
-                try { PumpUntil(() => s_app.Container.IsDisposed); }
+                try
+                {
+                    // A new account, registered as it signs in.
+                    Call(mainApp, "DoLogin", user, "secret", true);
+                    PumpUntil(() => s_app.Container.MainForm != null);
+                    Assert.Equal(user + "/Melvizo", Get<Jid>(mainApp, "MyJid").Str());
+                    Assert.Equal(new[] { "Back in five", "Call me later" }, Get<List<string>>(mainApp, "PDMs"));
+                    PumpUntil(() => s_app.Container.IsDisposed);
+                }
                 finally { timer.Dispose(); }
             });
         }
