@@ -88,7 +88,7 @@ namespace Melvizo.Tests
 		}
 
 		// Waits for the first recorded callback that matches, or fails with what did arrive.
-		public EngineEvent WaitFor(string kind, int code, Func<EngineEvent, bool> match = null, int timeoutMs = 5000)
+		public EngineEvent WaitFor(string kind, int code, Func<EngineEvent, bool> match = null, int timeoutMs = 30000)
 		{
 			DateTime end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
 			lock (events)

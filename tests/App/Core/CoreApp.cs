@@ -26,6 +26,7 @@ namespace Melvizo.Tests
         internal MainFormInvisible Container;
         internal object MainApp;
 
+        static CoreApp s_current;
         readonly string m_user, m_password;
         readonly string[] m_buddies;
 
@@ -89,6 +90,11 @@ namespace Melvizo.Tests
                     {
                         string data = Environment.GetEnvironmentVariable("MELVIZO_ENGINE_DATA");
                         if (EngineDataFile != null) Environment.SetEnvironmentVariable("MELVIZO_ENGINE_DATA", EngineDataFile);
+                        // The application of the tests before is done: its session (and any call
+                        // whose frames the engine stand-in would keep sending) ends.
+                        CoreApp previous = Interlocked.Exchange(ref s_current, this);
+                        if (previous != null && previous != this && previous.MainApp != null)
+                            previous.m_work.Add(() => Call(previous.MainApp, "ClearJabber"));
                         try { Container = new MainFormInvisible(); }
                         finally { Environment.SetEnvironmentVariable("MELVIZO_ENGINE_DATA", data); }
                         MainApp = MainAppField.GetValue(null);
@@ -150,11 +156,15 @@ namespace Melvizo.Tests
             }
         }
 
-        /// <summary>Lets the engine's callbacks (posted with BeginInvoke) run until done holds.</summary>
+        /// <summary>
+        /// Lets the engine's callbacks (posted with BeginInvoke) run until done holds. The limit is
+        /// generous: in a full run on two cores, HTTP answers from the local servers at times take
+        /// more than ten seconds to come through.
+        /// </summary>
         internal static void PumpUntil(Func<bool> done)
         {
             var watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 10000)
+            while (!done() && watch.ElapsedMilliseconds < 30000)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
