@@ -1,6 +1,7 @@
 namespace Rest {
 	using System;
 	using System.Text;
+	using System.Web;
 
 	/// <summary>
 	/// A name/value pair sent with a request.
@@ -25,10 +26,10 @@ namespace Rest {
 		public String Value { get; set; }
 
 		/// <summary>
-		/// Gets the "name=value" pair as UTF-8 bytes; the value is written as given.
+		/// Gets the "name=value" pair, both URL-encoded, as UTF-8 bytes.
 		/// </summary>
 		public byte[] GetBytes() {
-			return Encoding.UTF8.GetBytes(this.Name + "=" + this.Value);
+			return Encoding.UTF8.GetBytes(HttpUtility.UrlEncode(this.Name) + "=" + HttpUtility.UrlEncode(this.Value));
 		}
 	}
 }

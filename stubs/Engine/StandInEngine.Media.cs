@@ -71,7 +71,7 @@ namespace BelsaTo
 				EngineData.User peer = m_data.Find(bare);
 				if (Online(peer) && peer.Flags.Contains("autoanswer"))
 					Post(AnswerDelay, () => { if (call.State == CallState.Calling && m_calls.ContainsValue(call)) Answered(call, MSG_ANSWERED); });
-				Post(UnansweredOutgoing, () => { if (call.State == CallState.Calling) Ended(bare, call, MSG_REC_TERMINATE); });
+				Post(UnansweredOutgoing, () => { if (call.State == CallState.Calling && m_calls.ContainsValue(call)) Ended(bare, call, MSG_REC_TERMINATE); });
 			}
 		}
 

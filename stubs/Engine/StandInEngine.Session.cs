@@ -225,8 +225,9 @@ namespace BelsaTo
 		}
 
 		/// <summary>
-		/// Adds a buddy, or renames one already on the roster. A user that the server knows, or
-		/// one whose subscription request was accepted, approves at once ("both").
+		/// Adds a buddy, or renames one already on the roster (an empty name clears it, as on a
+		/// Jabber server). A user that the server knows, or one whose subscription request was
+		/// accepted, approves at once ("both").
 		/// </summary>
 		internal void AddBuddy(string jid, string nick)
 		{
@@ -245,8 +246,7 @@ namespace BelsaTo
 				}
 				else
 				{
-					if (!string.IsNullOrEmpty(nick))
-						item.Name = nick;
+					item.Name = nick ?? string.Empty;
 					if (approved)
 						item.Subscription = "both";
 					Log("rename buddy " + bare + " " + item.Name);

@@ -28,10 +28,9 @@ namespace Melvizo.Tests
 	// every callback, as MainApp's would. Logs in as alice unless told otherwise.
 	public sealed class EngineHarness : IDisposable
 	{
-		public const string Me = "alice@talkserver.example", Password = "wonderland", Bob = "bob@talkserver.example";
+		public const string Me = "alice@talkserver.example", Bob = "bob@talkserver.example";
 		public readonly MainAppWrapper Wrapper = new MainAppWrapper();
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "engine-test-" + Guid.NewGuid().ToString("N"));
-		public Func<int, string, string, IntPtr> Google = (code, user, pass) => IntPtr.Zero;
 		readonly List<EngineEvent> events = new List<EngineEvent>();
 
 		public EngineHarness()
@@ -45,11 +44,7 @@ namespace Melvizo.Tests
 					=> Add("status", code, new[] { jid, status, nick, hash }, show, available ? 1 : 0, voice ? 1 : 0, video ? 1 : 0, fileshare ? 1 : 0),
 				(code, id, type, files, folders, images, p1, p2, p3, p4, one) => Add("file", code, new[] { p1, p2, p4 }, id, type, files, folders, images, one ? 1 : 0),
 				(code, jid, myLost, rcvLost, cumLost, extMax, jitter, bytesSent, pktSent, bytesRcvd, pktRcvd, rx, tx) => Add("quality", code, new[] { jid }, cumLost, extMax),
-				(code, user, pass) =>
-				{
-					Add("google", code, new[] { user, pass });
-					return code == 0 ? Google(code, Utf8(user), Utf8(pass)) : IntPtr.Zero;
-				},
+				(code, user, pass) => IntPtr.Zero,
 				Dir);
 			Wrapper.SetDeviceType("XP");
 			Wrapper.SetVersionString("3.00.03");
@@ -82,11 +77,6 @@ namespace Melvizo.Tests
 			get { lock (events) return events.ToArray(); }
 		}
 
-		public void Clear()
-		{
-			lock (events) events.Clear();
-		}
-
 		// Waits for the first recorded callback that matches, or fails with what did arrive.
 		public EngineEvent WaitFor(string kind, int code, Func<EngineEvent, bool> match = null, int timeoutMs = 30000)
 		{
@@ -106,12 +96,12 @@ namespace Melvizo.Tests
 			}
 		}
 
-		public void Login(string user = "alice", string password = Password, bool register = false)
+		public void Login()
 		{
 			Wrapper.SetServerAndPort("talkserver.example", 5222, false);
 			Wrapper.SetHost("talkserver.example");
 			Wrapper.SetResource("Melvizo");
-			Wrapper.DoLogin(user, password, register);
+			Wrapper.DoLogin("alice", "wonderland", false);
 		}
 
 		// Logs in as alice and waits until the roster and presence have arrived.
@@ -120,7 +110,7 @@ namespace Melvizo.Tests
 			Login();
 			WaitFor("main", 200);
 			Thread.Sleep(100);
-			Clear();
+			lock (events) events.Clear();
 			return this;
 		}
 

@@ -9,7 +9,7 @@ namespace Melvizo.Tests
     // it; both are undone on Dispose.
     public sealed class GoogleFixture : IDisposable
     {
-        public const string Email = "alice@example.com", Password = "secret1";
+        public const string Email = "alice@example.com", Password = "p&ss+w=rd";
         readonly string previous = Environment.GetEnvironmentVariable(RestTransport.ServiceUrlVariable);
         public readonly GoogleServer Server = new GoogleServer(new Dictionary<string, string> { { Email, Password } });
 

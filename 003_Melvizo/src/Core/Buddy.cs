@@ -215,6 +215,11 @@ namespace Melvizo.Core
             get { return m_messageHistory.Count; }
         }
 
+        public List<MessageHistory> History
+        {
+            get { return m_messageHistory; }
+        }
+
         public bool NewMessage { get; set; }
         #endregion
 

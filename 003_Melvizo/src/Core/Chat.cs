@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -11,6 +12,8 @@ namespace Melvizo.Core
         Buddy m_chatBuddy;
         private string m_lastsendername;
         private string m_messageTime;
+        // Lines appended before the page has loaded, for ShowPendingLines.
+        private readonly List<object[]> m_pendingLines = new List<object[]>();
 
         public Chat(Buddy chatBuddy)
         {
@@ -96,12 +99,16 @@ namespace Melvizo.Core
             if (m_chatHistory.ReadyState == System.Windows.Forms.WebBrowserReadyState.Complete)
             {
                 // AppendMessage is the page's own script and only exists once the document has
-                // finished loading. Before that, the message is not shown, but the last-sent time
-                // below is still recorded.
+                // finished loading. Before that, the message waits for ShowPendingLines, and the
+                // last-sent time below is still recorded.
                 m_chatHistory.Document.InvokeScript("AppendMessage", new object[] { id, message, false, false, self, false, false });
                 // Multiplying the window height by 999 scrolls past any realistic content height,
                 // which keeps the newest message in view.
                 m_chatHistory.Document.Window.ScrollTo(0, m_chatHistory.Document.Window.Size.Height * 999);
+            }
+            else
+            {
+                m_pendingLines.Add(new object[] { id, message, false, false, self, false, false });
             }
             DateTime time = DateTime.Now;
             // This builds a 12-hour clock. For example, hour 0 gives 12 AM, 12 gives 12 PM and 13
@@ -127,9 +134,22 @@ namespace Melvizo.Core
             m_messageTime = String.Format(MainApp.m_mainApp.ResourceManager.GetString("IDS_LAST_MESSAGE_SENT_AT"), t, ampm, dayOfWeek);
         }
 
+        /// <summary>
+        /// Writes the lines appended before the page had loaded; called once it has.
+        /// </summary>
+        public void ShowPendingLines()
+        {
+            foreach (object[] line in m_pendingLines)
+            {
+                m_chatHistory.Document.InvokeScript("AppendMessage", line);
+            }
+            m_pendingLines.Clear();
+            m_chatHistory.Document.Window.ScrollTo(0, m_chatHistory.Document.Window.Size.Height * 999);
+        }
+
         public void MyLinkify(ref string msg)
         {
-            const String RE_WEB_URL = @"((www\.|(http|https|ftp|news|file)+\:\/\/)[&#95;.a-z0-9-]+\.[a-z0-9\/&#95;:@=.+?,##%&~-]*[^.|\'|\# |!|\(|?|,| |>|<|;|\)])";
+            const String RE_WEB_URL = @"((www\.|(http|https|ftp|news|file)+\:\/\/)[_&#95;.a-z0-9-]+\.[a-z0-9\/_&#95;:@=.+?,##%&~-]*[^.|\'|\# |!|\(|?|,| |>|<|;|\)])";
             Regex r = new Regex(RE_WEB_URL, RegexOptions.IgnoreCase);
             // Links starting with "www" get an http scheme in the href so the browser treats them
             // as absolute. The visible text stays as typed.

@@ -91,7 +91,7 @@ namespace Melvizo.Core
             GetLanguageForResourceManager();
             m_AppDir = Path.GetDirectoryName(Application.ExecutablePath);
 
-            m_avatarDir = m_AppDir + "\\AvatarCache\\";
+            m_avatarDir = Path.Combine(m_AppDir, "AvatarCache") + Path.DirectorySeparatorChar;
             GetAvatarCacheFolder();
             m_thread = CallBackUIThread;
             m_facebookId = new Jid("buddyId@chat.facebook.com");
@@ -232,8 +232,9 @@ namespace Melvizo.Core
             {
                 case GoogleTokenMessages.MSG_GET_AUTH:
                     {
-                        string username = HttpUtility.UrlEncode(Marshal.PtrToStringAnsi(user));
-                        string password = HttpUtility.UrlEncode(Marshal.PtrToStringAnsi(pass));
+                        // ClientLogin URL-encodes the form values itself.
+                        string username = Marshal.PtrToStringAnsi(user);
+                        string password = Marshal.PtrToStringAnsi(pass);
                         IntPtr retPtr = IntPtr.Zero;
                         try
                         {
@@ -2447,9 +2448,7 @@ namespace Melvizo.Core
                 {
                     if (m_containerForm.MainForm != null)
                     {
-                        // A missed SIP call only resets the dialer; any other SIP call is summed up and
-                        // logged under the number dialled or calling.
-                        if (missedCall)
+                        if (sipJid != null && sipJid.BareEquals(jidString))
                         {
                             if (retBuddy.CallStartTime != DateTime.MinValue)
                             {
@@ -2490,8 +2489,8 @@ namespace Melvizo.Core
                                 m_containerForm.MainForm.DialerTab.ClearDetailsTimerStart();
                             }
 
-                            m_mainAppWrapper.AddCallToDb(m_myJid.node(), retBuddy.SipPhoneNo, (int)sessionType, retBuddy.CallDirection,
-                                Convert.ToString(retBuddy.CallStartTime), strdur, true, !missedCall);
+                            m_mainAppWrapper.AddCallToDb(m_myJid.node(), retBuddy.GetBuddyId().node(), (int)sessionType, retBuddy.CallDirection,
+                                Convert.ToString(retBuddy.CallStartTime), strdur, false, !missedCall);
                         }
                     }
                 }
@@ -3756,6 +3755,7 @@ namespace Melvizo.Core
             try
             {
                 GetFriendsList();
+                m_containerForm.BeginInvoke(new MethodInvoker(InviteFriendsToFacebook.UpdateFriends));
                 for (int i = 0; m_friendInfo != null && i < m_friendInfo.Length; i++)
                 {
                     m_friendInfo[i].image = GetImage(m_friendInfo[i].id);

@@ -115,13 +115,7 @@ namespace Melvizo.Core
         public string GetHost()
         {
             string value = string.Empty;
-            const string key = @"Software\Melvizo, Inc.\MelvizoTalk\accounts";
-            var baseKey = m_currentUser.OpenSubKey(key);
-            if (baseKey != null)
-            {
-                value = (string)Registry.GetValue(baseKey.Name, "host", string.Empty);
-                baseKey.Close();
-            }
+            
             return value;
         }
 

@@ -158,8 +158,8 @@ namespace Melvizo.Forms
             string temp1 = "www.facebook.com/connect/login_failure.html";
             // The length guard keeps Substring from throwing on short addresses. A short address
             // gives an empty string, which never equals the failure address.
-            string temp2 = currentUrl.Length >= 6 + temp1.Length ? currentUrl.Substring(6, temp1.Length) : string.Empty;
-            string temp3 = currentUrl.Length >= 5 + temp1.Length ? currentUrl.Substring(5, temp1.Length) : string.Empty;
+            string temp2 = currentUrl.Length >= 8 + temp1.Length ? currentUrl.Substring(8, temp1.Length) : string.Empty;
+            string temp3 = currentUrl.Length >= 7 + temp1.Length ? currentUrl.Substring(7, temp1.Length) : string.Empty;
 
             if (temp2.Equals(temp1) || temp3.Equals(temp1))
             {
@@ -759,9 +759,9 @@ namespace Melvizo.Forms
                 {
                     bmp = new Bitmap(imageDownloaded, 96, 96);
                 }
-                // The file is named after the user's own JID in the avatar cache folder, so
+                // The file is named after the user's own bare JID in the avatar cache folder, so
                 // repeated logins add suffixed copies rather than overwriting.
-                string fileName = GetUniqueFileName(MainApp.m_mainApp.GetAvatarCacheFolder(), MainApp.m_mainApp.MyJid.Str());
+                string fileName = GetUniqueFileName(MainApp.m_mainApp.GetAvatarCacheFolder(), MainApp.m_mainApp.MyJid.BareJid().Str());
                 bmp.Save(fileName);
 
                 // The registry entry and the vCard both point at the file just saved, so the save
@@ -789,8 +789,9 @@ namespace Melvizo.Forms
         public void DoLogoutFromFacebook()
         {
             // The cookie is cleared while the Document still exists, which is why it happens
-            // before the browser is disposed.
-            facebookBrowser.Document.Cookie = String.Empty;
+            // before the browser is disposed. With no page loaded there is no document.
+            if (facebookBrowser.Document != null)
+                facebookBrowser.Document.Cookie = String.Empty;
             facebookBrowser.Dispose();
             facebookBrowser = null;
             // Close runs OnClosed, which disposes the shared instance and clears m_facebookPage

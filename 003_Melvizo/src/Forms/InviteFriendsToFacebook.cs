@@ -34,12 +34,7 @@ namespace Melvizo.Forms
             {
                 m_inviteFriendsForm = new InviteFriendsToFacebook();
             }
-            m_inviteFriendsForm.m_friends = MainApp.m_mainApp.GetFacebookFriendInfo() ?? new FriendInfo[0];
-            m_inviteFriendsForm.lstFriends.Items.Clear();
-            foreach (FriendInfo friend in m_inviteFriendsForm.m_friends)
-            {
-                m_inviteFriendsForm.lstFriends.Items.Add(friend.name);
-            }
+            m_inviteFriendsForm.ListFriends();
             if (MainApp.m_mainApp.ContainerForm.WindowState != FormWindowState.Minimized && MainApp.m_mainApp.ContainerForm.Visible)
             {
                 int x = MainApp.m_mainApp.ContainerForm.Location.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - m_inviteFriendsForm.Width) / 2;
@@ -53,6 +48,28 @@ namespace Melvizo.Forms
             }
             m_inviteFriendsForm.Show();
             m_inviteFriendsForm.BringToFront();
+        }
+
+        /// <summary>
+        /// Lists the friends in the open form that has none yet (it opened before MainApp's Facebook
+        /// thread had loaded them); a listed form keeps what the user checked.
+        /// </summary>
+        public static void UpdateFriends()
+        {
+            if (m_inviteFriendsForm != null && !m_inviteFriendsForm.IsDisposed && m_inviteFriendsForm.m_friends.Length == 0)
+            {
+                m_inviteFriendsForm.ListFriends();
+            }
+        }
+
+        private void ListFriends()
+        {
+            m_friends = MainApp.m_mainApp.GetFacebookFriendInfo() ?? new FriendInfo[0];
+            lstFriends.Items.Clear();
+            foreach (FriendInfo friend in m_friends)
+            {
+                lstFriends.Items.Add(friend.name);
+            }
         }
 
         /// <summary>

@@ -165,8 +165,8 @@ namespace Melvizo.UserControls
             //now do the thing when the item is selected
             if (item.Selected)
             {
-                // SelectedBuddy holds the buddy of the last item drawn. Drawing an unselected item
-                // afterwards sets it back to null, so its value follows the order of paints.
+                // SelectedBuddy holds the buddy of the selected item drawn last; drawing the
+                // unselected items does not change it.
                 m_selectedBuddy = dataBuddy;
                 e.Graphics.DrawImage(Melvizo.Properties.Resources.contactsoverimage, new Rectangle(e.Bounds.X+5, e.Bounds.Y, e.Bounds.Width-5, e.Bounds.Height));
                 
@@ -241,8 +241,6 @@ namespace Melvizo.UserControls
                 m_videoIconHover = false;
                 m_messageRecvIconHover = false;
             }
-            else
-                m_selectedBuddy = null;
         }
 
         private string GetBuddyStatusStringToDisplay(Buddy buddyToDraw)

@@ -58,10 +58,18 @@ namespace Melvizo.UserControls
             m_participants = new Dictionary<string, string>();
 
             // The history is the page Main.html in the application's temporary directory; Chat
-            // writes into it through the page's script once it has loaded.
+            // writes into it through the page's script once it has loaded, starting with the
+            // conversation kept on the buddy.
             m_chat = new Chat(buddy);
             m_chat.SetChatHistory(webBrowserHistory);
+            webBrowserHistory.DocumentCompleted += (sender, e) => m_chat.ShowPendingLines();
             webBrowserHistory.Navigate(MainApp.m_mainApp.TemporaryDirectory + "\\Main.html");
+            Jid me = MainApp.m_mainApp.MyJid;
+            foreach (MessageHistory line in buddy.History)
+            {
+                bool self = line.m_identifier.BareEquals(me);
+                m_chat.Append((self ? me.node() : buddy.IsChatRoom ? line.m_identifier.Str() : buddy.BuddyName) + ": ", line.m_message, self);
+            }
 
             myMediaSlider.Value = MainApp.m_mainApp.GetAudioVideoVolume();
             ResetChannelQualityStats();

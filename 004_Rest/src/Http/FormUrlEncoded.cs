@@ -21,8 +21,7 @@ namespace Rest.Http {
 		}
 
 		/// <summary>
-		/// Writes the parameters as "n1=v1&amp;n2=v2".  The values are written as given, so a caller
-		/// URL-encodes them first where needed; data items are not written.
+		/// Writes the parameters as "n1=v1&amp;n2=v2", URL-encoded; data items are not written.
 		/// </summary>
 		public override void WriteRequestBody(Stream stream, RestParameterCollection parameters, RestDataItemCollection dataItems, Encoding characterEncoding) {
 			for (int i = 0; i < parameters.Count; i++) {

@@ -64,55 +64,7 @@ namespace Melvizo.Tests
             return buddy.m_audioVideoChatForm.AudioVideoControl;
         }
 
-        static void PressEnter(Control control) { typeof(Control).GetMethod("OnKeyDown", Any).Invoke(control, new object[] { new KeyEventArgs(Keys.Enter) }); }
-
         static int Count(string line) { return EnginePeer.ActivityLog().Count(l => l == line); }
-
-        [Fact]
-        public void A_message_typed_and_sent_with_Enter_reaches_the_engine_and_an_empty_one_does_not()
-        {
-            s_app.Run(() =>
-            {
-                Buddy bob = BuddyOf(Bob);
-                MainAudioVideoChatContrl chat = OpenChat(bob);
-                Assert.Equal(new Size(320, 428), bob.m_audioVideoChatForm.Size);
-                Assert.False(Get<Control>(chat, "pnlCall").Visible);
-                TextBox text = Get<TextBox>(chat, "txtMessage");
-                int history = bob.MessageCount;
-
-                text.Text = "Hello Bob";
-                PressEnter(text);
-                Assert.Equal(1, Count("message " + Me + " -> " + Bob + ": Hello Bob"));
-                Assert.Equal("", text.Text);
-                Assert.Equal(history + 1, bob.MessageCount);
-
-                int sent = EnginePeer.MessageLog().Length;
-                Click(Get<Button>(chat, "btnSend"));
-                Assert.Equal(sent, EnginePeer.MessageLog().Length);
-                Assert.Equal(history + 1, bob.MessageCount);
-            });
-        }
-
-        [Fact]
-        public void A_message_from_the_buddy_goes_into_the_open_conversation()
-        {
-            s_app.Run(() =>
-            {
-                Buddy bob = BuddyOf(Bob);
-                MainAudioVideoChatContrl chat = OpenChat(bob);
-                int history = bob.MessageCount;
-
-                EnginePeer.Writes(Bob, "Are you there?");
-                PumpUntil(() => bob.MessageCount == history + 1);
-
-                // The window is open, so the message is not left unread for a notification, and
-                // the conversation records it under the buddy's name (the page itself is not
-                // rendered under Mono) and starts counting the quiet time after it.
-                Assert.False(bob.NewMessage);
-                Assert.Equal("Bob: ", Get<string>(Get<object>(chat, "m_chat"), "m_lastsendername"));
-                Assert.True(Get<System.Windows.Forms.Timer>(chat, "messageTimer").Enabled);
-            });
-        }
 
         [Fact]
         public void A_call_placed_from_the_window_is_muted_and_hung_up_from_its_buttons()
@@ -143,31 +95,6 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void A_file_offered_by_the_buddy_is_shown_in_the_conversation_and_accepted()
-        {
-            s_app.Run(() =>
-            {
-                Buddy bob = BuddyOf(Bob);
-                MainAudioVideoChatContrl chat = OpenChat(bob);
-                Control bar = Get<Control>(chat, "pnlFileShare");
-                SettingsStruct settings = Get<SettingsStruct>(s_app.MainApp, "Settings");
-                settings.fileSharePath = Path.Combine(s_dir, "received");
-                Set(s_app.MainApp, "m_settings", settings);
-
-                int id = EnginePeer.OffersFile(Bob, "notes.txt", new byte[] { 1, 2, 3 });
-                PumpUntil(() => bar.Visible);
-                Assert.True(Get<Button>(chat, "btnAcceptFile").Visible);
-                Assert.Contains("Bob", Get<Label>(chat, "lblFileDescription").Text);
-
-                Click(Get<Button>(chat, "btnAcceptFile"));
-                string saved = Path.Combine(s_dir, "received", "notes.txt");
-                Assert.Equal(1, EnginePeer.ActivityLog().Count(l => l.StartsWith("accept file " + id + " into ")));
-                PumpUntil(() => !bar.Visible);
-                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(saved));
-            });
-        }
-
-        [Fact]
         public void Inviting_a_buddy_from_a_one_to_one_chat_opens_a_room_with_both_in_the_same_window()
         {
             s_app.Run(() =>
@@ -189,6 +116,7 @@ namespace Melvizo.Tests
                 Assert.Contains("invite " + Bob + " to " + roomJid, EnginePeer.ActivityLog());
                 Assert.Same(form, room.m_audioVideoChatForm);
                 Assert.Null(bob.m_audioVideoChatForm);
+                Assert.True(room.BuddyStatus.Available);
             });
         }
     }

@@ -146,12 +146,17 @@ namespace Melvizo.Tests
             Set(MainApp, "m_settings", args[0]);
             Container.CreateAndShowMainform();
             PumpUntil(() => Container.MainForm != null);
-            // The roster came with MSG_LOGGEDIN and was lost with it: asking for each buddy again
-            // brings its roster entry and presence.
+            // The roster came with MSG_LOGGEDIN and was lost with it: asking for each buddy again,
+            // under its name in the engine data (an empty one would clear it), brings its roster
+            // entry and presence.
+            string data = EngineDataFile ?? System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(BelsaTo.MainAppWrapper).Assembly.Location), "engine-data.txt");
+            string[][] roster = System.IO.File.ReadLines(data).SkipWhile(l => l != "[user " + m_user + "@" + host + "]").Skip(1)
+                .TakeWhile(l => !l.StartsWith("[")).Where(l => l.StartsWith("roster")).Select(l => l.Split('=')[1].Split('|')).ToArray();
             var store = Get<Melvizo.Core.BuddyStore>(MainApp, "BuddyStore");
             foreach (string buddy in m_buddies)
             {
-                Call(MainApp, "AddNewBuddy", buddy, "");
+                string[] entry = roster.FirstOrDefault(f => f[0].Trim() == buddy);
+                Call(MainApp, "AddNewBuddy", buddy, entry == null ? "" : entry[1].Trim());
                 PumpUntil(() => store.GetBuddy(new Melvizo.Core.Jid(buddy)) != null);
             }
         }

@@ -25,7 +25,7 @@ namespace Melvizo.Tests
     public class FacebookJobsTests
     {
         static readonly FacebookGraphServer s_server = new FacebookGraphServer();
-        static readonly CoreApp s_app = new CoreApp { Started = () => Set(s_app.MainApp, "m_myJid", new Melvizo.Core.Jid("fbtester@127.0.0.1")) };
+        static readonly CoreApp s_app = new CoreApp { Started = () => Set(s_app.MainApp, "m_myJid", new Melvizo.Core.Jid("fbtester@127.0.0.1/Melvizo")) };
 
         static FacebookJobsTests()
         {
@@ -99,10 +99,16 @@ namespace Melvizo.Tests
             s_app.Run(() =>
             {
                 Call(s_app.MainApp, "SetLoggedInOnFacebook", false);
+                Set(s_app.MainApp, "m_friendInfo", null);
                 string avatar = (string)Call(s_app.MainApp, "GetAvatarCacheFolder") + "fbtester@127.0.0.1.jpg";
                 File.Delete(avatar);
+                // A cancelled login closes the page.
                 FacebookPage.GetFacebookPage();
                 FacebookPage page = Open<FacebookPage>();
+                Call(page, "facebookBrowser_Navigated", page, new WebBrowserNavigatedEventArgs(new Uri("https://www.facebook.com/connect/login_failure.html")));
+                Assert.True(page.IsDisposed);
+                FacebookPage.GetFacebookPage();
+                page = Open<FacebookPage>();
                 // The address the login page redirects to once the user signed in.
                 string url = "https://www.facebook.com/connect/login_success.html?session={\"session_key\":\"" + s_server.Login("100") + "\",\"uid\":\"100\",\"expires\":0,\"secret\":\"s3cr3t\",\"sig\":\"x\"}";
                 Call(page, "facebookBrowser_Navigated", page, new WebBrowserNavigatedEventArgs(new Uri(url)));
@@ -118,12 +124,15 @@ namespace Melvizo.Tests
                     Assert.True(saved.GetPixel(48, 48).R > 200 && saved.GetPixel(48, 48).B < 60);
                 }
                 // ... and the friends are invited: the invite form opens.
-                Assert.NotNull(Open<InviteFriendsToFacebook>());
+                InviteFriendsToFacebook invite = Open<InviteFriendsToFacebook>();
+                Assert.Empty(Get<CheckedListBox>(invite, "lstFriends").Items);
 
-                // The chat sign-in loads the friend list, sorted by name, with pictures.
+                // The chat sign-in loads the friend list, sorted by name, with pictures; the invite
+                // form lists them once they are there.
                 WaitForFacebookThread();
                 Array friends = (Array)Call(s_app.MainApp, "GetFacebookFriendInfo");
                 Assert.Equal(new[] { "Bob Ray", "Cy Doe" }, friends.Cast<object>().Select(f => Get<string>(f, "name")));
+                PumpUntil(() => Get<CheckedListBox>(invite, "lstFriends").Items.Count == 2);
                 Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)Get<Image>(friends.GetValue(0), "image")).GetPixel(1, 1).ToArgb());
                 page.Dispose();
             });
@@ -232,9 +241,12 @@ namespace Melvizo.Tests
             {
                 SignIn("100");
                 s_app.Container.CreateAndShowMainform();
+                // The login page is still there (hidden), with no page loaded in it.
+                FacebookPage.GetFacebookPage();
                 Get<ToolStripMenuItem>(s_app.Container.MainForm, "LogoutFromFacebook").PerformClick();
 
                 Assert.False(LoggedIn);
+                Assert.Null(Open<FacebookPage>());
                 var ex = Assert.Throws<FacebookAPIException>(() => Get<FacebookAPI>(Api, "facebookAPI").Get("/me"));
                 Assert.Equal("Error validating access token.", ex.Message);
             });

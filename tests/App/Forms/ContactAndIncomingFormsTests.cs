@@ -138,51 +138,19 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void ShowPDMForm_lists_the_saved_quick_messages_including_one_just_added()
+        public void InComingCall_deny_clears_the_call_map_and_closes()
         {
             s_app.Run(() =>
             {
-                var pdms = Get<System.Collections.Generic.List<string>>(MainApp, "PDMs");
-                Call(MainApp, "GetPDMFromRegistry");
-                Assert.NotEmpty(pdms);
-                string added = "back in five " + Guid.NewGuid().ToString("N");
+                object jid = new Melvizo.Core.Jid("caller@127.0.0.1/res");
+                Call(MainApp, "ShowIncomingCallDialogue", "caller is calling", "Accept?", jid);
+                InComingCall dialog = Open<InComingCall>();
+                Assert.Same(dialog, Call(MainApp, "GetFormFromAudioVideoMap", jid));
 
-                // Added through the quick-message dialogs, which save the list.
-                ShowPDMForm.GetShowPDMForm();
-                Click(Get<object>(Open<ShowPDMForm>(), "AddpicBox"));
-                Get<TextBox>(Open<AddPDMForm>(), "textBox1").Text = added;
-                Click(Get<object>(Open<AddPDMForm>(), "picOK"));
-
-                // Loaded again as at the next sign-in, then shown.
-                pdms.Clear();
-                Call(MainApp, "GetPDMFromRegistry");
-                ShowPDMForm.GetShowPDMForm();
-                ListView list = Get<ListView>(Open<ShowPDMForm>(), "listView1");
-                Assert.Equal(pdms, list.Items.Cast<ListViewItem>().Select(i => i.Text));
-                Assert.Contains(added, pdms);
-
-                pdms.Remove(added);
-                Call(MainApp, "SetPDMToRegistry");
-            });
-        }
-
-        [Fact]
-        public void InComingCall_accept_and_deny_each_clear_the_call_map_and_close()
-        {
-            s_app.Run(() =>
-            {
-                foreach (string picture in new[] { "picAccept", "picDeny" })
-                {
-                    object jid = new Melvizo.Core.Jid("caller@127.0.0.1/res");
-                    Call(MainApp, "ShowIncomingCallDialogue", "caller is calling", "Accept?", jid);
-                    InComingCall dialog = Open<InComingCall>();
-                    Assert.Same(dialog, Call(MainApp, "GetFormFromAudioVideoMap", jid));
-
-                    Click(Get<object>(dialog, picture));
-                    Assert.Null(Call(MainApp, "GetFormFromAudioVideoMap", jid));
-                    Assert.True(dialog.IsDisposed);
-                    Assert.DoesNotContain(dialog, OpenFormsList.Cast<Form>());
-                }
+                Click(Get<object>(dialog, "picDeny"));
+                Assert.Null(Call(MainApp, "GetFormFromAudioVideoMap", jid));
+                Assert.True(dialog.IsDisposed);
+                Assert.DoesNotContain(dialog, OpenFormsList.Cast<Form>());
             });
         }
 

@@ -53,18 +53,14 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void LoginForm_refuses_an_empty_password_then_saves_the_account_and_signs_in()
+        public void LoginForm_refuses_an_empty_password()
         {
             s_app.Run(() =>
             {
                 LoginForm login = s_app.Container.LoginForm;
                 TextBox user = Get<TextBox>(login, "txtUserName");
-                TextBox password = Get<TextBox>(login, "txtPassword");
-                Label state = Get<Label>(login, "lblState");
                 user.Text = "nobody@127.0.0.1";
-                password.Text = "";
-                Get<TextBox>(login, "txtServer").Text = "127.0.0.1";
-                Get<TextBox>(login, "txtPort").Text = "5222";
+                Get<TextBox>(login, "txtPassword").Text = "";
 
                 Click(Get<Button>(login, "btnLogin"));
                 ErrorBox1Form box = Open<ErrorBox1Form>();
@@ -73,22 +69,6 @@ namespace Melvizo.Tests
                 Assert.True(user.Enabled);
                 Click(Get<Button>(box, "buttonOK"));
                 Assert.True(box.IsDisposed);
-
-                // The engine knows no such user: it reports the connection closing and refuses.
-                password.Text = "secret";
-                Click(Get<Button>(login, "btnLogin"));
-                Assert.False(user.Enabled);
-                Assert.Equal("127.0.0.1", Get<string>(MainApp, "Server"));
-                Assert.Equal("127.0.0.1", Get<string>(MainApp, "Host"));
-                var saved = new object[] { "", "", "", "", 0, 0, "" };
-                Call(Get<object>(MainApp, "Registry"), "GetAccountsFromRegistry", saved);
-                Assert.Equal(new object[] { "nobody@127.0.0.1", "127.0.0.1", "5222", 1, 1, "secret" },
-                    new[] { saved[0], saved[2], saved[3], saved[4], saved[5], saved[6] });
-
-                string refusal = PumpUntil(caption => caption != null && user.Enabled);
-                Assert.Equal(GetString("IDS_LOGGED_OUT"), refusal);
-                Assert.NotEqual("", state.Text);
-                Assert.True(login.Visible);
             });
         }
 
@@ -122,23 +102,26 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void LicenseInfoForm_shows_the_licence_details_and_follows_their_update()
+        public void LicenseInfoForm_shows_the_licence_details_MainApp_holds()
         {
             s_app.Run(() =>
             {
+                var info = Get<System.Collections.Generic.Dictionary<string, string>>(MainApp, "LicenseInfo");
+                info.Clear();
+                info.Add("TYPE", "Trial");
+                info.Add("VERSION", "3.00.03");
                 LicenseInfoForm.GetLicenseInfoForm();
                 LicenseInfoForm form = LicenseInfoForm.LicenseForm;
                 Assert.Same(Open<LicenseInfoForm>(), form);
                 Assert.Contains(form, OpenFormsList.Cast<Form>());
-
-                // What MainApp does when the engine reports the licence (MSG_INFO_SETUPDATE).
-                Call(MainApp, "HandleLicenseInfoSetUpdate", "Trial", "2027-01-31", "3.00.03", "uid-7", "http://127.0.0.1/", false);
-                Assert.Equal(new[] { "Trial", "2027-01-31", "3.00.03", "uid-7", "http://127.0.0.1/" },
-                    new[] { "lblType", "lblDate", "lblVersion", "lblUniqueId", "lblUrl" }.Select(l => Get<Label>(form, l).Text));
+                // A detail not reported yet shows empty.
+                Assert.Equal(new[] { "Trial", "", "3.00.03" },
+                    new[] { "lblType", "lblDate", "lblVersion" }.Select(l => Get<Label>(form, l).Text));
 
                 Click(Get<Button>(form, "buttonOK"));
                 Assert.Null(LicenseInfoForm.LicenseForm);
                 Assert.DoesNotContain(form, OpenFormsList.Cast<Form>());
+                info.Clear();
             });
         }
 

@@ -64,6 +64,9 @@ namespace Melvizo.Tests
                 Assert.Equal(new[] { Jose, Bob, Carol, Dave }, Shown.Where(j => new[] { Bob, Carol, Jose, Dave }.Contains(j)).ToArray());
                 Assert.Equal("Fixing things", BuddyOf(Bob).BuddyStatusString);
                 Assert.Equal("Bob Builder", BuddyOf(Bob).BuddyName);
+                // Bob's vCard photo (96 pixels, blue) becomes his picture.
+                PumpUntil(() => BuddyOf(Bob).AvatarImage is System.Drawing.Bitmap photo && photo.Width == 96
+                    && photo.GetPixel(0, 0).ToArgb() == System.Drawing.Color.FromArgb(0x46, 0x6E, 0xB4).ToArgb());
                 // One the server does not know stays invited (drawn grey, "Invited" for its status).
                 Call(MainApp, "AddNewBuddy", "kim@talkserver.example", "");
                 PumpUntil(() => Shown.Contains("kim@talkserver.example"));
@@ -150,7 +153,7 @@ namespace Melvizo.Tests
                 PumpUntil(() => Shown.Contains("gil@talkserver.example"));
 
                 FromContextMenu("gil@talkserver.example", "reinviteToolStripMenuItem");
-                Assert.Contains("rename buddy gil@talkserver.example gil", EnginePeer.ActivityLog());
+                Assert.Contains(EnginePeer.ActivityLog(), l => l.StartsWith("rename buddy gil@talkserver.example"));
                 Assert.False(Get<ToolStripMenuItem>(Tab, "chatToolStripMenuItem").Enabled);
 
                 FromContextMenuIsRefused(Bob, "reinviteToolStripMenuItem");
@@ -254,6 +257,18 @@ namespace Melvizo.Tests
                 Click(Get<Control>(info, "picChat"));
                 Assert.NotNull(BuddyOf(Bob).m_audioVideoChatForm);
                 Assert.True(BuddyOf(Bob).m_audioVideoChatForm.Visible);
+                info.Close();
+
+                // From the main menu, for the buddy under the mouse, whatever the list paints after it.
+                BuddyListViewItem entry = List.Items.Cast<BuddyListViewItem>().Single(i => i.m_dataBuddy == BuddyOf(Bob));
+                entry.Selected = true;
+                Assert.NotEqual(List.Items.Count - 1, entry.Index);
+                using (var canvas = new System.Drawing.Bitmap(List.Width + 10, List.Height + 10))
+                using (var g = System.Drawing.Graphics.FromImage(canvas))
+                    foreach (BuddyListViewItem item in List.Items)
+                        Call(Tab, "buddyList_DrawItem", List, new DrawListViewItemEventArgs(g, item, item.Bounds, item.Index, item.Selected ? ListViewItemStates.Selected : 0));
+                Call(Main, "buddyInfoToolStripMenuItem_Click", Main, EventArgs.Empty);
+                Assert.Equal(Bob, Get<Label>(Application.OpenForms.OfType<BuddyInfoForm>().Single(f => !f.IsDisposed), "lblJid").Text);
             });
         }
 
@@ -279,12 +294,11 @@ namespace Melvizo.Tests
                 PumpUntil(() => Get<Label>(info, "lblName").Text == "Pepe");
                 Assert.False(rename.Visible);
 
-                // Removing the nickname sends the roster entry again without one (the stand-in's
-                // roster then keeps the name it has).
-                int renames = EnginePeer.ActivityLog().Count(l => l.StartsWith("rename buddy " + Jose));
+                // Removing the nickname sends the roster entry again without one: the buddy goes
+                // by the address's name again.
                 Click(Get<Control>(info, "lblName"));
                 Click(Get<Control>(info, "picRemoveBuddyName"));
-                Assert.Equal(renames + 1, EnginePeer.ActivityLog().Count(l => l.StartsWith("rename buddy " + Jose)));
+                PumpUntil(() => jose.BuddyName == "jose");
                 Assert.False(rename.Visible);
             });
         }

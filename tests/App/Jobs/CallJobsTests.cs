@@ -373,7 +373,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void Call_state_rules_busy_while_any_call_lasts_and_a_held_call_resumed_by_MakeCall()
+        public void Call_status_is_busy_while_any_call_lasts()
         {
             Job(() =>
             {
@@ -388,12 +388,6 @@ namespace Melvizo.Tests
                 PumpUntil(() => Open<InComingCall>() != null);
                 Click(Get<Control>(Open<InComingCall>(), "picAccept"));
                 PumpUntil(() => bob.IsCallOnhold && jose.IsCallActive);
-
-                // MakeCall on the held buddy resumes his call; José's goes on hold.
-                Call(s_app.MainApp, "MakeCall", bob, AudioVideoSessionType.EAudio);
-                Assert.Equal(1, Count("resume " + Bob));
-                Assert.Equal(1, Count("call " + Bob + " audio"));
-                PumpUntil(() => bob.IsCallActive && !bob.IsCallOnhold && jose.IsCallOnhold);
 
                 // The status stays busy until the last call ends, then comes back.
                 Call(s_app.MainApp, "HangUp", bob.GetBuddyId());

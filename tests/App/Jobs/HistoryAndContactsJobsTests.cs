@@ -13,7 +13,7 @@ namespace Melvizo.Tests
     /// <summary>
     /// Call history and address book (jobs.md H1-H8), opened from the dialer of alice's registered
     /// SIP account; the calls are made through the engine stand-in and logged by the application's
-    /// own AddCallToDb, the contacts kept in the stand-in's store.
+    /// own AddCallToDb (SIP calls by the gateway), the contacts kept in the stand-in's store.
     /// </summary>
     public class HistoryAndContactsJobsTests
     {
@@ -47,6 +47,16 @@ namespace Melvizo.Tests
             PumpUntil(() => Application.OpenForms.OfType<InComingCall>().Any());
             EnginePeer.HangsUp(jid);
             PumpUntil(() => !Application.OpenForms.OfType<InComingCall>().Any() && Phone.CallLog(s_app, Buddy.CALL_DIRECTION_MISSED).Any(n => n.EndsWith(new Jid(jid).node())));
+        }
+
+        /// <summary>Alice calls the buddy and hangs up before the answer.</summary>
+        static void DialledCallTo(string jid)
+        {
+            Buddy buddy = Get<BuddyStore>(s_app.MainApp, "BuddyStore").GetBuddy(new Jid(jid));
+            Call(s_app.MainApp, "MakeCall", buddy, AudioVideoSessionType.EAudio);
+            PumpUntil(() => !buddy.IsCallInactive);
+            Call(s_app.MainApp, "HangUp", buddy.GetBuddyId());
+            PumpUntil(() => Phone.CallLog(s_app, Buddy.CALL_DIRECTION_OUT).Contains(new Jid(jid).node()));
         }
 
         static void OpenHistory()
@@ -92,26 +102,34 @@ namespace Melvizo.Tests
                 Start();
                 try
                 {
+                    // SIP calls are listed from the gateway's own log in the SIP tab only.
                     Phone.Dial(s_app, "+442079460000");
                     Phone.EndCall(s_app);
-
+                    Func<string, System.Action> answerAndHangUp = caller => () =>
+                    {
+                        PumpUntil(() => Application.OpenForms.OfType<InComingCall>().Any());
+                        Phone.Click(Get<object>(Application.OpenForms.OfType<InComingCall>().Single(), "picAccept"));
+                        Buddy buddy = Get<BuddyStore>(s_app.MainApp, "BuddyStore").GetBuddy(new Jid(caller));
+                        PumpUntil(() => buddy.IsCallActive);
+                        EnginePeer.HangsUp(caller);
+                        PumpUntil(() => buddy.IsCallInactive);
+                    };
                     EnginePeer.SipCalls("+35318889999");
-                    PumpUntil(() => Application.OpenForms.OfType<InComingCall>().Any());
-                    Phone.Click(Get<object>(Application.OpenForms.OfType<InComingCall>().Single(), "picAccept"));
-                    PumpUntil(() => Phone.GatewayBuddy(s_app).IsCallActive);
-                    EnginePeer.HangsUp(Phone.Gateway);
-                    PumpUntil(() => Phone.GatewayBuddy(s_app).IsCallInactive);
+                    answerAndHangUp(Phone.Gateway)();
 
+                    DialledCallTo(Carol);
+                    EnginePeer.Calls(Bob, false);
+                    answerAndHangUp(Bob)();
                     MissedCallFrom(Bob);
                     Assert.Equal(new[] { "*bob" }, Phone.CallLog(s_app, Buddy.CALL_DIRECTION_MISSED));
 
                     OpenHistory();
                     ListView list = Get<ListView>(History, "listViewLogs");
-                    Assert.Equal(new[] { "+442079460000" }, Rows(list));
+                    Assert.Equal(new[] { "carol" }, Rows(list));
                     Assert.Equal(Phone.Text(s_app, "IDS_AUDIO"), list.Items[0].SubItems[3].Text);
 
                     Phone.Click(Get<object>(History, "picReceived"));
-                    Assert.Equal(new[] { "+35318889999" }, Rows(list));
+                    Assert.Equal(new[] { "bob" }, Rows(list));
 
                     // An unseen missed call is marked "*"; selecting its row marks it seen.
                     Phone.Click(Get<object>(History, "picMissed"));
@@ -136,13 +154,12 @@ namespace Melvizo.Tests
                 Start();
                 try
                 {
-                    Phone.Dial(s_app, "+442079460000");
-                    Phone.EndCall(s_app);
+                    DialledCallTo(Carol);
                     OpenHistory();
                     ListView list = Get<ListView>(History, "listViewLogs");
                     typeof(ListView).GetMethod("OnItemActivate", Any).Invoke(list, new object[] { EventArgs.Empty });
                     Assert.Null(History);
-                    Assert.Equal("+442079460000", Get<TextBox>(Dialer, "txtcallnumber").Text);
+                    Assert.Equal("carol", Get<TextBox>(Dialer, "txtcallnumber").Text);
                 }
                 finally { CloseHistory(); }
             });
@@ -158,8 +175,7 @@ namespace Melvizo.Tests
                 {
                     MissedCallFrom(Bob);
                     MissedCallFrom(Carol);
-                    Phone.Dial(s_app, "+442079460000");
-                    Phone.EndCall(s_app);
+                    DialledCallTo(Bob);
                     OpenHistory();
                     Phone.Click(Get<object>(History, "picMissed"));
                     ListView list = Get<ListView>(History, "listViewLogs");
@@ -180,7 +196,7 @@ namespace Melvizo.Tests
                     Assert.Empty(list.Items);
                     Assert.False(Get<CheckBox>(History, "checkBoxSelectAll").Checked);
                     // Only the missed calls went.
-                    Assert.Equal(new[] { "+442079460000" }, Phone.CallLog(s_app, Buddy.CALL_DIRECTION_OUT));
+                    Assert.Equal(new[] { "bob" }, Phone.CallLog(s_app, Buddy.CALL_DIRECTION_OUT));
                 }
                 finally { CloseHistory(); }
             });

@@ -96,7 +96,8 @@ namespace Melvizo.Tests
             {
                 object chat = Activator.CreateInstance(Exe.GetType("Melvizo.Core.Chat"), BuddyOf(Bob));
                 // What Append hands to the page: the encoded text, then smileys, then links.
-                var html = new object[] { (string)Call(chat, "ReplaceEmoticons", System.Web.HttpUtility.HtmlEncode("<script>x()</script> \"hi\" :D go to www.example.org/a?b=1&c=2")) };
+                var html = new object[] { (string)Call(chat, "ReplaceEmoticons", System.Web.HttpUtility.HtmlEncode("<script>x()</script> \"hi\" :D go to www.example.org/a?b=1&c=2 "
+                    + "or http://files.example.com/x_y.pdf :/ it's gone :'(")) };
                 Call(chat, "MyLinkify", html);
                 string shown = (string)html[0];
 
@@ -105,6 +106,10 @@ namespace Melvizo.Tests
                 Assert.Contains("open_mouthed_smiley.png", shown);
                 Assert.Contains("<a href=\"http://www.example.org/a?b=1&amp;c=2\"", shown);
                 Assert.Contains(">www.example.org/a?b=1&amp;c=2</a>", shown);
+                // A link keeps its "_" and its "/" before a smiley; the smileys are still shown.
+                Assert.Contains("<a href=\"http://files.example.com/x_y.pdf\"", shown);
+                Assert.Contains("confused_smiley.png", shown);
+                Assert.Contains("crying_face.png", shown);
             });
         }
 
@@ -175,6 +180,11 @@ namespace Melvizo.Tests
                 ClickAt(entry, entry.m_messageRecvRect);
                 Assert.True(bob.m_audioVideoChatForm.Visible && !bob.m_audioVideoChatForm.IsDisposed);
                 Assert.Equal(history + 2, bob.MessageCount);
+                // The kept conversation goes to the page once it has loaded (here it never does,
+                // so it waits): what was said and Bob's answer.
+                var lines = Get<System.Collections.Generic.List<object[]>>(Get<object>(bob.m_audioVideoChatForm.AudioVideoControl, "m_chat"), "m_pendingLines");
+                Assert.Equal(bob.MessageCount, lines.Count);
+                Assert.Equal(new[] { "alice: Still there?", "Bob Builder: Still there?" }, lines.Skip(history).Select(l => (string)l[0] + l[1]));
             });
         }
 

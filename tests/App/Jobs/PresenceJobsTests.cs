@@ -192,9 +192,6 @@ namespace Melvizo.Tests
             s_app.Run(() =>
             {
                 string picture = Picture(400, 200);
-                // The cache folder's name ends in a backslash, which libgdiplus does not map as
-                // Mono's file calls do (MONO_IOMAP): the same folder with a slash.
-                Set(MainApp, "m_avatarDir", Path.Combine(Path.GetDirectoryName(Exe.Location), "AvatarCache") + "/");
                 OpenEditVcard();
                 EditVcardForm dialog = Application.OpenForms.OfType<EditVcardForm>().Single();
                 Image before = Get<Control>(Main, "picMyAvatar").BackgroundImage;

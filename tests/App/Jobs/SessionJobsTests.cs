@@ -112,11 +112,14 @@ namespace Melvizo.Tests
                 Call(Get<object>(app.MainApp, "Registry"), "GetAccountsFromRegistry", saved);
                 Get<CheckBox>(app.Container.LoginForm, "chkTLS").Checked = false;
                 Get<CheckBox>(app.Container.LoginForm, "chkIgnoreBadCert").Checked = false;
+                // Quick messages saved for the user are loaded at sign-in.
+                Call(Get<object>(app.MainApp, "Registry"), "SetPDM", new Jid("alice@talkserver.example/Melvizo"), new[] { "Back in five", "Call me later" });
                 SignIn(app.Container.LoginForm, "alice", "wonderland", "talkserver.example");
                 // The licence stand-in refuses; after the fourth refusal the app asks its own licence
                 // host, which does not resolve, says so and exits.
                 Assert.Equal(new[] { "alice", "On CalreFen", "Bob Builder", "Carol", "Dave", "Erin", "José Müller" }, MainWindowUntilExit(app));
                 Assert.Equal(4, BelsaTo.EnginePeer.ActivityLog().Count(l => l.StartsWith("licence ")));
+                Assert.Equal(new[] { "Back in five", "Call me later" }, Get<List<string>>(app.MainApp, "PDMs"));
             });
             // The next start offers the account as it was saved.
             app.Run(() =>
@@ -134,7 +137,7 @@ namespace Melvizo.Tests
         [Fact]
         public void A1_A_Google_account_signs_in_with_a_ClientLogin_token_and_a_refused_one_is_not_authorised()
         {
-            var google = new Stubs.Google.GoogleServer(new Dictionary<string, string> { { "sam@gmail.com", "g-secret" } });
+            var google = new Stubs.Google.GoogleServer(new Dictionary<string, string> { { "sam@gmail.com", "g&secret+1=" } });
             string before = Environment.GetEnvironmentVariable("REST_SERVICE_URL");
             Environment.SetEnvironmentVariable("REST_SERVICE_URL", google.Url.ToString());
             try
@@ -149,7 +152,7 @@ namespace Melvizo.Tests
                     List<string[]> boxes = PumpAnsweringBoxes(Refused(login));
                     Assert.Equal(new[] { Strings(app).GetString("IDS_USER_NOT_AUTHORISED") }, boxes.Select(b => b[1]));
 
-                    SignIn(login, "sam@gmail.com", "g-secret", "");
+                    SignIn(login, "sam@gmail.com", "g&secret+1=", "");
                     Assert.Equal(new[] { "sam", "On CalreFen" }, MainWindowUntilExit(app));
                     Assert.Equal("sam@gmail.com/Melvizo", Get<Jid>(app.MainApp, "MyJid").Str());
                     Assert.DoesNotContain(BelsaTo.EnginePeer.ActivityLog(), l => l.StartsWith("callback google failed"));

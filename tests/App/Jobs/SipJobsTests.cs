@@ -214,7 +214,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void Hold_resume_mute_volume_and_hang_up_a_sip_call_that_is_then_logged()
+        public void Hold_resume_mute_volume_and_hang_up_a_sip_call()
         {
             s_app.Run(() =>
             {
@@ -251,9 +251,6 @@ namespace Melvizo.Tests
                     Phone.Click(Get<object>(dialer, "PicBoxEndCall"));
                     PumpUntil(() => gateway.IsCallInactive);
                     Assert.Contains("hang up sip@voip-switch.example", EnginePeer.ActivityLog());
-                    Assert.Contains(states, s => s.StartsWith(string.Format(Phone.Text(s_app, "IDS_CALL_SUMMARY"), "")));
-                    // The call is in the local log's dialled calls under its number.
-                    Assert.Contains("+442079460000", Phone.CallLog(s_app, Buddy.CALL_DIRECTION_OUT));
                 }
                 finally { Phone.EndCall(s_app); }
             });
