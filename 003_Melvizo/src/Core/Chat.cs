@@ -12,7 +12,7 @@ namespace Melvizo.Core
         Buddy m_chatBuddy;
         private string m_lastsendername;
         private string m_messageTime;
-        // Lines appended before the page has loaded, for ShowPendingLines.
+        // Lines appended and not yet written into the page, for ShowPendingLines.
         private readonly List<object[]> m_pendingLines = new List<object[]>();
 
         public Chat(Buddy chatBuddy)
@@ -96,19 +96,13 @@ namespace Melvizo.Core
 
             // This chunk of code updates the chat history. It calls the page's AppendMessage script which injects the html
 
+            // AppendMessage is the page's own script and only exists once the document has
+            // finished loading. Before that, the message waits for ShowPendingLines, and the
+            // last-sent time below is still recorded.
+            m_pendingLines.Add(new object[] { id, message, false, false, self, false, false });
             if (m_chatHistory.ReadyState == System.Windows.Forms.WebBrowserReadyState.Complete)
             {
-                // AppendMessage is the page's own script and only exists once the document has
-                // finished loading. Before that, the message waits for ShowPendingLines, and the
-                // last-sent time below is still recorded.
-                m_chatHistory.Document.InvokeScript("AppendMessage", new object[] { id, message, false, false, self, false, false });
-                // Multiplying the window height by 999 scrolls past any realistic content height,
-                // which keeps the newest message in view.
-                m_chatHistory.Document.Window.ScrollTo(0, m_chatHistory.Document.Window.Size.Height * 999);
-            }
-            else
-            {
-                m_pendingLines.Add(new object[] { id, message, false, false, self, false, false });
+                ShowPendingLines();
             }
             DateTime time = DateTime.Now;
             // This builds a 12-hour clock. For example, hour 0 gives 12 AM, 12 gives 12 PM and 13
@@ -135,7 +129,7 @@ namespace Melvizo.Core
         }
 
         /// <summary>
-        /// Writes the lines appended before the page had loaded; called once it has.
+        /// Writes the lines waiting for the page; called once it has loaded, and by Append after.
         /// </summary>
         public void ShowPendingLines()
         {
@@ -144,6 +138,8 @@ namespace Melvizo.Core
                 m_chatHistory.Document.InvokeScript("AppendMessage", line);
             }
             m_pendingLines.Clear();
+            // Multiplying the window height by 999 scrolls past any realistic content height,
+            // which keeps the newest message in view.
             m_chatHistory.Document.Window.ScrollTo(0, m_chatHistory.Document.Window.Size.Height * 999);
         }
 
