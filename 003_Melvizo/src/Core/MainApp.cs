@@ -3978,6 +3978,7 @@ namespace Melvizo.Core
         internal void LeaveMuc(Buddy chatRoom)
         {
             m_buddyStore.DeleteBuddy(chatRoom);
+            m_containerForm.MainForm.BuddyListTab.RemoveItemInBuddyList(chatRoom);
             m_mainAppWrapper.LeaveMucPublic(chatRoom.GetBuddyId().BareJid().Str());
         }
         internal ResourceManager ResourceManager

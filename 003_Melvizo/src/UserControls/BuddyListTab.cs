@@ -166,7 +166,7 @@ namespace Melvizo.UserControls
             if (item.Selected)
             {
                 // SelectedBuddy holds the buddy of the selected item drawn last; drawing the
-                // unselected items does not change it.
+                // unselected items does not change it unless no item is selected.
                 m_selectedBuddy = dataBuddy;
                 e.Graphics.DrawImage(Melvizo.Properties.Resources.contactsoverimage, new Rectangle(e.Bounds.X+5, e.Bounds.Y, e.Bounds.Width-5, e.Bounds.Height));
                 
@@ -241,6 +241,8 @@ namespace Melvizo.UserControls
                 m_videoIconHover = false;
                 m_messageRecvIconHover = false;
             }
+            else if (buddyList.SelectedItems.Count == 0)
+                m_selectedBuddy = null;
         }
 
         private string GetBuddyStatusStringToDisplay(Buddy buddyToDraw)
@@ -540,6 +542,8 @@ namespace Melvizo.UserControls
             if (s_listViewItem == null)
                 return;
             buddyList.Items.Remove(s_listViewItem);
+            if (m_selectedBuddy == inBuddy)
+                m_selectedBuddy = null;
             buddyList.Invalidate();
             // If buddy info form is open close
             BuddyInfoForm budForm = null;

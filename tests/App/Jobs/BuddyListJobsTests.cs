@@ -40,6 +40,15 @@ namespace Melvizo.Tests
             Call(Main, "txtSearchContact_TextChanged", Main, EventArgs.Empty);
         }
 
+        /// <summary>Paints every entry of the list, in its order, as the list does.</summary>
+        static void PaintList()
+        {
+            using (var canvas = new System.Drawing.Bitmap(List.Width + 10, List.Height + 10))
+            using (var g = System.Drawing.Graphics.FromImage(canvas))
+                foreach (BuddyListViewItem item in List.Items)
+                    Call(Tab, "buddyList_DrawItem", List, new DrawListViewItemEventArgs(g, item, item.Bounds, item.Index, item.Selected ? ListViewItemStates.Selected : 0));
+        }
+
         /// <summary>Right-clicks the buddy's entry and clicks the context menu's item.</summary>
         static void FromContextMenu(string jid, string item)
         {
@@ -177,10 +186,20 @@ namespace Melvizo.Tests
                 Call(MainApp, "AddNewBuddy", Erin, "");
                 PumpUntil(() => BuddyOf(Erin) != null);
                 ShowAll();
-                FromContextMenu(Erin, "removeBuddyToolStripMenuItem");
+                // From the main menu, for the selected buddy; once the list has repainted, no
+                // buddy is selected and the menu's buddy actions are off.
+                List.Items.Cast<BuddyListViewItem>().Single(i => i.m_dataBuddy == BuddyOf(Erin)).Selected = true;
+                PaintList();
+                ToolStripMenuItem remove = Get<ToolStripMenuItem>(Main, "removeBuddyToolStripMenuItem");
+                Call(Main, "menuToolStripMenuItem_DropDownOpening", Main, EventArgs.Empty);
+                Assert.True(remove.Enabled);
+                remove.PerformClick();
                 Assert.Contains("remove buddy " + Erin, EnginePeer.ActivityLog());
                 Assert.Null(BuddyOf(Erin));
                 Assert.DoesNotContain(Erin, Shown);
+                PaintList();
+                Call(Main, "menuToolStripMenuItem_DropDownOpening", Main, EventArgs.Empty);
+                Assert.False(remove.Enabled);
 
                 // Carol does not answer: the call is still ringing.
                 Buddy carol = BuddyOf(Carol);
@@ -263,10 +282,7 @@ namespace Melvizo.Tests
                 BuddyListViewItem entry = List.Items.Cast<BuddyListViewItem>().Single(i => i.m_dataBuddy == BuddyOf(Bob));
                 entry.Selected = true;
                 Assert.NotEqual(List.Items.Count - 1, entry.Index);
-                using (var canvas = new System.Drawing.Bitmap(List.Width + 10, List.Height + 10))
-                using (var g = System.Drawing.Graphics.FromImage(canvas))
-                    foreach (BuddyListViewItem item in List.Items)
-                        Call(Tab, "buddyList_DrawItem", List, new DrawListViewItemEventArgs(g, item, item.Bounds, item.Index, item.Selected ? ListViewItemStates.Selected : 0));
+                PaintList();
                 Call(Main, "buddyInfoToolStripMenuItem_Click", Main, EventArgs.Empty);
                 Assert.Equal(Bob, Get<Label>(Application.OpenForms.OfType<BuddyInfoForm>().Single(f => !f.IsDisposed), "lblJid").Text);
             });

@@ -317,8 +317,12 @@ namespace Melvizo.Tests
                 Assert.True(chat.IsOnFullScreenChat());
                 FullscreenChat full = Open<FullscreenChat>();
                 Assert.Equal(Screen.PrimaryScreen.Bounds.Width, full.Width);
+                Assert.Equal(Screen.PrimaryScreen.WorkingArea.Location, full.Location);
                 Control video = Get<Control>(full, "pnlBuddyVideo");
                 PumpUntil(() => video.BackgroundImage != null);
+                Assert.Equal(ImageLayout.Stretch, video.BackgroundImageLayout);
+                Click(Get<Control>(full, "picStretchScreen"));
+                Assert.Equal(ImageLayout.Center, video.BackgroundImageLayout);
 
                 Call(full, "pnlBuddyVideo_PreviewKeyDown", video, new PreviewKeyDownEventArgs(Keys.Escape));
                 Assert.False(chat.IsOnFullScreenChat());

@@ -274,8 +274,10 @@ namespace Melvizo.Tests
                 // The room brings it back, and jose writes it back too.
                 PumpUntil(() => room.MessageCount == history + 2);
 
+                Assert.Same(room, Entry(Room).m_dataBuddy);
                 room.m_audioVideoChatForm.Close();
                 Assert.Contains("leave room " + Room, EnginePeer.ActivityLog());
+                Assert.DoesNotContain(List.Items.Cast<BuddyListViewItem>(), i => i.m_dataBuddy == room);
             });
         }
     }
