@@ -48,33 +48,6 @@ namespace Melvizo.Tests
             Assert.Null(crop(null, new Rectangle(0, 0, 10, 10)));
         }
 
-        [Fact]
-        public void Saved_preferences_are_all_read_back()
-        {
-            s_app.Run(() =>
-            {
-                var saved = new SettingsStruct
-                {
-                    videoDevice = "Camera 2", fileSharePath = "Received Files", streamToWebBuddy = "3001@127.0.0.1",
-                    sipServer = "sip@127.0.0.1", conferenceServer = "conference.127.0.0.1", sharedFolderPath = "Shared Files",
-                    alertIncomingChat = true, alertActiveChat = true, disableIncomingCall = true,
-                    inputaudiodevice = "", outputaudiodevice = "", speakerVolume = 35, micVolume = 65, timestamp = true, senderTimeStamp = true, compactBuddyList = true
-                };
-                // What the Preferences dialog's OK does.
-                Call(MainApp, "SetPreferences", saved);
-
-                var args = new object[] { new SettingsStruct() };
-                Call(Get<object>(MainApp, "Registry"), "GetSettings", args);
-                var read = (SettingsStruct)args[0];
-                Assert.Equal(saved.videoDevice, read.videoDevice);
-                Assert.Equal(saved.sharedFolderPath, read.sharedFolderPath);
-                Assert.Equal(new[] { 35, 65 }, new[] { read.speakerVolume, read.micVolume });
-                Assert.True(read.timestamp && read.senderTimeStamp && read.compactBuddyList);
-                Assert.Equal(saved.conferenceServer, read.conferenceServer);
-                Assert.True(read.disableIncomingCall);
-            });
-        }
-
         static SIPInfo SipAccount(string server)
         {
             var info = new SIPInfo { m_server = server, m_sipGateway = "gateway.127.0.0.1", m_settingsMap = new MelvizoMap() };

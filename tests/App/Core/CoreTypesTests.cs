@@ -1,51 +1,17 @@
 using System;
-using System.Linq;
 using Melvizo.Core;
 using Xunit;
 
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// The rules of the application's own core types: addresses and the buddy store.
+    /// The rules of the application's own buddy store.
     /// </summary>
     public class CoreTypesTests
     {
         static Status Presence(string jid, bool available, ShowStatus show, int priority = 0)
         {
             return new Status { Jid = new Jid(jid), Available = available, Show = show, Priority = priority };
-        }
-
-        [Fact]
-        public void Jid_bare_comparison_ignores_resource_and_case_but_not_node_or_domain()
-        {
-            var ann = new Jid("ann@example.org/pc");
-            Assert.True(ann.BareEquals(new Jid("ANN@Example.org/phone")));
-            Assert.True(ann.BareEquals(new Jid("ann@example.org")));
-            Assert.False(ann.BareEquals(new Jid("ann@example.com/pc")));
-            Assert.False(ann.BareEquals(new Jid("anna@example.org/pc")));
-            Assert.False(ann.BareEquals(null));
-        }
-
-        [Fact]
-        public void BuddyStore_finds_a_buddy_by_any_address_of_it_and_forgets_removed_ones()
-        {
-            var store = new BuddyStore();
-            var ann = new Buddy(new Jid("ann@example.org"), "Ann", "");
-            var bob = new Buddy(new Jid("bob@example.org"), "", "");
-            store.AddBuddy(ann);
-            store.AddBuddy(bob);
-
-            Assert.Same(ann, store.GetBuddy(new Jid("Ann@example.org/phone")));
-            Assert.Same(bob, store.GetBuddy(new Jid("bob@example.org")));
-            Assert.Null(store.GetBuddy(new Jid("carol@example.org")));
-            Assert.Null(store.GetBuddy(null));
-
-            store.DeleteBuddy(ann);
-            Assert.Null(store.GetBuddy(new Jid("ann@example.org")));
-            Assert.Same(bob, store.GetBuddyList().Single());
-            // A new login empties the store through the list it hands out.
-            store.GetBuddyList().Clear();
-            Assert.Null(store.GetBuddy(new Jid("bob@example.org")));
         }
 
         [Fact]

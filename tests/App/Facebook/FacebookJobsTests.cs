@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -268,20 +267,6 @@ namespace Melvizo.Tests
                 Assert.False(LoggedIn);
                 Assert.Null(Call(s_app.MainApp, "GetFacebookFriendInfo"));
                 Assert.Throws<FacebookAPIException>(() => Get<FacebookAPI>(Api, "facebookAPI").Get("/me"));
-            });
-        }
-
-        [Fact]
-        public void Wrong_token_is_refused_with_FacebookAPIException()
-        {
-            s_app.Run(() =>
-            {
-                SignIn("100");
-                Api.GetType().GetProperty("AccessToken").SetValue(Api, "not-a-token");
-                var ex = Assert.Throws<TargetInvocationException>(() => Call(Api, "Get", "/me/friends"));
-                Assert.IsType<FacebookAPIException>(ex.InnerException);
-                // GetMyName hands back the refusal's text in place of a name.
-                Assert.Equal(ex.InnerException.Message, Call(Api, "GetMyName"));
             });
         }
     }

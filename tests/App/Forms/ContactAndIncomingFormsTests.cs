@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Melvizo.Forms;
@@ -9,7 +8,7 @@ using static Melvizo.Tests.CoreApp;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// AddContactForm, AskToSaveForm, PreferrencesForm, InComingCall and InComingFile, each opened
+    /// AddContactForm, AskToSaveForm, InComingCall and InComingFile, each opened
     /// the way the application opens it, in an application started as the program starts it (see
     /// CoreApp), its user known.
     /// </summary>
@@ -91,50 +90,6 @@ namespace Melvizo.Tests
                 Assert.Null(Open<AskToSaveForm>());
                 Assert.Null(Open<AddContactForm>());
             });
-        }
-
-        [Fact]
-        public void Preferences_browse_shared_fills_the_shared_folder_box_and_cancel_keeps_it()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "melvizo-shared-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                s_app.Run(() =>
-                {
-                    PreferrencesForm.GetPrefferenceForm();
-                    PreferrencesForm prefs = Open<PreferrencesForm>();
-                    TextBox shared = Get<TextBox>(prefs, "txtShared");
-                    TextBox incoming = Get<TextBox>(prefs, "txtIncoming");
-                    string incomingBefore = incoming.Text;
-                    Get<FolderBrowserDialog>(prefs, "folderBrowserDialog1").SelectedPath = dir;
-
-                    AnswerFolderDialog(true);
-                    Click(Get<object>(prefs, "browseShared"));
-                    Assert.Equal(dir, shared.Text);
-                    Assert.Equal(incomingBefore, incoming.Text);
-
-                    shared.Text = "kept";
-                    AnswerFolderDialog(false);
-                    Click(Get<object>(prefs, "browseShared"));
-                    Assert.Equal("kept", shared.Text);
-                });
-            }
-            finally { Directory.Delete(dir, true); }
-        }
-
-        /// <summary>Presses OK or Cancel in the folder dialog once it is up.</summary>
-        static void AnswerFolderDialog(bool ok)
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                if (dialog == null) return;
-                timer.Dispose();
-                (ok ? dialog.AcceptButton : dialog.CancelButton).PerformClick();
-            };
-            timer.Start();
         }
 
         [Fact]

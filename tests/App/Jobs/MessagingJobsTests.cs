@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using BelsaTo;
 using Melvizo.Core;
@@ -135,7 +134,6 @@ namespace Melvizo.Tests
 
                 int hour = before.Hour % 12 == 0 ? 12 : before.Hour % 12;
                 Assert.Equal("Last message sent at " + hour + ":" + before.Minute.ToString("00") + " " + (before.Hour < 12 ? "AM" : "PM") + " on " + before.DayOfWeek, time);
-                Assert.Matches(new Regex(@"^Last message sent at (1[0-2]|[1-9]):[0-5]\d [AP]M on \w+day$"), time);
             });
         }
 

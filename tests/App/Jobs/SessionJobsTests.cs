@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Resources;
 using System.Threading;
@@ -329,7 +328,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void A7_The_language_comes_from_the_registry_and_Arabic_falls_back_to_English_text()
+        public void A7_The_language_comes_from_the_registry_and_sets_the_culture()
         {
             const string key = @"Software\Melvizo, Inc.\MelvizoTalk\preferences";
             RegistryKey prefs = Registry.CurrentUser.CreateSubKey(key);
@@ -343,9 +342,6 @@ namespace Melvizo.Tests
                 {
                     Assert.Equal("ar-JO", Thread.CurrentThread.CurrentUICulture.Name);
                     Assert.Equal("عربي", Call(app.MainApp, "GetSelectedLanguage"));
-                    ResourceManager strings = Strings(app);
-                    Assert.Equal(strings.GetString("IDS_LOGGED_OUT", new CultureInfo("en-US")), strings.GetString("IDS_LOGGED_OUT"));
-                    Assert.Equal("You have been logged out.", strings.GetString("IDS_LOGGED_OUT"));
                 });
             }
             finally

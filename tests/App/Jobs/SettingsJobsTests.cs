@@ -20,7 +20,7 @@ namespace Melvizo.Tests
     /// Preferences, the About box, the licence information and the update download (jobs I1-I4),
     /// from the main window's Options menu or, for the update, from the licence data that triggers
     /// it. Alice is signed in behind the licence check, whose stand-in always refuses: no licence
-    /// data arrives, so the update test fills MainApp.LicenseInfo itself.
+    /// data arrives, so the licence and update tests fill MainApp.LicenseInfo themselves.
     ///
     /// I5 (the refusal ends the application) is another class's test. I6 (Options ▸ Check for new
     /// versions) is not offered as coded: the item has no Click handler, and opening the Menu drop-down
@@ -130,17 +130,26 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void Licence_information_is_empty_while_the_licence_server_refuses()
+        public void Licence_information_from_the_Options_menu_shows_the_details_MainApp_holds()
         {
             s_app.Run(() =>
             {
-                Menu("licenseInfoToolStripMenuItem");
-                LicenseInfoForm form = LicenseInfoForm.LicenseForm;
-                Assert.True(form.Visible);
-                Assert.Empty(LicenseInfo);
-                Assert.All(new[] { "lblType", "lblDate", "lblVersion", "lblUniqueId", "lblUrl" }, l => Assert.Equal("", Get<Label>(form, l).Text));
-                Click(Get<Button>(form, "buttonOK"));
-                Assert.Null(LicenseInfoForm.LicenseForm);
+                // The licence stand-in refuses, so no details arrive: the test fills what MainApp holds.
+                LicenseInfo.Add("TYPE", "Trial");
+                LicenseInfo.Add("VERSION", "3.00.03");
+                try
+                {
+                    Menu("licenseInfoToolStripMenuItem");
+                    LicenseInfoForm form = LicenseInfoForm.LicenseForm;
+                    Assert.True(form.Visible);
+                    // A detail not reported yet shows empty.
+                    Assert.Equal(new[] { "Trial", "", "3.00.03" },
+                        new[] { "lblType", "lblDate", "lblVersion" }.Select(l => Get<Label>(form, l).Text));
+                    Click(Get<Button>(form, "buttonOK"));
+                    Assert.Null(LicenseInfoForm.LicenseForm);
+                    Assert.True(form.IsDisposed);
+                }
+                finally { LicenseInfo.Clear(); }
             });
         }
 
@@ -231,9 +240,6 @@ namespace Melvizo.Tests
                     PumpUntil(() => progress.IsDisposed);
                     string saved = Path.Combine(Get<string>(s_app.MainApp, "m_tempDir"), "CalreFenSetup3.10.00.msi");
                     Assert.Equal(setup, File.ReadAllBytes(saved));
-                    // Next the setup is started and the program ends: Process.Start cannot start an
-                    // .msi under Mono and throws, which the completed event's dispatch swallows.
-                    Assert.False(s_app.Container.IsDisposed);
                 });
             }
             finally

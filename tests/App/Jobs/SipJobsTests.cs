@@ -295,9 +295,9 @@ namespace Melvizo.Tests
                     PictureBox signal = Get<PictureBox>(dialer, "networkQualityControl");
                     Assert.True(signal.Visible);
                     Phone.Click(signal);
-                    Assert.Single(Application.OpenForms.OfType<NetworkQualityDetailsForm>());
-                    ChannelInfo audio = default(ChannelInfo), video;
-                    PumpUntil(() => { dialer.GetNetworkStatistics(out audio, out video); return audio.myFractionLost >= 0; });
+                    DataGridView received = Get<DataGridView>(Application.OpenForms.OfType<NetworkQualityDetailsForm>().Single(), "dgvAudioRecieved");
+                    // The stand-in reports the audio channel every two seconds; the form shows its bitrate.
+                    PumpUntil(() => "64.00 kbps".Equals(received.Rows[2].Cells[1].Value));
                 }
                 finally { Phone.EndCall(s_app); }
             });
