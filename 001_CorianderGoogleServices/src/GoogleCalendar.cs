@@ -104,13 +104,13 @@ namespace Coriander.Google.Services
 			// YYYY-MM-DDThh:mm:ss.SSSZ.
 			// http://code.google.com/apis/gdata/docs/2.0/basics.html#Timestamps
 			string format = "yyyy-MM-ddTHH:mm:ss.fffZ";
-			return dateTime.ToString( format, CultureInfo.InvariantCulture );
+			return dateTime.ToUniversalTime().ToString( format, CultureInfo.InvariantCulture );
 		}
 		
 		private string FormatUrlDate( DateTime dateTime )
 		{
 			string format = "yyyy-MM-ddTHH:mm:ss";
-			return dateTime.ToString( format, CultureInfo.InvariantCulture );
+			return dateTime.ToUniversalTime().ToString( format, CultureInfo.InvariantCulture );
 		}
 		
 		#endregion Private Methods
@@ -136,13 +136,13 @@ namespace Coriander.Google.Services
 
 			string xml = 
 @"<entry xmlns=""http://www.w3.org/2005/Atom"" xmlns:gd=""http://schemas.google.com/g/2005"">" +
-@"  <title type=""text"">" + title + "</title>" +
-@"  <content type='text'>" + message + "</content>" +
+@"  <title type=""text"">" + HttpUtility.HtmlEncode( title ) + "</title>" +
+@"  <content type='text'>" + HttpUtility.HtmlEncode( message ) + "</content>" +
 @"  <author>" +
-@"    <name>" + author + "</name>" +
-@"    <email>" + email + "</email>" +
+@"    <name>" + HttpUtility.HtmlEncode( author ) + "</name>" +
+@"    <email>" + HttpUtility.HtmlEncode( email ) + "</email>" +
 @"  </author>" +
-@"  <gd:where valueString='" + location + "' />" +
+@"  <gd:where valueString='" + HttpUtility.HtmlEncode( location ) + "' />" +
 @"  <gd:when startTime='" + FormatAtomDate(start) + @"'" +
 @"        endTime='" + FormatAtomDate(end) + "'>" +
 @"</gd:when></entry>";

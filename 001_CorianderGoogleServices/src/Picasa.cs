@@ -108,7 +108,7 @@ namespace Coriander.Google.Services
 				string xml =
 "<entry xmlns='http://www.w3.org/2005/Atom'><title>" +
 HttpUtility.HtmlEncode( Path.GetFileName( fileInfo.FullName ) ) + 
-"</title><summary>"+ summary + 
+"</title><summary>"+ HttpUtility.HtmlEncode( summary ) + 
 @"</summary><category scheme='http://schemas.google.com/g/2005#kind'     term='http://schemas.google.com/photos/2007#photo' /></entry>";
 				
 				RestDataItem dataItem = new RestDataItem( 

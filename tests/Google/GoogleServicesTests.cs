@@ -31,14 +31,17 @@ namespace Melvizo.Tests
         public void CalendarCreatesEventsAndGetItemsReturnsThoseInTheRange()
         {
             GoogleCalendar calendar = new GoogleCalendar(GoogleFixture.Email, GoogleFixture.Password);
-            DateTime start = new DateTime(2030, 5, 6, 10, 0, 0);
+            DateTime start = new DateTime(2030, 5, 6, 10, 0, 0, DateTimeKind.Utc);
+            DateTime localStart = new DateTime(2030, 5, 20, 10, 0, 0, DateTimeKind.Local);
 
-            XmlDocument created = calendar.CreateEvent("Lunch", "With Bob", "Alice", "Cafe", start, start.AddHours(1));
+            XmlDocument created = calendar.CreateEvent("Fish & Chips", "With Bob", "Alice", "Joe's <Cafe>", start, start.AddHours(1));
             calendar.CreateEvent("Later", "Next week", "Alice", "Office", start.AddDays(7), start.AddDays(7).AddHours(1));
 
-            Assert.Equal("Lunch", Text(created, "/a:entry/a:title"));
+            Assert.Equal("Fish & Chips", Text(created, "/a:entry/a:title"));
             Assert.Equal("2030-05-06T10:00:00.000Z", Text(created, "/a:entry/gd:when/@startTime"));
-            Assert.Equal("Cafe", Text(created, "/a:entry/gd:where/@valueString"));
+            Assert.Equal("Joe's <Cafe>", Text(created, "/a:entry/gd:where/@valueString"));
+            XmlDocument local = calendar.CreateEvent("Call", "Local time", "Alice", "Home", localStart, localStart.AddHours(1));
+            Assert.Equal(localStart.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.000Z"), Text(local, "/a:entry/gd:when/@startTime"));
             XmlDocument items = calendar.GetItems(start.AddHours(-1), start.AddDays(1));
             Assert.Equal(1, items.SelectNodes("/a:feed/a:entry", Namespaces(items)).Count);
             Assert.Equal("With Bob", Text(items, "/a:feed/a:entry/a:content"));
@@ -68,10 +71,10 @@ namespace Melvizo.Tests
                 Picasa picasa = new Picasa("alice");
 
                 XmlDocument album = picasa.AddAlbum(GoogleFixture.Email, GoogleFixture.Password, "", "Rome 2030", "Trip", "Rome", new[] { "sea", "sun" });
-                XmlDocument photo = picasa.AddPhoto(GoogleFixture.Email, GoogleFixture.Password, "Rome2030", new FileInfo(file), "Beach");
+                XmlDocument photo = picasa.AddPhoto(GoogleFixture.Email, GoogleFixture.Password, "Rome2030", new FileInfo(file), "Sun & <sea>");
 
                 Assert.Equal("Rome2030", Text(album, "/a:entry/gphoto:name"));
-                Assert.Equal("Beach", Text(photo, "/a:entry/a:summary"));
+                Assert.Equal("Sun & <sea>", Text(photo, "/a:entry/a:summary"));
                 XmlDocument albums = picasa.GetAlbums("alice");
                 Assert.Equal("Rome 2030", Text(albums, "/a:feed/a:entry/a:title"));
                 Assert.Equal("sea,sun", Text(albums, "//*[local-name()='keywords']"));

@@ -26,6 +26,7 @@ namespace Melvizo.Tests
                 RecordingServer.Request request = server.Requests.Single();
                 Assert.Equal("GET", request.Method);
                 Assert.Equal("/feed?start-min=2020-01-02T03%3a04%3a05&x=%26%3d&kind=album&q=a+b", request.RawUrl);
+                Assert.Equal("/feed?kind=album", RestTransport.Get.CreateRequest(new Uri(server.Url, "feed?kind=album"), null).RequestUri.PathAndQuery);
             }
         }
 

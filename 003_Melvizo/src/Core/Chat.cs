@@ -177,7 +177,8 @@ namespace Melvizo.Core
             emoticons = emoticons.Replace(":o", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\surprised_smiley.png\"/> ");
             emoticons = emoticons.Replace(":-O", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\surprised_smiley.png\"/> ");
             emoticons = emoticons.Replace(":-o", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\surprised_smiley.png\"/> ");
-            emoticons = emoticons.Replace(";)", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\winking_smiley.png\"/> ");
+            // Not the ";" that ends an encoded character, as in "&#39;)".
+            emoticons = Regex.Replace(emoticons, "(?<!&#?\\w+);\\)", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\winking_smiley.png\"/> ");
             emoticons = emoticons.Replace(";-)", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\winking_smiley.png\"/> ");
             emoticons = emoticons.Replace(":P", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\smiley_with_tongue_out.png\"/> ");
             emoticons = emoticons.Replace(":-P", "<img src=\"" + MainApp.m_mainApp.TemporaryDirectory + "\\smiley_with_tongue_out.png\"/> ");

@@ -79,9 +79,7 @@ namespace Melvizo.Core
         {
             try
             {
-                // Fetches a fixed profile path rather than the signed-in user, so the result does
-                // not depend on AccessToken being set.
-                JSONObject json = facebookAPI.Get("/4");
+                JSONObject json = facebookAPI.Get("/me");
                 return json.Dictionary["name"].String;
             }
             catch (FacebookAPIException ex)

@@ -168,9 +168,7 @@ namespace Melvizo.Core
                 width = System.Convert.ToInt32((double)controlHeight / aspectRatio);
             }
                       
-            // If inImage is not a Bitmap the cast above yields null, so this constructor receives
-            // null instead of the image.
-            scaledBitmap = new Bitmap(scaledBitmap, width, height);
+            scaledBitmap = new Bitmap(inImage, width, height);
 
             return scaledBitmap;
         }

@@ -1019,6 +1019,7 @@ namespace Melvizo.Core
                                 m_containerForm.MainForm.SetAvatar();
                             }
                             CalculateHashAndBroadcast(myAvatar);
+                            myAvatar.Dispose();
                         }
                         catch (OutOfMemoryException)
                         {

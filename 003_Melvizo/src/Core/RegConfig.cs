@@ -8,6 +8,7 @@ using BelsaTo;
 using Melvizo.Properties;
 using System.Text;
 using System.Linq;
+using System.Security.Cryptography;
 
 namespace Melvizo.Core
 {
@@ -53,7 +54,7 @@ namespace Melvizo.Core
             Registry.SetValue(baseKey.Name, "account", account);
             Registry.SetValue(baseKey.Name, "use_tls", useTls);
             Registry.SetValue(baseKey.Name, "ignore_bad_cert", ignoreCert);
-            Registry.SetValue(baseKey.Name, "pass", System.Text.Encoding.UTF8.GetBytes(pass));
+            Registry.SetValue(baseKey.Name, "pass", ProtectedData.Protect(System.Text.Encoding.UTF8.GetBytes(pass), null, DataProtectionScope.CurrentUser));
             baseKey.Close();
         }
         
@@ -104,7 +105,15 @@ namespace Melvizo.Core
                     var passBytes = baseKey2.GetValue("pass", null);
                     if (passBytes != null && passBytes is byte[])
                     {
-                        pass = System.Text.Encoding.UTF8.GetString((byte[])passBytes);
+                        try
+                        {
+                            pass = System.Text.Encoding.UTF8.GetString(ProtectedData.Unprotect((byte[])passBytes, null, DataProtectionScope.CurrentUser));
+                        }
+                        catch (CryptographicException)
+                        {
+                            // Saved before passwords were encrypted.
+                            pass = System.Text.Encoding.UTF8.GetString((byte[])passBytes);
+                        }
                     }
                     
                     baseKey2.Close();
@@ -543,10 +552,10 @@ namespace Melvizo.Core
                         if (HelperFunctions.CompareSipAccounts(sipInfo1, strt))
                         {
                             Registry.SetValue(key.Name, "register", Convert.ToInt32(false));
-                            userKey3.Close();
+                            key.Close();
                             return;
                         }
-                        userKey3.Close();
+                        key.Close();
                     }
                 }
             }
@@ -598,7 +607,7 @@ namespace Melvizo.Core
                             bfound = true;
                             break;
                         }
-                        userKey3.Close();
+                        key.Close();
                     }
 
                     if (!bfound)
@@ -703,7 +712,7 @@ namespace Melvizo.Core
                             }
                         }
                     }
-                    userKey2.Close();
+                    key.Close();
                 }
             }
         }
@@ -752,7 +761,7 @@ namespace Melvizo.Core
                         }
                     }
                 }
-                userKey2.Close();
+                keytoCheck.Close();
                 if (HelperFunctions.CompareSipAccounts(sipInfo, sipInfo1))
                 {
                     m_currentUser.DeleteSubKey(usernamestrPath1);

@@ -78,6 +78,7 @@ namespace Melvizo.Forms
             if (File.Exists(backGroundImage))
             {
                 Bitmap tempImage = new Bitmap(backGroundImage);
+                if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
                 this.BackgroundImage = tempImage;
             }
         }

@@ -202,6 +202,7 @@ namespace Melvizo.Forms
             // If the theme file is missing, the current background is left unchanged.
             if (File.Exists(path))
             {
+                if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
                 this.BackgroundImage = new Bitmap(path);
             }
         }

@@ -50,6 +50,7 @@ namespace Melvizo.Forms
 
             if (System.IO.File.Exists(path))
             {
+                if (BackgroundImage != null) BackgroundImage.Dispose();
                 BackgroundImage = new Bitmap(path);
             }
 
@@ -58,6 +59,7 @@ namespace Melvizo.Forms
             Image bgImage = HelperFunctions.CropImage(this.BackgroundImage, new Rectangle(listView1.Location, this.listView1.Size));
             if (bgImage != null)
             {
+                if (this.listView1.BackgroundImage != null) this.listView1.BackgroundImage.Dispose();
                 this.listView1.BackgroundImage = bgImage;
             }
         }
@@ -260,7 +262,7 @@ namespace Melvizo.Forms
                 listView1.Clear();
                 listView1.Columns.Add(MainApp.m_mainApp.ResourceManager.GetString("IDS_FIRST_NAME"), 90, HorizontalAlignment.Left);
                 listView1.Columns.Add(MainApp.m_mainApp.ResourceManager.GetString("IDS_LAST_NAME"), 90, HorizontalAlignment.Left);
-                listView1.Columns.Add(MainApp.m_mainApp.ResourceManager.GetString("IDS_CONTACT"), 90, HorizontalAlignment.Left);
+                listView1.Columns.Add(MainApp.m_mainApp.ResourceManager.GetString("IDS_NUMBER"), 90, HorizontalAlignment.Left);
 
                 foreach (contacts contactInfo in m_contactsArray)
                 {

@@ -104,8 +104,8 @@ namespace Melvizo.Forms
             }
 
             picAudioCall.Enabled = picVideoCall.Enabled = !buddy.FacebookBuddy;
-            // An unsubscribed buddy gets no call buttons, whatever its capabilities.
-            if (!buddy.IsSubscribed)
+            // An unsubscribed or Facebook buddy gets no call buttons, whatever its capabilities.
+            if (!buddy.IsSubscribed || buddy.FacebookBuddy)
             {
                 picAudioCall.Enabled = picVideoCall.Enabled = false;
                 return;
@@ -547,7 +547,8 @@ namespace Melvizo.Forms
             // Because each measurement lags one character behind, the kept prefix can run a
             // character or two past 148 px. For a 200 px name, the result is roughly 148 px of
             // text followed by "...".
-            Size tj= TextRenderer.MeasureText(buddyNamefLblName,new Font("Microsoft Sans Serif",9,FontStyle.Regular));
+            Font nameFont = new Font("Microsoft Sans Serif", 9, FontStyle.Regular);
+            Size tj= TextRenderer.MeasureText(buddyNamefLblName,nameFont);
             if(tj.Width>150)
             {
                 string sj=null;
@@ -557,7 +558,7 @@ namespace Melvizo.Forms
                    {
                        // This measures sj before the current character is appended. On the first
                        // pass sj is null, so av becomes 0.
-                       av = (TextRenderer.MeasureText(sj, new Font("Microsoft Sans Serif", 9, FontStyle.Regular))).Width;
+                       av = (TextRenderer.MeasureText(sj, nameFont)).Width;
                        sj = sj + cj;
                    }
                        
@@ -569,6 +570,7 @@ namespace Melvizo.Forms
 
                 buddyNamefLblName=sj;
             }
+            nameFont.Dispose();
             lblName.Text = buddyNamefLblName;
             
         }
@@ -587,7 +589,10 @@ namespace Melvizo.Forms
             string path = MainApp.m_mainApp.GetExePath() + "\\themes\\common" + bgNumber + ".png";
 
             if (File.Exists(path))
+            {
+                if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
                 this.BackgroundImage = new Bitmap(path);
+            }
             
         }
 

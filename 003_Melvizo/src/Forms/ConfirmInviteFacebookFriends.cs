@@ -79,6 +79,7 @@ namespace Melvizo.Forms
             {
                 this.DialogResult = DialogResult.OK;
                 m_message = txtMessage.Text;
+                MainApp.m_mainApp.OpenFormsList.Remove(this);
                 this.Close();
             }
 
@@ -103,6 +104,7 @@ namespace Melvizo.Forms
             if (File.Exists(backGroundImage))
             {
                 Bitmap tempImage = new Bitmap(backGroundImage);
+                if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
                 this.BackgroundImage = tempImage;
             }
         }

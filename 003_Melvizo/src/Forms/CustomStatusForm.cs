@@ -141,7 +141,10 @@ namespace Melvizo.Forms
             String sBackgroundPath = MainApp.m_mainApp.GetExePath() + @"\themes\common" + nBackgroundID.ToString() + ".png";
             // A missing file leaves the current background unchanged.
             if (File.Exists(sBackgroundPath))
+            {
+                if (BackgroundImage != null) BackgroundImage.Dispose();
                 BackgroundImage = new Bitmap(sBackgroundPath);
+            }
         }
 
         public override void Refresh()

@@ -72,6 +72,7 @@ namespace Melvizo.Forms
             this.Controls.Add(this.pictureBox2);
             this.DoubleBuffered = true;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.KeyPreview = true;
             this.MaximizeBox = false;
             this.Name = "EditPDMForm";
             this.Load += new System.EventHandler(this.EditPDMForm_Load);

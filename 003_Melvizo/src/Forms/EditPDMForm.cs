@@ -164,6 +164,7 @@ namespace Melvizo.Forms
             String imgPath = MainApp.m_mainApp.GetExePath() + "\\themes\\common" + myIndex.ToString() + ".png";
             if (System.IO.File.Exists(imgPath))
             {
+                if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
                 this.BackgroundImage = new Bitmap(imgPath);
             }
         }
@@ -243,6 +244,7 @@ namespace Melvizo.Forms
             String imgPath = MainApp.m_mainApp.GetExePath() + "\\themes\\common" + myIndex.ToString() + ".png";
             if (System.IO.File.Exists(imgPath))
             {
+                if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
                 this.BackgroundImage = new Bitmap(imgPath);
             }
         }

@@ -138,6 +138,8 @@ namespace Melvizo.Forms
                         selectImageForm.SetImage(saveFileDialog.FileName);
 
                         DialogResult Result = selectImageForm.ShowDialog();
+                        // The crop result is the form's own field, kept after the form is disposed.
+                        selectImageForm.Dispose();
                         if (Result == DialogResult.OK)
                         {
                             // If OK is pressed with no crop result, the whole original image is
@@ -151,6 +153,7 @@ namespace Melvizo.Forms
                         }
                         else
                         {
+                            orignalImage.Dispose();
                             return;
                         }
 

@@ -213,8 +213,15 @@ namespace Melvizo.Forms
                 // go into the query string as they are.
                 string url = new string[] { FacebookAPI.GraphAddress + "/oauth/exchange_sessions?client_id=", m_facebookApi.ApplicationID, "&client_secret=", m_facebookApi.ApplicationSecret, "&sessions=", m_facebookApi.SessionKey }.Aggregate((prev, next) => (prev + next));
                 // This is a synchronous download inside a browser event, so the form is blocked
-                // until it returns. A WebException escapes this handler uncaught.
-                currentUrl = wc.DownloadString(url);
+                // until it returns. A failed download gives no token, as a reply without one.
+                try
+                {
+                    currentUrl = wc.DownloadString(url);
+                }
+                catch (WebException)
+                {
+                    currentUrl = string.Empty;
+                }
 
                 index = currentUrl.IndexOf(leftOverString);
                 if (index != -1)

@@ -629,6 +629,10 @@ namespace Melvizo.Forms
 			{
 				components.Dispose();
 			}
+			if( disposing )
+			{
+				m_cpu.Dispose();
+			}
 			base.Dispose( disposing );
 		}
 

@@ -380,6 +380,8 @@ namespace Melvizo.Forms
                 Cursor = Cursors.SizeNESW;
             else if (m_drawRect.Contains(new Point(e.X, e.Y)))
                 Cursor = Cursors.SizeAll;
+            else
+                Cursor = Cursors.Default;
 
            Point mouseUpLocation = new Point(e.X, e.Y);
             if (m_isMovingRect)
@@ -552,6 +554,7 @@ namespace Melvizo.Forms
             if (image.Width > 640 || image.Height > 480)
             {
                 newImage = ImageProcessor.resizeImage(image, new Size(640, 480));
+                image.Dispose();
             }
             if (newImage != null)
             {
@@ -628,11 +631,12 @@ namespace Melvizo.Forms
         }
 
         /// <summary>
-        /// FinalImage stays null, and the displayed image is left undisposed.
+        /// FinalImage stays null, and the displayed image is disposed.
         /// </summary>
         private void picCancel_Click(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.Cancel;
+            pictureBox1.Image.Dispose();
             this.Close();
         }
 
@@ -648,6 +652,11 @@ namespace Melvizo.Forms
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                m_myDrawPen.Dispose();
+                m_brush.Dispose();
             }
             base.Dispose(disposing);
         }

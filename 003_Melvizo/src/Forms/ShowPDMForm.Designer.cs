@@ -98,6 +98,7 @@ namespace Melvizo.Forms
             this.Controls.Add(this.listView1);
             this.DoubleBuffered = true;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.KeyPreview = true;
             this.MaximizeBox = false;
             this.Name = "ShowPDMForm";
             this.Load += new System.EventHandler(this.ShowPDMForm_Load);

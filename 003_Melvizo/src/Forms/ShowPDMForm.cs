@@ -26,6 +26,7 @@ namespace Melvizo.Forms
             // Registered before the early returns, so the form is tracked even when there are no
             // messages to show.
             MainApp.m_mainApp.OpenFormsList.Add(this);
+            FormClosed += (sender, e) => MainApp.m_mainApp.OpenFormsList.Remove(this);
             SetControlsAccordingToLanguage();
             listView1.Columns.Add("", 220, HorizontalAlignment.Center);
             // With no saved messages the list stays empty and nothing is selected.

@@ -129,6 +129,7 @@ namespace Melvizo.Forms
             this.Controls.Add(this.subscriptionList);
             this.DoubleBuffered = true;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.KeyPreview = true;
             this.MaximizeBox = false;
             this.Name = "SubscriptionRecievedForm";
             this.Load += new EventHandler(this.SubscriptionRecievedForm_Load);
@@ -145,8 +146,9 @@ namespace Melvizo.Forms
             InitializeComponent();
             SetControlsAccordingToLanguage();
             this.Icon = Properties.Resources.melvizo_logo;
-            // Registered here and removed only in picCancel_Click.
+            // Registered here and removed in picCancel_Click or when the form is closed.
             MainApp.m_mainApp.OpenFormsList.Add(this);
+            FormClosed += (sender, e) => MainApp.m_mainApp.OpenFormsList.Remove(this);
             subscriptionList.Clear();
         }
 
@@ -231,6 +233,7 @@ namespace Melvizo.Forms
             string backGroundPath = MainApp.m_mainApp.GetExePath() + "\\themes\\common" + nTheme.ToString() + ".png";
             if (File.Exists(backGroundPath))
             {
+                if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
                 this.BackgroundImage = new Bitmap(backGroundPath);
             }
             // Cropped to the list's bounds so the list's background lines up with the form's
@@ -238,6 +241,7 @@ namespace Melvizo.Forms
             Image cropedImage = HelperFunctions.CropImage(this.BackgroundImage, new Rectangle(subscriptionList.Location, subscriptionList.Size));
             if (cropedImage != null)
             {
+                if (subscriptionList.BackgroundImage != null) subscriptionList.BackgroundImage.Dispose();
                 subscriptionList.BackgroundImage = cropedImage;
             }
         }

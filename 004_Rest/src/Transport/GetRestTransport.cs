@@ -40,6 +40,7 @@ namespace Rest.Transport {
 		protected sealed override HttpWebRequest CreateRequestCore(Uri serviceUri, RestParameterCollection parameters) {
 			// Create the full URI based on query string
 			UriBuilder builder = new UriBuilder(serviceUri);
+			parameters = parameters ?? new RestParameterCollection();
 
 			if (builder.Query != null) {
 				// Parameters already in the service URI are merged into the collection, because

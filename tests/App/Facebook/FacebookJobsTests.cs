@@ -114,7 +114,7 @@ namespace Melvizo.Tests
 
                 Assert.True(LoggedIn);
                 Assert.Equal("s3cr3t", Get<string>(Api, "SessionSecret"));
-                Assert.Equal("Ann Lee", Get<FacebookAPI>(Api, "facebookAPI").Get("/me").Dictionary["name"].String);
+                Assert.Equal("Ann Lee", Call(Api, "GetMyName"));
                 Assert.False(page.Visible);
                 // First login: the 50x50 profile picture becomes the avatar, stretched to 96x96.
                 using (var saved = new Bitmap(avatar))

@@ -120,7 +120,8 @@ namespace Melvizo.Tests
                 Assert.Equal(4, BelsaTo.EnginePeer.ActivityLog().Count(l => l.StartsWith("licence ")));
                 Assert.Equal(new[] { "Back in five", "Call me later" }, Get<List<string>>(app.MainApp, "PDMs"));
             });
-            // The next start offers the account as it was saved.
+            // The password is saved encrypted, and the next start offers the account as it was saved.
+            Assert.NotEqual(System.Text.Encoding.UTF8.GetBytes("wonderland"), (byte[])Registry.CurrentUser.OpenSubKey(@"Software\Melvizo, Inc.\MelvizoTalk\accounts").GetValue("pass"));
             app.Run(() =>
             {
                 LoginForm login = app.Container.LoginForm;
