@@ -22,7 +22,12 @@ namespace Melvizo.Core
             int[] array = WorkDimensions(originalBitmap.Height, originalBitmap.Width, requiredHeight, requiredWidth);
             Bitmap Bmp = new Bitmap(array[1], array[0]);
             // Copies the source DPI so the resized image keeps the same physical size metadata.
-            Bmp.SetResolution(originalBitmap.HorizontalResolution, originalBitmap.VerticalResolution);
+            // Mono's GDI+ gives 0 DPI for a bitmap made in memory and refuses 0 in SetResolution,
+            // so such an image leaves the new bitmap's own resolution, as in Crop.
+            if (originalBitmap.HorizontalResolution > 0 && originalBitmap.VerticalResolution > 0)
+            {
+                Bmp.SetResolution(originalBitmap.HorizontalResolution, originalBitmap.VerticalResolution);
+            }
             Graphics graphics = Graphics.FromImage(Bmp);
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
@@ -86,24 +91,24 @@ namespace Melvizo.Core
             int oheight = originalHeight;
             int owidth = originalWidth;
             double resizedAspectRatio = 0;
-            if (originalHeight > width)
+            if (originalHeight > height)
             {
-                // The first step compares the original height against the required width and, if
-                // it is larger, scales both sides so the height equals requiredWidth. Example: 800
-                // high by 600 wide with required 400 high by 300 wide gives a ratio of 0.375, then
-                // 300 by 225.
-                resizedAspectRatio = double.Parse(((double)width / (double)originalHeight).ToString());
-                oheight = width;
+                // The first step compares the original height against the required height and, if
+                // it is larger, scales both sides so the height equals requiredHeight. Example: 800
+                // high by 600 wide with required 400 high by 300 wide gives a ratio of 0.5, then
+                // 400 by 300.
+                resizedAspectRatio = double.Parse(((double)height / (double)originalHeight).ToString());
+                oheight = height;
                 // The decimal cast truncates, so fractional pixels are dropped.
                 owidth = (int)((decimal)originalWidth * (decimal)resizedAspectRatio);
             }
             // The second step runs on the width left by the first step. If that width is at least
-            // requiredHeight, the width becomes requiredHeight and the height is rescaled from the
+            // requiredWidth, the width becomes requiredWidth and the height is rescaled from the
             // original height.
-            if (owidth >= height)
+            if (owidth >= width)
             {
-                resizedAspectRatio = double.Parse(((double)height / (double)originalWidth).ToString());
-                owidth = height;
+                resizedAspectRatio = double.Parse(((double)width / (double)originalWidth).ToString());
+                owidth = width;
                 oheight = (int)(originalHeight * resizedAspectRatio);
             }
             return new int[] { oheight, owidth };

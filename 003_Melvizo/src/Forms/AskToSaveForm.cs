@@ -91,6 +91,7 @@ namespace Melvizo.Forms
             Name = "AskToSaveForm";
             Load += new EventHandler(AskToSaveForm_Load);
             KeyDown += new KeyEventHandler(AskToSaveForm_KeyDown);
+            FormClosed += new FormClosedEventHandler(AskToSaveForm_FormClosed);
             ((ISupportInitialize)picYes).EndInit();
             ((ISupportInitialize)picNo).EndInit();
             ResumeLayout(false);
@@ -103,7 +104,8 @@ namespace Melvizo.Forms
             m_contactNumber = contact;
             Icon = Resources.melvizo_logo;
             SetControlsAccordingToLanguage();
-            // Registered here and removed again in pictureBox1_Click.
+            // Registered here and removed again in pictureBox1_Click, or in FormClosed when the
+            // title bar's close button closes the dialog.
             MainApp.m_mainApp.OpenFormsList.Add(this);
         }
         /// <summary>
@@ -203,13 +205,21 @@ namespace Melvizo.Forms
         private void AskToSaveForm_Load(object sender, EventArgs e)
         {  
         }
+        private void AskToSaveForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            MainApp.m_mainApp.OpenFormsList.Remove(this);
+        }
         private void SetBackground()
         {
             int backgroundNum = MainApp.m_mainApp.GetBackGround();
             string file = MainApp.m_mainApp.GetExePath() + "\\themes\\common" + backgroundNum + ".png";
             if (File.Exists(file))
             {
+                // The image loaded by the previous refresh is released once the new one is set.
+                Image oldImage = BackgroundImage;
                 BackgroundImage = new Bitmap(file);
+                if (oldImage != null)
+                    oldImage.Dispose();
             }
         }
         /// <summary>

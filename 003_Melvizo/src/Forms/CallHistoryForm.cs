@@ -293,9 +293,9 @@ namespace Melvizo.Forms
                     continue;
                 }               
                 
-                // Only entries that get a row receive an index here. Entries with no number are
-                // skipped before this assignment.
-                m_callLog[i].index = i;
+                // Only entries that get a row receive an index here, the index of that row.
+                // Entries with no number are skipped before this assignment.
+                m_callLog[i].index = listViewLogs.Items.Count;
                 listViewLogs.Items.Add(GetNameOfContact(number));
                 listViewLogs.Items[listViewLogs.Items.Count - 1].SubItems.Add(m_callLog[i].iDuration);
                 listViewLogs.Items[listViewLogs.Items.Count - 1].SubItems.Add(m_callLog[i].iTime);
@@ -354,7 +354,7 @@ namespace Melvizo.Forms
                     continue;
                 }              
 
-                m_callLog[i].index = i;              
+                m_callLog[i].index = listViewLogs.Items.Count;              
 
                 listViewLogs.Items.Add(GetNameOfContact(number));
                 listViewLogs.Items[listViewLogs.Items.Count - 1].SubItems.Add(m_callLog[i].iDuration);
@@ -409,7 +409,7 @@ namespace Melvizo.Forms
                 {
                     continue;
                 }
-                m_callLog[i].index = i;
+                m_callLog[i].index = listViewLogs.Items.Count;
                 listViewLogs.Items.Add(GetNameOfContact(number));
                 listViewLogs.Items[listViewLogs.Items.Count - 1].SubItems.Add(m_callLog[i].iDuration);
                 listViewLogs.Items[listViewLogs.Items.Count - 1].SubItems.Add(m_callLog[i].iTime);
@@ -500,14 +500,23 @@ namespace Melvizo.Forms
             fileName = exeName + "\\themes\\history" + bkNum + ".png";
             if (File.Exists(fileName))
             {
+                // The images of the previous refresh are released once the new ones are set.
+                Image oldImage = this.BackgroundImage;
                 this.BackgroundImage = new Bitmap(fileName);
+                if (oldImage != null)
+                    oldImage.Dispose();
             }
            
             // The list view gets the part of the form background that lies under its own bounds,
             // so it blends with the form.
             Image bi = HelperFunctions.CropImage(this.BackgroundImage, new Rectangle(listViewLogs.Location, listViewLogs.Size));
             if(bi!=null)
+            {
+                Image oldListImage = listViewLogs.BackgroundImage;
                 listViewLogs.BackgroundImage = bi;
+                if (oldListImage != null)
+                    oldListImage.Dispose();
+            }
         }
 
         public override void Refresh()
@@ -777,7 +786,7 @@ namespace Melvizo.Forms
                 number = number.Remove(0, 1);
             }
             string knownNumber = MainApp.m_mainApp.GetContactNameFromDatabase(number);
-            if (knownNumber != null)
+            if (!string.IsNullOrEmpty(knownNumber))
             {
                 if (missed)
                 {
@@ -786,8 +795,8 @@ namespace Melvizo.Forms
             }
             else
             {
-                // Numbers with no stored contact name give an empty first column, with no marker.
-                knownNumber = string.Empty;
+                // Numbers with no stored contact name show the number itself, with its marker.
+                knownNumber = missed ? number.Insert(0, "*") : number;
             }
             return knownNumber;
         }

@@ -102,7 +102,9 @@ namespace Melvizo.UserControls
             //draw the text -- bold font
             string buddyName = dataBuddy.BuddyName;
 
-            Size itemNameSize = TextRenderer.MeasureText(buddyName, new Font(buddyList.Font.FontFamily, 11.75f));
+            Size itemNameSize;
+            using (Font measureFont = new Font(buddyList.Font.FontFamily, 11.75f))
+                itemNameSize = TextRenderer.MeasureText(buddyName, measureFont);
             int itemNameWidth = itemNameSize.Width;
             // Caps the name width to leave room for the message icon and the call icons. With the
             // default tile width of 290 this gives 120px. The name starts at X + 58, after the
@@ -115,10 +117,13 @@ namespace Melvizo.UserControls
             item.m_buddyNameRect = new Rectangle(item.m_avtarRec.Right + 10, avatarItemY - 10, itemNameWidth, 20);
             // Unsubscribed buddies get a gray name, and their status line shows the "invited" text
             // instead of their status.
-            if (dataBuddy.IsSubscribed)
-                e.Graphics.DrawString(buddyName, new Font(buddyList.Font.FontFamily, 11f), Brushes.Black, item.m_buddyNameRect);
-            else
-                e.Graphics.DrawString(buddyName, new Font(buddyList.Font.FontFamily, 11f), Brushes.Gray, item.m_buddyNameRect);
+            using (Font nameFont = new Font(buddyList.Font.FontFamily, 11f))
+            {
+                if (dataBuddy.IsSubscribed)
+                    e.Graphics.DrawString(buddyName, nameFont, Brushes.Black, item.m_buddyNameRect);
+                else
+                    e.Graphics.DrawString(buddyName, nameFont, Brushes.Gray, item.m_buddyNameRect);
+            }
             //draw the online status image
             Bitmap bitmap = MainApp.m_mainApp.GetBuddyStatusBitmap(dataBuddy);
             item.m_statusImageRect = new Rectangle(item.m_buddyNameRect.Left, item.m_buddyNameRect.Bottom + 3, bitmap.Width, bitmap.Height);
@@ -127,13 +132,15 @@ namespace Melvizo.UserControls
             //draw the tag message
             item.m_statusStringRect = new Rectangle(item.m_statusImageRect.Right + 3, item.m_statusImageRect.Top + 1, buddyList.TileSize.Width - 150, 15);
             if (!dataBuddy.IsSubscribed)
-                e.Graphics.DrawString(MainApp.m_mainApp.ResourceManager.GetString("IDS_INVITED"), new Font(buddyList.Font.FontFamily, 9f), Brushes.LightGray, item.m_statusStringRect);
+                using (Font invitedFont = new Font(buddyList.Font.FontFamily, 9f))
+                    e.Graphics.DrawString(MainApp.m_mainApp.ResourceManager.GetString("IDS_INVITED"), invitedFont, Brushes.LightGray, item.m_statusStringRect);
             else
             {
                 string statusString = dataBuddy.BuddyStatusString;
                 if (!string.IsNullOrEmpty(statusString))
                 {
-                    e.Graphics.DrawString(statusString, new Font(buddyList.Font.FontFamily, 8f), Brushes.Gray, item.m_statusStringRect);
+                    using (Font statusFont = new Font(buddyList.Font.FontFamily, 8f))
+                        e.Graphics.DrawString(statusString, statusFont, Brushes.Gray, item.m_statusStringRect);
                 }
             }
 
@@ -156,9 +163,11 @@ namespace Melvizo.UserControls
             }
             else if (dataBuddy.MessageCount > 0)
             {
-                 Bitmap tempBitmap =  new Bitmap(Melvizo.Properties.Resources.ChatMessageInHistory);
-                 item.m_messageRecvRect = new Rectangle(item.m_buddyNameRect.Right + 5, e.Bounds.Y + 2, tempBitmap.Width, tempBitmap.Height);
-                 e.Graphics.DrawImage(tempBitmap, item.m_messageRecvRect);
+                 using (Bitmap tempBitmap =  new Bitmap(Melvizo.Properties.Resources.ChatMessageInHistory))
+                 {
+                     item.m_messageRecvRect = new Rectangle(item.m_buddyNameRect.Right + 5, e.Bounds.Y + 2, tempBitmap.Width, tempBitmap.Height);
+                     e.Graphics.DrawImage(tempBitmap, item.m_messageRecvRect);
+                 }
             }
                 
 

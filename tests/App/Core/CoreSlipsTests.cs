@@ -46,6 +46,11 @@ namespace Melvizo.Tests
 
             Assert.Null(crop(background, new Rectangle(50, 50, 10, 10)));
             Assert.Null(crop(null, new Rectangle(0, 0, 10, 10)));
+
+            // Resizing fits the image into the box (height, then width) keeping its aspect.
+            System.Type processor = typeof(HelperFunctions).Assembly.GetType("Melvizo.Core.ImageProcessor");
+            Assert.Equal(new Size(30, 40), ((Bitmap)Call(processor, "ResizeBitmap", new Bitmap(60, 80), 40, 60)).Size);
+            Assert.Equal(new Size(60, 30), ((Bitmap)Call(processor, "ResizeBitmap", new Bitmap(120, 60), 100, 60)).Size);
         }
 
         static SIPInfo SipAccount(string server)

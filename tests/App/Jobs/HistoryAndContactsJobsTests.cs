@@ -173,6 +173,8 @@ namespace Melvizo.Tests
                 Start();
                 try
                 {
+                    // An entry with no number gets no row; the rows after it still find their own.
+                    Get<MainAppWrapper>(s_app.MainApp, "m_mainAppWrapper").AddCallToDb("alice", "", 0, Buddy.CALL_DIRECTION_MISSED, "01/01/2020 00:00:00", "00:00:00", false, true);
                     MissedCallFrom(Bob);
                     MissedCallFrom(Carol);
                     DialledCallTo(Bob);
@@ -226,6 +228,11 @@ namespace Melvizo.Tests
                     RightClick(list);
                     Assert.DoesNotContain(Phone.Text(s_app, "IDS_SAVE_CONTACT"), MenuItems(History));
                     Assert.Contains(Phone.Text(s_app, "IDS_CALL"), MenuItems(History));
+
+                    // A contact with no name shows its number.
+                    Call(s_app.MainApp, "AddContactToDatabase", "bob", "", "");
+                    CallHistoryForm.UpdateForm();
+                    Assert.Equal(new[] { "bob" }, Rows(list));
                 }
                 finally { CloseHistory(); }
             });
