@@ -3520,7 +3520,7 @@ namespace Melvizo.Core
             m_mainAppWrapper.SetPrefferedSettingsWrapper(strt.videoDevice, (int)strt.videoquality, strt.inputaudiodevice, strt.outputaudiodevice);
             m_regConfig.SetPreferencesToRegistry(strt);
             m_settings = strt;
-            if (m_settings.enableStreamToWeb && !m_streamToWebId.Str().Equals(m_settings.streamToWebBuddy))
+            if (m_settings.enableStreamToWeb && (m_streamToWebId == null || !m_streamToWebId.Str().Equals(m_settings.streamToWebBuddy)))
             {
                 m_streamToWebId = new Jid(m_settings.streamToWebBuddy);
             }

@@ -1295,7 +1295,7 @@ namespace Melvizo.UserControls
 
             if (this.m_callBuddy != null && this.m_callBuddy.IsCallMute == true)
             {
-                this.PicMute.Image = Melvizo.Properties.Resources.phone_mute1;
+                this.PicMute.Image = Melvizo.Properties.Resources.phone_mute_onclick;
                 this.myMediaSlider.Enabled = false;
 
                 this.lblMute.Text = MainApp.m_mainApp.ResourceManager.GetString("IDS_UNMUTE");
@@ -1316,7 +1316,7 @@ namespace Melvizo.UserControls
 
         void myMediaSlider_MouseClick(object sender, MouseEventArgs e)
         {
-            this.myMediaSlider.Value = e.Location.X;
+            this.myMediaSlider.Value = this.myMediaSlider.Minimum + (e.Location.X - this.myMediaSlider.ButtonSize.Width / 2) * (this.myMediaSlider.Maximum - this.myMediaSlider.Minimum) / (this.myMediaSlider.Width - this.myMediaSlider.ButtonSize.Width - 1);
             this.myMediaSlider_ValueChanged(sender, e);
         }
 
@@ -1523,7 +1523,7 @@ namespace Melvizo.UserControls
             this.m_videoChannelInfo.rxBitrate = -1;
             this.m_videoChannelInfo.txBitrate = -1;
 
-            this.networkQualityControl.Image = Melvizo.Properties.Resources.signal;
+            this.networkQualityControl.BackgroundImage = Melvizo.Properties.Resources.signal;
             this.networkQualityControl.Visible = false;
             if (null != this.m_networkQualityDetailsForm && false == this.m_networkQualityDetailsForm.IsDisposed)
             {

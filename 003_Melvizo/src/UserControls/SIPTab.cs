@@ -108,7 +108,11 @@ namespace Melvizo.UserControls
         {
             // Clearing also removes the combo box, the generated fields and both buttons, so the
             // combo is always put back and centred 14 px from the top. For example, a 280-wide
-            // panel and a 200-wide combo give x = 40.
+            // panel and a 200-wide combo give x = 40. The generated fields are disposed, not kept.
+            foreach (Control generated in pnlItems.Controls.Cast<Control>().Where(c => c is Label || c is TextBox).ToArray())
+            {
+                generated.Dispose();
+            }
             pnlItems.Controls.Clear();
             if (!pnlItems.Controls.Contains(cmbSIPGateway))
             {

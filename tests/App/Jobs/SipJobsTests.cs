@@ -82,6 +82,28 @@ namespace Melvizo.Tests
                 Assert.Null(SipTab);
                 Assert.Contains("sip register sip@voip-switch.example voipone@voip-switch.example 4471001", EnginePeer.ActivityLog());
                 Assert.True(Phone.SavedAccounts(s_app).Single().m_registered);
+                // The sign-in is tried again in a minute unless the gateway answers by then.
+                Assert.True(Get<Timer>(s_app.MainApp, "m_sipRetryTimer").Enabled);
+
+                // The gateway, last heard a minute ago, drops soon after the sign-in: it is tried
+                // again when the minute is up.
+                Buddy gateway = Phone.GatewayBuddy(s_app);
+                Set(gateway, "m_lastMessageTime", DateTime.Now.AddMinutes(-1));
+                int logged = EnginePeer.ActivityLog().Length;
+                EnginePeer.ChangesPresence(Phone.Gateway, 1, "");
+                PumpUntil(() => SipTab != null);
+                Assert.True(Get<Timer>(s_app.MainApp, "m_sipRetryTimer").Enabled);
+                Assert.DoesNotContain(EnginePeer.ActivityLog().Skip(logged), l => l.StartsWith("sip register"));
+                Call(Get<Timer>(s_app.MainApp, "m_sipRetryTimer"), "OnTick", EventArgs.Empty);
+                PumpUntil(() => Main.DialerTab != null);
+                Assert.Contains(EnginePeer.ActivityLog().Skip(logged), l => l.StartsWith("sip register"));
+
+                // A drop more than a minute after the last sign-in is signed in again at once.
+                Get<TransportInfo>(s_app.MainApp, "m_sipOp").m_lastTransportLoginRetry = DateTime.Now.AddMinutes(-2);
+                Set(gateway, "m_lastMessageTime", DateTime.Now.AddMinutes(-1));
+                logged = EnginePeer.ActivityLog().Length;
+                EnginePeer.ChangesPresence(Phone.Gateway, 1, "");
+                PumpUntil(() => EnginePeer.ActivityLog().Skip(logged).Any(l => l.StartsWith("sip register")));
             });
         }
 
@@ -247,6 +269,13 @@ namespace Melvizo.Tests
                     int volume = (int)Call(s_app.MainApp, "GetAudioVideoVolume");
                     slider.Value = volume > 50 ? volume - 30 : volume + 30;
                     Assert.Equal(slider.Value, (int)Call(s_app.MainApp, "GetAudioVideoVolume"));
+                    // A click three quarters along the slider sets about three quarters of the volume.
+                    slider.Value = 0;
+                    var press = new MouseEventArgs(MouseButtons.Left, 1, slider.Width * 3 / 4, slider.Height / 2, 0);
+                    foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                        typeof(Control).GetMethod(step, Any).Invoke(slider, new object[] { press });
+                    Assert.InRange(slider.Value, 70, 80);
+                    Assert.Equal(slider.Value, (int)Call(s_app.MainApp, "GetAudioVideoVolume"));
 
                     Phone.Click(Get<object>(dialer, "PicBoxEndCall"));
                     PumpUntil(() => gateway.IsCallInactive);
@@ -298,6 +327,9 @@ namespace Melvizo.Tests
                     DataGridView received = Get<DataGridView>(Application.OpenForms.OfType<NetworkQualityDetailsForm>().Single(), "dgvAudioRecieved");
                     // The stand-in reports the audio channel every two seconds; the form shows its bitrate.
                     PumpUntil(() => "64.00 kbps".Equals(received.Rows[2].Cells[1].Value));
+                    // The bars the reports set are drawn behind no other picture.
+                    Assert.NotNull(signal.BackgroundImage);
+                    Assert.Null(signal.Image);
                 }
                 finally { Phone.EndCall(s_app); }
             });
