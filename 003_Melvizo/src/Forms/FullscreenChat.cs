@@ -16,6 +16,10 @@ namespace Melvizo.Forms
         int m_timeForBuddyRequest;
         readonly Screen m_screen;
         bool m_disposing;
+        // The frames last drawn: copies made here, each freed when the next replaces it. The
+        // avatars shown before the first frames are shared and are not freed.
+        Bitmap m_buddyFrame;
+        Bitmap m_myFrame;
 
         public FullscreenChat(Buddy bud)
         {
@@ -56,7 +60,7 @@ namespace Melvizo.Forms
             }
 
             Size = new Size(m_screen.WorkingArea.Width, height);
-            Region = new Region(new Rectangle(new Point(m_screen.WorkingArea.Location.X,m_screen.WorkingArea.Location.Y), Size));
+            Region = new Region(new Rectangle(new Point(0, 0), Size));
             Location = new Point(m_screen.WorkingArea.Location.X,m_screen.WorkingArea.Location.Y);
 
             SetSizeAndLocationOfControls();
@@ -84,17 +88,17 @@ namespace Melvizo.Forms
         void SetSizeAndLocationOfControls()
         {
             pnlControls.Size = new Size(Width, 52);
-            pnlControls.Location = new Point((Location.X), (Location.Y + Height - pnlControls.Height));
+            pnlControls.Location = new Point(0, Height - pnlControls.Height);
 
             pnlBuddyVideo.Size = new Size(Width, Height - pnlControls.Height);
-            pnlBuddyVideo.Location = new Point((Location.X), (Location.Y));
+            pnlBuddyVideo.Location = new Point(0, 0);
 			pnlBuddyVideo.BackgroundImage = m_chatBuddy.AvatarImage;
 			pnlBuddyVideo.DoubleBufferingOn = true;
 
             pnlMyVideo.Size = new Size(168, 138);
             // The own preview is 168x138, sits at the bottom right and rests on top of the 52 px
             // control bar.
-            pnlMyVideo.Location = new Point(Location.X + Width - pnlMyVideo.Width, Location.Y + Height - (pnlControls.Height + pnlMyVideo.Height));
+            pnlMyVideo.Location = new Point(Width - pnlMyVideo.Width, Height - (pnlControls.Height + pnlMyVideo.Height));
 
             Bitmap mAvatar = MainApp.m_mainApp.MyAvatar;
             if(mAvatar != null)
@@ -123,6 +127,11 @@ namespace Melvizo.Forms
         {
             Bitmap image = HelperFunctions.GetImageAccordingToAspectRatio(pnlBuddyVideo.Height, pnlBuddyVideo.Width, inImage, inImage.Height, inImage.Width);
             pnlBuddyVideo.BackgroundImage = image;
+            if (m_buddyFrame != null)
+            {
+                m_buddyFrame.Dispose();
+            }
+            m_buddyFrame = image;
             pnlBuddyVideo.Focus();
         }
 
@@ -130,6 +139,11 @@ namespace Melvizo.Forms
         {
             Bitmap image = HelperFunctions.GetImageAccordingToAspectRatio(pnlMyVideo.Height, pnlMyVideo.Width, inImage, inImage.Height, inImage.Width);
             pnlMyVideo.BackgroundImage = image;
+            if (m_myFrame != null)
+            {
+                m_myFrame.Dispose();
+            }
+            m_myFrame = image;
             pnlBuddyVideo.Focus();
         }
 
@@ -257,7 +271,7 @@ namespace Melvizo.Forms
             {
                 if (!m_isHidden)
                 {
-                    if (!pnlControls.Bounds.Contains(Cursor.Position))
+                    if (!pnlControls.Bounds.Contains(PointToClient(Cursor.Position)))
                     {
                         HideCursor();
                     }
@@ -297,7 +311,7 @@ namespace Melvizo.Forms
 
             // With the bar hidden, the preview drops to the bottom edge. ShowCursor lifts it back
             // by the bar height.
-            pnlMyVideo.Location = new Point(Location.X + Width - pnlMyVideo.Width, Height - pnlMyVideo.Height);
+            pnlMyVideo.Location = new Point(Width - pnlMyVideo.Width, Height - pnlMyVideo.Height);
         }
 
         void ShowCursor()
@@ -310,7 +324,7 @@ namespace Melvizo.Forms
             m_isHidden = false;
             pnlBuddyVideo.Height = Height - pnlControls.Height;
 
-            pnlMyVideo.Location = new Point(Location.X + Width - pnlMyVideo.Width, Height - pnlMyVideo.Height - pnlControls.Height);
+            pnlMyVideo.Location = new Point(Width - pnlMyVideo.Width, Height - pnlMyVideo.Height - pnlControls.Height);
         }
 
         public void StartBuddyRequestTimer()
@@ -360,9 +374,13 @@ namespace Melvizo.Forms
 
         private void networkQualityControl_Click(object sender, EventArgs e)
         {
-            // Fullscreen is closed first, then the click is passed to the call window's control.
+            // Fullscreen is closed first, then the click is passed to the call window's control,
+            // if that window is still open.
             Exit();
-            m_chatBuddy.m_audioVideoChatForm.AudioVideoControl.networkQualityControl_Click(sender, e);
+            if (m_chatBuddy.m_audioVideoChatForm != null && !m_chatBuddy.m_audioVideoChatForm.IsDisposed)
+            {
+                m_chatBuddy.m_audioVideoChatForm.AudioVideoControl.networkQualityControl_Click(sender, e);
+            }
         }
         /// <summary>
         /// States other than 0 and 1 leave the icon unchanged.

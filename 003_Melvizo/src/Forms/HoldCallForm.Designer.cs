@@ -96,6 +96,7 @@ namespace Melvizo.Forms
 			this.Name = "HoldCallForm";
 			this.Load += new System.EventHandler(this.HoldCallForm_Load);
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HoldCallForm_KeyDown);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.HoldCallForm_FormClosing);
 			((System.ComponentModel.ISupportInitialize)(this.picResume)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.picHangup)).EndInit();
 			this.ResumeLayout(false);

@@ -121,12 +121,15 @@ namespace Melvizo.Forms
             if (m_holdCallForm.listViewHoldCalls.Items.Count == 0)
                 return;
 
-            // Matches the bare JID key stored in Tag. The method returns right after the removal,
-            // so the foreach never steps past a changed collection.
+            // Matches the bare JID key stored in Tag; calls through the SIP server all share the
+            // server's key, so for them the phone number shown must match too. The method returns
+            // right after the removal, so the foreach never steps past a changed collection.
             string id = inBuddy.GetBuddyId().BareJid().Str();
+            Jid sipServerJid = MainApp.m_mainApp.GetSIPServer();
+            bool viaSipServer = sipServerJid != null && inBuddy.GetBuddyId().BareEquals(sipServerJid);
             foreach (ListViewItem i in m_holdCallForm.listViewHoldCalls.Items)
             {
-                if (i.Tag.Equals(id))
+                if (i.Tag.Equals(id) && (!viaSipServer || i.Text.Equals(inBuddy.SipPhoneNo)))
                 {
                     m_holdCallForm.listViewHoldCalls.Items.Remove(i);
                     if (m_holdCallForm.listViewHoldCalls.Items.Count == 0)
@@ -318,6 +321,11 @@ namespace Melvizo.Forms
         {
 
         }
+
+        private void HoldCallForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            MainApp.m_mainApp.OpenFormsList.Remove(this);
+        }
         
         /// <summary>
         /// To Set the background
@@ -330,7 +338,12 @@ namespace Melvizo.Forms
             string path = MainApp.m_mainApp.GetExePath() + "\\themes\\common" + id + ".png";
             if (System.IO.File.Exists(path))
             {
+                Image oldBackground = this.BackgroundImage;
                 this.BackgroundImage = new Bitmap(path);
+                if (oldBackground != null)
+                {
+                    oldBackground.Dispose();
+                }
             }
 
             // Crops the form background to the list's bounds, so the list shows the matching part
@@ -338,7 +351,12 @@ namespace Melvizo.Forms
             Image i = HelperFunctions.CropImage(this.BackgroundImage, new Rectangle(listViewHoldCalls.Location, listViewHoldCalls.Size));
             if (i != null)
             {
+                Image oldListBackground = listViewHoldCalls.BackgroundImage;
                 listViewHoldCalls.BackgroundImage = i;
+                if (oldListBackground != null)
+                {
+                    oldListBackground.Dispose();
+                }
             }
         }
 

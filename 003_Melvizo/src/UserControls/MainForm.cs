@@ -433,6 +433,7 @@ namespace Melvizo.UserControls
                         }
                         else
                         {
+                            orgImage.Dispose();
                             return;
                         }
 
@@ -827,7 +828,8 @@ namespace Melvizo.UserControls
             int actualWidth = 0;
 
             Size actualRenderStringsize;
-            actualRenderStringsize = TextRenderer.MeasureText(this.m_statusString, new Font("Tahoma", 9f, FontStyle.Bold));
+            Font statusFont = new Font("Tahoma", 9f, FontStyle.Bold);
+            actualRenderStringsize = TextRenderer.MeasureText(this.m_statusString, statusFont);
             actualWidth = actualRenderStringsize.Width;
 
             // Text wider than 255 px in Tahoma 9 bold is cut. Character widths are summed, and
@@ -841,7 +843,7 @@ namespace Melvizo.UserControls
                 this.myToolTip.SetToolTip(this.lblStatusText, this.m_statusString);
                 foreach (char ch in this.m_statusString)
                 {
-                    tempDisplay += TextRenderer.MeasureText(ch.ToString(), new Font("Tahoma", 9f, FontStyle.Bold)).Width;
+                    tempDisplay += TextRenderer.MeasureText(ch.ToString(), statusFont).Width;
                     if (tempDisplay >= maxDisplayAllowed - 3)
                     {
                         bigStr += @"...";
@@ -862,6 +864,7 @@ namespace Melvizo.UserControls
                 // a short one.
                 this.myToolTip.SetToolTip(this.lblStatusText, string.Empty);
             }
+            statusFont.Dispose();
 
             // picArrow follows the label's right edge, so it moves every time the status text
             // changes.
@@ -1483,7 +1486,7 @@ namespace Melvizo.UserControls
             Buddy selectedBuddy = null;
             Status selectedBuddyStatus = null;
 
-            if (m_buddyListTab == null || ((selectedBuddy = m_buddyListTab.SelectedBuddy) == null) || (selectedBuddyStatus = selectedBuddy.BuddyStatus) == null || selectedBuddyStatus.VoiceCapability || !selectedBuddy.IsVideoCall)
+            if (m_buddyListTab == null || ((selectedBuddy = m_buddyListTab.SelectedBuddy) == null) || (selectedBuddyStatus = selectedBuddy.BuddyStatus) == null || !selectedBuddyStatus.VoiceCapability || !selectedBuddy.IsVideoCall)
             {
                 return;
             }

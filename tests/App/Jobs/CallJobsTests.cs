@@ -225,6 +225,17 @@ namespace Melvizo.Tests
                 Menu(Main, "audioMuteToolStripMenuItem");
                 Assert.Equal(1, Count("unmute audio " + Bob));
                 Assert.False(bob.IsCallMute);
+                HangUpAll();
+
+                // A video call with a buddy who has voice is muted from the video menu.
+                CallBob(true);
+                Hover(bob);
+                Menu(Main, "videoMuteToolStripMenuItem");
+                Assert.Equal(2, Count("mute audio " + Bob));
+                Assert.True(bob.IsCallMute);
+                Menu(Main, "videoMuteToolStripMenuItem");
+                Assert.Equal(2, Count("unmute audio " + Bob));
+                Assert.False(bob.IsCallMute);
             });
         }
 
@@ -286,6 +297,24 @@ namespace Melvizo.Tests
                 PumpUntil(() => bob.IsCallActive && !bob.IsCallOnhold && jose.IsCallOnhold);
                 HangUpAll();
                 Assert.False(Get<Timer>(Main, "holdTimer").Enabled);
+
+                // Two calls through the phone server on hold share its address: the one that ends
+                // leaves the held-calls window with the other.
+                object sipInfo = Get<object>(s_app.MainApp, "m_sipInfo");
+                Set(s_app.MainApp, "m_sipInfo", new SIPInfo { m_server = Phone.Gateway });
+                try
+                {
+                    Buddy first = new Buddy(new Jid(Phone.Gateway), "", "") { SipPhoneNo = "+4471001" };
+                    Buddy second = new Buddy(new Jid(Phone.Gateway), "", "") { SipPhoneNo = "+4471002" };
+                    Call(s_app.MainApp, "AddToHoldCallArray", first);
+                    Call(s_app.MainApp, "AddToHoldCallArray", second);
+                    Click(Get<Control>(Main, "picHoldCall"));
+                    calls = Get<ListView>(Open<HoldCallForm>(), "listViewHoldCalls");
+                    Call(s_app.MainApp, "RemoveFromHoldCallArray", second);
+                    Assert.Equal(new[] { "+4471001" }, calls.Items.Cast<ListViewItem>().Select(i => i.Text));
+                    Call(s_app.MainApp, "RemoveFromHoldCallArray", first);
+                }
+                finally { Set(s_app.MainApp, "m_sipInfo", sipInfo); }
             });
         }
 
@@ -320,12 +349,43 @@ namespace Melvizo.Tests
                 Assert.Equal(Screen.PrimaryScreen.WorkingArea.Location, full.Location);
                 Control video = Get<Control>(full, "pnlBuddyVideo");
                 PumpUntil(() => video.BackgroundImage != null);
+                // Each frame frees the one it replaces (the buddy's avatar shown before them stays).
+                Image avatar = BuddyOf(Bob).AvatarImage;
+                PumpUntil(() => video.BackgroundImage != avatar);
+                Image frame = video.BackgroundImage;
+                PumpUntil(() => video.BackgroundImage != frame);
+                Assert.Throws<ArgumentException>(() => frame.Width);
                 Assert.Equal(ImageLayout.Stretch, video.BackgroundImageLayout);
                 Click(Get<Control>(full, "picStretchScreen"));
                 Assert.Equal(ImageLayout.Center, video.BackgroundImageLayout);
 
                 Call(full, "pnlBuddyVideo_PreviewKeyDown", video, new PreviewKeyDownEventArgs(Keys.Escape));
                 Assert.False(chat.IsOnFullScreenChat());
+                Assert.True(full.IsDisposed);
+
+                // With the taskbar at the top the working area starts lower: the window is still
+                // shown whole, with its panels inside it.
+                Screen screen = Screen.PrimaryScreen;
+                Rectangle workArea = screen.WorkingArea;
+                Set(screen, "workarea", new Rectangle(workArea.X, workArea.Y + 40, workArea.Width, workArea.Height - 40));
+                try
+                {
+                    Click(Get<Control>(chat, "picFullScreen"));
+                    full = Open<FullscreenChat>();
+                    Assert.Equal(new Point(workArea.X, workArea.Y + 40), full.Location);
+                    using (Graphics g = full.CreateGraphics())
+                        Assert.Equal(new RectangleF(PointF.Empty, full.Size), full.Region.GetBounds(g));
+                    Assert.Equal(Point.Empty, Get<Control>(full, "pnlBuddyVideo").Location);
+                    Assert.True(full.ClientRectangle.Contains(Get<Control>(full, "pnlControls").Bounds));
+                    Assert.True(full.ClientRectangle.Contains(Get<Control>(full, "pnlMyVideo").Bounds));
+                }
+                finally { Set(screen, "workarea", workArea); }
+
+                // The connection lost, the call window is gone: the network icon only leaves full screen.
+                Buddy bob = BuddyOf(Bob);
+                bob.m_audioVideoChatForm.Dispose();
+                bob.m_audioVideoChatForm = null;
+                Click(Get<Control>(full, "networkQualityControl"));
                 Assert.True(full.IsDisposed);
             });
         }
