@@ -200,7 +200,7 @@ namespace Melvizo.Forms
 
         private void myMediaSlider_MouseClick(object sender, MouseEventArgs e)
         {
-            myMediaSlider.Value = e.X;
+            myMediaSlider.Value = myMediaSlider.Minimum + (e.X - myMediaSlider.ButtonSize.Width / 2) * (myMediaSlider.Maximum - myMediaSlider.Minimum) / (myMediaSlider.Width - myMediaSlider.ButtonSize.Width - 1);
             myMediaSlider_ValueChanged(sender, e);
         }
 

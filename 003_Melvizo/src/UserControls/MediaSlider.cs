@@ -68,7 +68,7 @@ namespace MediaSlider
 
         #region Properties
         /// <summary>
-        /// Kept between Minimum and Maximum: the click handlers write a pixel position into it.
+        /// Kept between Minimum and Maximum.
         /// ValueChanged is raised only when the value really changes.
         /// </summary>
         public int Value

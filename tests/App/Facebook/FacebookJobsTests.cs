@@ -133,6 +133,12 @@ namespace Melvizo.Tests
                 Assert.Equal(new[] { "Bob Ray", "Cy Doe" }, friends.Cast<object>().Select(f => Get<string>(f, "name")));
                 PumpUntil(() => Get<CheckedListBox>(invite, "lstFriends").Items.Count == 2);
                 Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)Get<Image>(friends.GetValue(0), "image")).GetPixel(1, 1).ToArgb());
+                // A token exchange that cannot reach the server gives no token and no crash.
+                Environment.SetEnvironmentVariable("MELVIZO_FACEBOOK_URL", "http://127.0.0.1:1");
+                try { Call(page, "facebookBrowser_Navigated", page, new WebBrowserNavigatedEventArgs(new Uri(url))); }
+                finally { Environment.SetEnvironmentVariable("MELVIZO_FACEBOOK_URL", s_server.Address); }
+                Assert.False(page.IsDisposed);
+                WaitForFacebookThread();
                 page.Dispose();
             });
         }

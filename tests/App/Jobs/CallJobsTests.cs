@@ -378,6 +378,13 @@ namespace Melvizo.Tests
                     Assert.Equal(Point.Empty, Get<Control>(full, "pnlBuddyVideo").Location);
                     Assert.True(full.ClientRectangle.Contains(Get<Control>(full, "pnlControls").Bounds));
                     Assert.True(full.ClientRectangle.Contains(Get<Control>(full, "pnlMyVideo").Bounds));
+                    // A click three quarters along the volume slider sets about three quarters of the volume.
+                    var slider = Get<MediaSlider.MediaSlider>(full, "myMediaSlider");
+                    slider.Value = 0;
+                    var press = new MouseEventArgs(MouseButtons.Left, 1, slider.Width * 3 / 4, slider.Height / 2, 0);
+                    foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                        typeof(Control).GetMethod(step, Any).Invoke(slider, new object[] { press });
+                    Assert.InRange(slider.Value, 70, 80);
                 }
                 finally { Set(screen, "workarea", workArea); }
 
