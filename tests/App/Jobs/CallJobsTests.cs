@@ -217,25 +217,22 @@ namespace Melvizo.Tests
             Job(() =>
             {
                 Buddy bob = BuddyOf(Bob);
-                CallBob(false);
-                Hover(bob);
-                Menu(Main, "audioMuteToolStripMenuItem");
-                Assert.Equal(1, Count("mute audio " + Bob));
-                Assert.True(bob.IsCallMute);
-                Menu(Main, "audioMuteToolStripMenuItem");
-                Assert.Equal(1, Count("unmute audio " + Bob));
-                Assert.False(bob.IsCallMute);
-                HangUpAll();
-
-                // A video call with a buddy who has voice is muted from the video menu.
-                CallBob(true);
-                Hover(bob);
-                Menu(Main, "videoMuteToolStripMenuItem");
-                Assert.Equal(2, Count("mute audio " + Bob));
-                Assert.True(bob.IsCallMute);
-                Menu(Main, "videoMuteToolStripMenuItem");
-                Assert.Equal(2, Count("unmute audio " + Bob));
-                Assert.False(bob.IsCallMute);
+                // An audio call is muted from the audio menu, a video call with a buddy who has voice
+                // from the video menu.
+                foreach (bool video in new[] { false, true })
+                {
+                    string item = video ? "videoMuteToolStripMenuItem" : "audioMuteToolStripMenuItem";
+                    int times = video ? 2 : 1;
+                    CallBob(video);
+                    Hover(bob);
+                    Menu(Main, item);
+                    Assert.Equal(times, Count("mute audio " + Bob));
+                    Assert.True(bob.IsCallMute);
+                    Menu(Main, item);
+                    Assert.Equal(times, Count("unmute audio " + Bob));
+                    Assert.False(bob.IsCallMute);
+                    HangUpAll();
+                }
             });
         }
 
