@@ -147,7 +147,7 @@ namespace Melvizo.Core
                 return null;
             }
 
-            Bitmap scaledBitmap = inImage as Bitmap;
+            Bitmap scaledBitmap;
 
             int height = controlHeight;
             int width = controlWidth;
