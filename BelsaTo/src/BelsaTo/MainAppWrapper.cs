@@ -49,7 +49,7 @@ namespace BelsaTo
 			m_googleLoginCallBack = googleLoginCallBack;
 			m_mainApp = (CMainApp*) Marshal.AllocHGlobal(sizeof(CMainApp)).ToPointer();
 			*m_mainApp = default(CMainApp);
-			std.SizedBlock28 appDir8 = default(std.SizedBlock28);
+			std.basic_string appDir8 = default(std.basic_string);
 			MarshalStringToUtf8(appDir, &appDir8);
 			m_mainApp->StartUp(Marshal.GetFunctionPointerForDelegate(m_mainCallBack),
 				Marshal.GetFunctionPointerForDelegate(m_audioVideoFocusChangeCallBack),
@@ -58,7 +58,7 @@ namespace BelsaTo
 				Marshal.GetFunctionPointerForDelegate(m_fileShareCallBack),
 				Marshal.GetFunctionPointerForDelegate(m_channelQualityCallBack),
 				Marshal.GetFunctionPointerForDelegate(m_googleLoginCallBack), &appDir8);
-			std.SizedBlock28.Release(&appDir8);
+			std.basic_string.Release(&appDir8);
 		}
 		public unsafe void SetIgnoreBadCert(bool set){
 			m_mainApp->SetIgnoreBadCert(set);
@@ -154,7 +154,7 @@ namespace BelsaTo
 			if(m_mainApp != null)
 				m_mainApp->GetDeviceInfo(delay);
 		}
-		private unsafe void MarshalStringToUtf8(string s, std.SizedBlock28* os)
+		private unsafe void MarshalStringToUtf8(string s, std.basic_string* os)
 		{
 			IntPtr p = Marshal.StringToHGlobalUni(s);
 			char* x = (char*) p.ToPointer();

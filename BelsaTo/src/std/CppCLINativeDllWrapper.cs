@@ -11,16 +11,16 @@ namespace std
     [NativeCppClass]
     [StructLayout(LayoutKind.Sequential, Size = 28)]
     [UnsafeValueType]
-    internal partial struct SizedBlock28
+    internal partial struct basic_string
     {
         [SpecialName]
-        public unsafe static void CopyFrom(SizedBlock28* A0, SizedBlock28* A1)
+        public unsafe static void CopyFrom(basic_string* A0, basic_string* A1)
         {
             Module1.lr(A0, A1);
         }
 
         [SpecialName]
-        public unsafe static void Release(SizedBlock28* A0)
+        public unsafe static void Release(basic_string* A0)
         {
             Module1.ls(A0);
         }

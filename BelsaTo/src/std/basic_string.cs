@@ -6,9 +6,9 @@ namespace std
 {
     /// <summary>
     /// The std::string that the wrapper hands to the engine: a UTF-8 copy of the text, with zero
-    /// meaning empty. A local made with default(SizedBlock28) is an empty string.
+    /// meaning empty. A local made with default(basic_string) is an empty string.
     /// </summary>
-    internal partial struct SizedBlock28
+    internal partial struct basic_string
     {
         private unsafe sbyte* _p;
 
@@ -66,9 +66,9 @@ internal static unsafe class Module1
     /// <summary>
     /// std::string copy construction: dst gets its own copy of src's text.
     /// </summary>
-    internal static void lr(std.SizedBlock28* dst, std.SizedBlock28* src)
+    internal static void lr(std.basic_string* dst, std.basic_string* src)
     {
-        *dst = default(std.SizedBlock28);
+        *dst = default(std.basic_string);
         string text = src->ToManaged();
         if (text != null)
         {
@@ -83,7 +83,7 @@ internal static unsafe class Module1
     /// <summary>
     /// std::string destruction.
     /// </summary>
-    internal static void ls(std.SizedBlock28* s)
+    internal static void ls(std.basic_string* s)
     {
         s->clear();
     }
