@@ -14,15 +14,15 @@ namespace std
     internal partial struct basic_string
     {
         [SpecialName]
-        public unsafe static void CopyFrom(basic_string* A0, basic_string* A1)
+        public unsafe static void CopyFrom(basic_string* dst, basic_string* src)
         {
-            Module1.lr(A0, A1);
+            CppRuntime.CopyString(dst, src);
         }
 
         [SpecialName]
-        public unsafe static void Release(basic_string* A0)
+        public unsafe static void Release(basic_string* s)
         {
-            Module1.ls(A0);
+            CppRuntime.DestroyString(s);
         }
     }
 }
@@ -268,7 +268,7 @@ namespace msclr.interop
             sbyte* ptr = this._ptr;
             if (ptr != null)
             {
-                Module1.lu((void*)ptr);
+                CppRuntime.DeleteArray(ptr);
             }
         }
 
@@ -279,7 +279,7 @@ namespace msclr.interop
                 sbyte* ptr = this._ptr;
                 if (ptr != null)
                 {
-                    Module1.lu((void*)ptr);
+                    CppRuntime.DeleteArray(ptr);
                 }
             }
             else
@@ -353,9 +353,9 @@ namespace std
     internal struct SizedBlock24
     {
         [SpecialName]
-        public unsafe static void CopyFrom(SizedBlock24* A0, SizedBlock24* A1)
+        public unsafe static void CopyFrom(SizedBlock24* dst, SizedBlock24* src)
         {
-            Module1.ih(A0, A1);
+            CppRuntime.CopySizedBlock24(dst, src);
         }
     }
 
@@ -368,7 +368,7 @@ namespace std
         /// The struct has no fields, so there is nothing to copy.
         /// </summary>
         [SpecialName]
-        public unsafe static void AssignFrom(EmptyBlock* A0, EmptyBlock* A1)
+        public unsafe static void AssignFrom(EmptyBlock* dst, EmptyBlock* src)
         {
         }
     }

@@ -61,12 +61,12 @@ namespace std
 /// <summary>
 /// The C++ runtime helpers that the std and msclr.interop types call.
 /// </summary>
-internal static unsafe class Module1
+internal static unsafe class CppRuntime
 {
     /// <summary>
     /// std::string copy construction: dst gets its own copy of src's text.
     /// </summary>
-    internal static void lr(std.basic_string* dst, std.basic_string* src)
+    internal static void CopyString(std.basic_string* dst, std.basic_string* src)
     {
         *dst = default(std.basic_string);
         string text = src->ToManaged();
@@ -83,7 +83,7 @@ internal static unsafe class Module1
     /// <summary>
     /// std::string destruction.
     /// </summary>
-    internal static void ls(std.basic_string* s)
+    internal static void DestroyString(std.basic_string* s)
     {
         s->clear();
     }
@@ -91,7 +91,7 @@ internal static unsafe class Module1
     /// <summary>
     /// delete[] of a buffer that msclr allocated.
     /// </summary>
-    internal static void lu(void* p)
+    internal static void DeleteArray(void* p)
     {
         Marshal.FreeHGlobal((IntPtr)p);
     }
@@ -99,7 +99,7 @@ internal static unsafe class Module1
     /// <summary>
     /// Byte copy of a 24-byte block.
     /// </summary>
-    internal static void ih(std.SizedBlock24* dst, std.SizedBlock24* src)
+    internal static void CopySizedBlock24(std.SizedBlock24* dst, std.SizedBlock24* src)
     {
         Buffer.MemoryCopy(src, dst, 24, 24);
     }
