@@ -56,16 +56,16 @@ namespace BelsaTo
 		System.IntPtr version,
 		System.IntPtr sent_time);
 	public delegate void FileShareCallBack(
-		int int1,
-		int int2,
-		int int3,
+		int jabbercode,
+		int id,
+		int type,
 		int fileCount,
 		int folderCount,
 		int imageCount,
-		System.IntPtr ptr1,
-		System.IntPtr ptr2,
-		System.IntPtr ptr3,
-		System.IntPtr ptr4,
+		System.IntPtr fileName,
+		System.IntPtr jid,
+		System.IntPtr status,
+		System.IntPtr sizeDescription,
 		[MarshalAs(UnmanagedType.U1)] bool one);
 
 	/// <summary>
