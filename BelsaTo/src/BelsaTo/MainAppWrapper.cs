@@ -96,8 +96,8 @@ namespace BelsaTo
 		public unsafe bool GetChannelListW(sbyte** channelNameW, sbyte** channaelNumberW, sbyte** channelInfoW, int countW){
 			return m_mainApp->GetChannelListW(channelNameW, channaelNumberW, channelInfoW, countW);
 		}
-		public unsafe void MyFreeW(void* channelNameW){
-			m_mainApp->MyFreeW(channelNameW);
+		public unsafe void MyFreeW(void* buffer){
+			m_mainApp->MyFreeW(buffer);
 		}
 		public unsafe void SendVolume(int level){
 			if(m_mainApp != null)
