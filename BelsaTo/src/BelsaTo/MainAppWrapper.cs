@@ -157,28 +157,27 @@ namespace BelsaTo
 		private unsafe void MarshalStringToUtf8(string s, std.basic_string* os)
 		{
 			IntPtr p = Marshal.StringToHGlobalUni(s);
-			char* x = (char*) p.ToPointer();
+			char* utf16 = (char*) p.ToPointer();
 			// A null s makes StringToHGlobalUni return zero, so os is left untouched.
-			if(x != null)
+			if(utf16 != null)
 			{
 				os->clear();
-				int sz = WideLength(x);
+				int sz = WideLength(utf16);
 				// The framework's UTF-8 encoder gives the number of bytes needed, e.g. 2 for "é".
-				int count = Encoding.UTF8.GetByteCount(x, sz);
+				int count = Encoding.UTF8.GetByteCount(utf16, sz);
 				// One extra byte for the terminator, because the length passed excludes the NUL
 				// and the encoder writes none. An empty string gives count 0 and a buffer
 				// holding just the terminator.
 				sbyte* str = (sbyte*) Marshal.AllocHGlobal(count+1).ToPointer();
-				int length = WideLength(x);
-				count = Encoding.UTF8.GetBytes(x, length, (byte*) str, count);
+				int length = WideLength(utf16);
+				count = Encoding.UTF8.GetBytes(utf16, length, (byte*) str, count);
 				str[count] = 0;
 				os->assign(str);
 
 				// Both the UTF-8 buffer and the UTF-16 copy are freed only after os has been
 				// assigned.
 				Marshal.FreeHGlobal(new IntPtr(str));
-				IntPtr ptr = new IntPtr((void *) x);
-				Marshal.FreeHGlobal(ptr);
+				Marshal.FreeHGlobal(new IntPtr(utf16));
 			}
 		}
 		/// <summary>
