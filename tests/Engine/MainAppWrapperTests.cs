@@ -7,12 +7,12 @@ using Xunit;
 
 namespace Melvizo.Tests
 {
-	// What the app's job tests don't reach of the wrapper (jobs.md, part 002): its start and end,
+	// What the app's job tests don't reach of the wrapper: its start and end,
 	// non-ASCII text both ways, and MelvizoMap. The app's jobs go through the wrapper to the engine
 	// stand-in.
 	public class MainAppWrapperTests
 	{
-		// L1: nothing arrives during start-up; callbacks come after the first call; Dispose stops them.
+		// Nothing arrives during start-up; callbacks come after the first call; Dispose stops them.
 		[Fact]
 		public void StartUp_fires_nothing_until_called_and_Dispose_ends_the_engine()
 		{
