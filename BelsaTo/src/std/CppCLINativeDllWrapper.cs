@@ -107,10 +107,10 @@ namespace BelsaTo
         /// </summary>
         public void push_back(string key, string val)
         {
-            int num = this.find(key);
-            if (0 <= num)
+            int index = this.find(key);
+            if (0 <= index)
             {
-                this.m_settings.RemoveAt(num);
+                this.m_settings.RemoveAt(index);
             }
             MelvizoPair melvizoPair = new MelvizoPair();
             melvizoPair.m_Key = key;
