@@ -9,7 +9,7 @@ using static Melvizo.Tests.CoreApp;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// The core's mended slips, each through the code the application runs, in an application
+    /// Core behaviour, each case through the code the application runs, in an application
     /// started as the program starts it (no user signed in unless a test sets one).
     /// </summary>
     public class CoreSlipsTests

@@ -17,7 +17,7 @@ using static Melvizo.Tests.CoreApp;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// The Facebook jobs (J1-J6) against the Graph server stand-in. The browser login itself has
+    /// The Facebook jobs against the Graph server stand-in. The browser login itself has
     /// no engine under Mono: the tests start behind it, from the session key the login page hands
     /// out. The application is started as the program starts it (see CoreApp), its user known.
     /// </summary>
@@ -93,7 +93,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void J1_J2_login_page_session_gives_token_friends_and_facebook_picture_as_avatar()
+        public void Login_page_session_gives_token_friends_and_facebook_picture_as_avatar()
         {
             s_app.Run(() =>
             {
@@ -144,7 +144,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void J3_invite_posts_the_confirmed_message_on_each_checked_friends_wall()
+        public void Invite_posts_the_confirmed_message_on_each_checked_friends_wall()
         {
             s_app.Run(() =>
             {
@@ -168,7 +168,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void J3_invite_with_an_empty_message_is_refused_and_nothing_is_posted()
+        public void Invite_with_an_empty_message_is_refused_and_nothing_is_posted()
         {
             s_app.Run(() =>
             {
@@ -201,7 +201,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void J4_post_on_wall_puts_the_text_on_the_users_own_wall()
+        public void Post_on_wall_puts_the_text_on_the_users_own_wall()
         {
             s_app.Run(() =>
             {
@@ -217,7 +217,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void J5_facebook_button_opens_the_menu_whose_like_us_opens_the_like_page()
+        public void Facebook_button_opens_the_menu_whose_like_us_opens_the_like_page()
         {
             s_app.Run(() =>
             {
@@ -240,7 +240,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void J6_logout_ends_the_session_so_the_token_is_refused()
+        public void Logout_ends_the_session_so_the_token_is_refused()
         {
             s_app.Run(() =>
             {

@@ -13,7 +13,7 @@ using static Melvizo.Tests.JobsUi;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// The buddy list and what is done with buddies (jobs C1-C9), from the buddy list, its context
+    /// The buddy list and what is done with buddies, from the buddy list, its context
     /// menu, the main menu, the add-buddy, subscription and buddy-info dialogs, with alice signed
     /// in behind the licence check. The stand-in's peer API plays the other users.
     /// </summary>

@@ -12,15 +12,15 @@ using static Melvizo.Tests.CoreApp;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// Buddy audio and video calls (jobs E1-E10) from the entry points the user has: the buddy
+    /// Buddy audio and video calls from the entry points the user has: the buddy
     /// list's hover icons and context menu, the main menu, the call window, the incoming-call
     /// dialog, the held-calls window, full screen, the network details and the missed-call icon.
     /// Alice is signed in behind the licence check; the engine stand-in plays the buddies: Bob
     /// answers calls by himself, José calls in, Dave is offline.
     ///
-    /// E11 (stream to web) is not offered as coded: BuddyListTab's Menu_Opening hides its item
+    /// Stream to web is not offered as coded: BuddyListTab's Menu_Opening hides its item
     /// every time and Preferences always saves enableStreamToWeb = false; its handler would call
-    /// MakeCall(GetStreamToWebBuddy(), EAudioVideo), the path E2 takes.
+    /// MakeCall(GetStreamToWebBuddy(), EAudioVideo), the path a video call from the context menu takes.
     /// </summary>
     public class CallJobsTests
     {
@@ -121,7 +121,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void E1_audio_call_from_the_hover_icon_is_answered_in_its_window_and_an_offline_buddy_is_refused()
+        public void Audio_call_from_the_hover_icon_is_answered_in_its_window_and_an_offline_buddy_is_refused()
         {
             Job(() =>
             {
@@ -146,7 +146,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void E2_video_call_from_the_context_menu_draws_the_engines_RGB565_frames()
+        public void Video_call_from_the_context_menu_draws_the_engines_RGB565_frames()
         {
             Job(() =>
             {
@@ -177,7 +177,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void E3_an_incoming_call_rings_and_is_answered_and_with_incoming_calls_disabled_it_is_denied()
+        public void An_incoming_call_rings_and_is_answered_and_with_incoming_calls_disabled_it_is_denied()
         {
             Job(() =>
             {
@@ -212,7 +212,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void E4_mute_and_unmute_from_the_main_menu()
+        public void Mute_and_unmute_from_the_main_menu()
         {
             Job(() =>
             {
@@ -237,7 +237,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void E5_hang_up_from_the_main_menu_shows_Call_ended_and_logs_the_call()
+        public void Hang_up_from_the_main_menu_shows_Call_ended_and_logs_the_call()
         {
             Job(() =>
             {
@@ -264,7 +264,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void E6_a_call_put_on_hold_by_a_second_one_is_resumed_from_the_held_calls_window()
+        public void A_call_put_on_hold_by_a_second_one_is_resumed_from_the_held_calls_window()
         {
             Job(() =>
             {
@@ -316,7 +316,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void E7_the_call_windows_volume_slider_sets_and_saves_the_volume_ignoring_small_moves()
+        public void The_call_windows_volume_slider_sets_and_saves_the_volume_ignoring_small_moves()
         {
             Job(() =>
             {
@@ -334,7 +334,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void E8_full_screen_video_takes_the_frames_and_Escape_goes_back_to_the_window()
+        public void Full_screen_video_takes_the_frames_and_Escape_goes_back_to_the_window()
         {
             Job(() =>
             {
@@ -395,7 +395,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void E9_the_network_details_of_a_call_show_what_the_quality_reports_carry()
+        public void The_network_details_of_a_call_show_what_the_quality_reports_carry()
         {
             Job(() =>
             {
@@ -415,7 +415,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void E10_a_caller_who_hangs_up_before_the_answer_leaves_a_missed_call_that_the_blinking_icon_opens()
+        public void A_caller_who_hangs_up_before_the_answer_leaves_a_missed_call_that_the_blinking_icon_opens()
         {
             Job(() =>
             {

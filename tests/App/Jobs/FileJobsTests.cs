@@ -12,7 +12,7 @@ using static Melvizo.Tests.CoreApp;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// File transfer (jobs F1 and F2) from the conversation window and the incoming-file dialog,
+    /// File transfer from the conversation window and the incoming-file dialog,
     /// with Alice signed in behind the licence check and the engine stand-in playing Bob (who
     /// takes what he is sent) and Erin (whose client has no file transfer).
     ///
@@ -62,7 +62,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void F1_files_and_a_folder_sent_from_the_conversation_reach_the_buddy_where_capability_and_setting_allow()
+        public void Files_and_a_folder_sent_from_the_conversation_reach_the_buddy_where_capability_and_setting_allow()
         {
             string folder = Path.Combine(s_dir, "holiday");
             Directory.CreateDirectory(folder);
@@ -104,7 +104,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void F2_a_file_accepted_in_the_incoming_dialog_is_saved_into_a_new_received_folder_and_one_can_be_cancelled()
+        public void A_file_accepted_in_the_incoming_dialog_is_saved_into_a_new_received_folder_and_one_can_be_cancelled()
         {
             string received = Path.Combine(s_dir, "received " + Guid.NewGuid().ToString("N"));
             s_app.Run(() =>

@@ -11,7 +11,7 @@ using static Melvizo.Tests.CoreApp;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// Call history and address book (jobs.md H1-H8), opened from the dialer of alice's registered
+    /// Call history and address book, opened from the dialer of alice's registered
     /// SIP account; the calls are made through the engine stand-in and logged by the application's
     /// own AddCallToDb (SIP calls by the gateway), the contacts kept in the stand-in's store.
     /// </summary>

@@ -14,7 +14,7 @@ using static Melvizo.Tests.JobsUi;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// Chat and messaging (jobs D1-D5) from the buddy list, the chat window, the quick-message
+    /// Chat and messaging from the buddy list, the chat window, the quick-message
     /// dialogs and group chat, with alice signed in behind the licence check; bob and jose write
     /// back every message (the stand-in's "echo"). Under Mono the history page is not rendered:
     /// what Chat builds for it is checked.

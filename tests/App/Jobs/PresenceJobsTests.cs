@@ -16,7 +16,7 @@ using static Melvizo.Tests.JobsUi;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// Presence and own profile (jobs B1-B4), from the main window's status menu, the custom status
+    /// Presence and own profile, from the main window's status menu, the custom status
     /// dialog and the vCard dialog, with alice signed in behind the licence check.
     /// </summary>
     public class PresenceJobsTests

@@ -15,7 +15,7 @@ using static Melvizo.Tests.CoreApp;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// Session jobs (jobs.md area A): log in (also with a Google account), register, log out, exit,
+    /// Session jobs: log in (also with a Google account), register, log out, exit,
     /// change password, hide to the tray and the language, each in an application of its own, since
     /// each ends or changes the session. A sign-in that reaches MSG_LOGGEDIN also starts the
     /// licence check, whose stand-in always refuses: the sign-in test follows it to its end.
@@ -101,7 +101,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void A1_Sign_in_shows_the_users_main_window_then_the_refused_licence_ends_the_app_and_the_account_is_prefilled_next_start()
+        public void Sign_in_shows_the_users_main_window_then_the_refused_licence_ends_the_app_and_the_account_is_prefilled_next_start()
         {
             var app = new CoreApp();
             var saved = new object[] { "", "", "", "", 0, 0, "" };
@@ -135,7 +135,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void A1_A_Google_account_signs_in_with_a_ClientLogin_token_and_a_refused_one_is_not_authorised()
+        public void A_Google_account_signs_in_with_a_ClientLogin_token_and_a_refused_one_is_not_authorised()
         {
             var google = new Stubs.Google.GoogleServer(new Dictionary<string, string> { { "sam@gmail.com", "g&secret+1=" } });
             string before = Environment.GetEnvironmentVariable("REST_SERVICE_URL");
@@ -166,7 +166,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void A2_Registering_a_name_in_use_is_refused_with_its_message_and_a_new_name_signs_in()
+        public void Registering_a_name_in_use_is_refused_with_its_message_and_a_new_name_signs_in()
         {
             var app = new CoreApp();
             app.Run(() =>
@@ -229,7 +229,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void A3_Logging_out_closes_the_open_forms_and_goes_back_to_the_login_panel()
+        public void Logging_out_closes_the_open_forms_and_goes_back_to_the_login_panel()
         {
             var app = new CoreApp("alice", "wonderland", "bob@talkserver.example");
             app.Run(() =>
@@ -253,7 +253,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void A4_Exit_ends_the_programs_message_loop_also_with_a_dialog_open()
+        public void Exit_ends_the_programs_message_loop_also_with_a_dialog_open()
         {
             var app = new CoreApp("alice", "wonderland");
             app.Run(() =>
@@ -281,7 +281,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void A5_Change_password_is_offered_on_talkserver_example_only_and_reports_success()
+        public void Change_password_is_offered_on_talkserver_example_only_and_reports_success()
         {
             var app = new CoreApp("alice", "wonderland");
             app.Run(() =>
@@ -306,7 +306,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void A6_Minimising_hides_the_window_to_the_tray_and_a_click_on_the_icon_restores_it()
+        public void Minimising_hides_the_window_to_the_tray_and_a_click_on_the_icon_restores_it()
         {
             var app = new CoreApp();
             app.Run(() =>
@@ -329,7 +329,7 @@ namespace Melvizo.Tests
         }
 
         [Fact]
-        public void A7_The_language_comes_from_the_registry_and_sets_the_culture()
+        public void The_language_comes_from_the_registry_and_sets_the_culture()
         {
             const string key = @"Software\Melvizo, Inc.\MelvizoTalk\preferences";
             RegistryKey prefs = Registry.CurrentUser.CreateSubKey(key);

@@ -17,13 +17,13 @@ using static Melvizo.Tests.CoreApp;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// Preferences, the About box, the licence information and the update download (jobs I1-I4),
+    /// Preferences, the About box, the licence information and the update download,
     /// from the main window's Options menu or, for the update, from the licence data that triggers
     /// it. Alice is signed in behind the licence check, whose stand-in always refuses: no licence
     /// data arrives, so the licence and update tests fill MainApp.LicenseInfo themselves.
     ///
-    /// I5 (the refusal ends the application) is another class's test. I6 (Options ▸ Check for new
-    /// versions) is not offered as coded: the item has no Click handler, and opening the Menu drop-down
+    /// The refusal ending the application is another class's test. Options ▸ Check for new
+    /// versions is not offered as coded: the item has no Click handler, and opening the Menu drop-down
     /// (menuToolStripMenuItem_DropDownOpening) hides it.
     /// </summary>
     public class SettingsJobsTests

@@ -14,7 +14,7 @@ using static Melvizo.Tests.CoreApp;
 namespace Melvizo.Tests
 {
     /// <summary>
-    /// The phone jobs (jobs.md G1-G11) from the phone tab, signed in as alice, with the engine
+    /// The phone jobs from the phone tab, signed in as alice, with the engine
     /// stand-in playing the SIP gateway sip@voip-switch.example (registration as its presence, call
     /// progress and credit as its chat messages).
     /// </summary>
