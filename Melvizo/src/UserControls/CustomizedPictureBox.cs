@@ -14,7 +14,7 @@ namespace Melvizo.UserControls
         private Bitmap m_image;
         private string m_lblText;
         private string m_name;
-        private EventHandler s;
+        private EventHandler m_clicked;
 
         #region EventHandlers
         /// <summary>
@@ -26,12 +26,12 @@ namespace Melvizo.UserControls
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                s += value;
+                m_clicked += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                s -= value;
+                m_clicked -= value;
             }
         }
 
@@ -163,7 +163,7 @@ namespace Melvizo.UserControls
             }
             // Raised after the click image is set, so handlers see the pressed picture. When the
             // click lands on the caption, sender is the label, not this control.
-            if (s != null) s(sender, e);
+            if (m_clicked != null) m_clicked(sender, e);
         }
 
         private void CustomizedPictureBox_MouseHover(object sender, EventArgs e)
