@@ -486,7 +486,7 @@ namespace Melvizo.UserControls
             this.PicHostory.ImageLeave = global::Melvizo.Properties.Resources.history1;
             this.PicHostory.Name = "PicHostory";
             this.PicHostory.TabStop = false;
-            this.PicHostory.Click += new System.EventHandler(this.PicBox13_Click);
+            this.PicHostory.Click += new System.EventHandler(this.PicHostory_Click);
             // 
             // PicHold
             // 
@@ -720,7 +720,7 @@ namespace Melvizo.UserControls
             }
         }
 
-        void PicBox13_Click(object sender, EventArgs e)
+        void PicHostory_Click(object sender, EventArgs e)
         {
             CallHistoryForm.GetCallHistoryForm(false);
         }
@@ -1381,7 +1381,7 @@ namespace Melvizo.UserControls
 
         void lblHistory_Click(object sender, EventArgs e)
         {
-            PicBox13_Click(sender, e);
+            PicHostory_Click(sender, e);
         }
 
         public void SetChannelState(int channelState)
