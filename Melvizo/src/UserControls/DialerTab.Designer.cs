@@ -822,8 +822,7 @@ namespace Melvizo.UserControls
                 return string.Empty;
             }
 
-            DateTime dtm = DateTime.Now;
-            TimeSpan ts = dtm - this.m_callBuddy.CallStartTime;
+            TimeSpan ts = DateTime.Now - this.m_callBuddy.CallStartTime;
             string mstrTotalCallTime = (ts.Hours < 10) ? Convert.ToString("0" + ts.Hours) : Convert.ToString(ts.Hours);
             mstrTotalCallTime += ":" + ((ts.Minutes < 10) ? Convert.ToString("0" + ts.Minutes) : Convert.ToString(ts.Minutes));
             mstrTotalCallTime += ":" + ((ts.Seconds < 10) ? Convert.ToString("0" + ts.Seconds) : Convert.ToString(ts.Seconds));
