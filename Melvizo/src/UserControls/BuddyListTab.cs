@@ -265,7 +265,7 @@ namespace Melvizo.UserControls
             int buddyStatusTextWidth = buddyStatusIconSize.Width;
             if (buddyStatusTextWidth > maxWidthAvailToShow)
             {
-                foreach (char size in buddyStatus)
+                foreach (char character in buddyStatus)
                 {
                     textWidth = TextRenderer.MeasureText(stringToDrawBuddyStatus, new Font(buddyList.Font.FontFamily, 8f)).Width;
                     if (textWidth > maxWidthAvailToShow - 3)
@@ -273,7 +273,7 @@ namespace Melvizo.UserControls
                         stringToDrawBuddyStatus += "...";
                         break;
                     }
-                    stringToDrawBuddyStatus += size;
+                    stringToDrawBuddyStatus += character;
                 }
             }
             else
@@ -300,7 +300,7 @@ namespace Melvizo.UserControls
             {
                 // The width is measured before each character is added. Characters are appended
                 // until the prefix passes the limit minus 3px, and then "..." is added.
-                foreach (char size in buddyName)
+                foreach (char character in buddyName)
                 {
                     textWidth = TextRenderer.MeasureText(stringToDrawBuddyName, new Font(buddyList.Font.FontFamily, 11.75f)).Width;
                     if (textWidth > maxWidthAvailToShow - 3)
@@ -308,7 +308,7 @@ namespace Melvizo.UserControls
                         stringToDrawBuddyName += "...";
                         break;
                     }
-                    stringToDrawBuddyName += size;
+                    stringToDrawBuddyName += character;
                 }
             }
             else
