@@ -261,8 +261,8 @@ namespace Melvizo.UserControls
             int textWidth = 0;
 
             int maxWidthAvailToShow = buddyList.TileSize.Width - 150;
-            Size buddyStatusIconSize = TextRenderer.MeasureText(buddyStatus, new Font(buddyList.Font.FontFamily, 8f));
-            int buddyStatusTextWidth = buddyStatusIconSize.Width;
+            Size buddyStatusTextSize = TextRenderer.MeasureText(buddyStatus, new Font(buddyList.Font.FontFamily, 8f));
+            int buddyStatusTextWidth = buddyStatusTextSize.Width;
             if (buddyStatusTextWidth > maxWidthAvailToShow)
             {
                 foreach (char character in buddyStatus)
