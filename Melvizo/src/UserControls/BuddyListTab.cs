@@ -506,12 +506,12 @@ namespace Melvizo.UserControls
             if (inBuddy == null || !inBuddy.ToShow || ((update != UpdateBuddiesInBuddyList.Update) && !m_canAddItems))
                 return;
 
-            ListViewItem s_listViewItem = null;
+            ListViewItem listViewItem = null;
             // FindItemWithText returns the first item whose text begins with this string. The
             // lookup relies on each item's text being the buddy's bare JID.
-            s_listViewItem = buddyList.FindItemWithText(inBuddy.GetBuddyId().BareJid().Str());
+            listViewItem = buddyList.FindItemWithText(inBuddy.GetBuddyId().BareJid().Str());
 
-            if (s_listViewItem != null)
+            if (listViewItem != null)
             {
                 if (MainApp.m_mainApp.DisplayAllBuddies)
                 {
@@ -527,7 +527,7 @@ namespace Melvizo.UserControls
                 }
                 else
                 {
-                    buddyList.Items.Remove(s_listViewItem);
+                    buddyList.Items.Remove(listViewItem);
                     if (redraw)
                         buddyList.Invalidate();                    
                 }
@@ -546,11 +546,11 @@ namespace Melvizo.UserControls
 
         public void RemoveItemInBuddyList(Buddy inBuddy)
         {
-            ListViewItem s_listViewItem = null;
-            s_listViewItem = buddyList.FindItemWithText(inBuddy.GetBuddyId().BareJid().Str());
-            if (s_listViewItem == null)
+            ListViewItem listViewItem = null;
+            listViewItem = buddyList.FindItemWithText(inBuddy.GetBuddyId().BareJid().Str());
+            if (listViewItem == null)
                 return;
-            buddyList.Items.Remove(s_listViewItem);
+            buddyList.Items.Remove(listViewItem);
             if (m_selectedBuddy == inBuddy)
                 m_selectedBuddy = null;
             buddyList.Invalidate();
