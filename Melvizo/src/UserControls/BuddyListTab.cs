@@ -454,10 +454,8 @@ namespace Melvizo.UserControls
 			buddyList.Clear();
 			List<Buddy> buddies = MainApp.m_mainApp.BuddyStore.GetBuddyList();
 			
-            foreach(Buddy b in buddies)
+            foreach(Buddy buddy in buddies)
 			{
-				Buddy buddy = b;
-				
 				if (!buddy.ToShow)
 					continue;
 				
