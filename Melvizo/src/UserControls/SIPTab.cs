@@ -233,7 +233,7 @@ namespace Melvizo.UserControls
                     continue;
                 }
 
-                string value = txtBox.Text as string;
+                string value = txtBox.Text;
                 if (string.IsNullOrEmpty(value))
                 {
                     continue;
