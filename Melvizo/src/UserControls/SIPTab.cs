@@ -359,7 +359,7 @@ namespace Melvizo.UserControls
             {
                 // The menu opens only for a right click with a selected row, at the click point in
                 // list coordinates.
-                if (listViewPreviousConfiguredSipAccounts.Items.Count == 0 || listViewPreviousConfiguredSipAccounts.SelectedItems.Count == 00)
+                if (listViewPreviousConfiguredSipAccounts.Items.Count == 0 || listViewPreviousConfiguredSipAccounts.SelectedItems.Count == 0)
                 {
                     return;
                 }
