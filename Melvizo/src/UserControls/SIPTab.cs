@@ -251,7 +251,7 @@ namespace Melvizo.UserControls
 
             // Both "username" and "password" keys must be present, matched exactly and ignoring
             // case. Because empty fields were left out of the map, a blank one counts as missing.
-            bool usernameSIP = false;
+            bool hasUsernameAndPassword = false;
             MelvizoMap map = sipInfoStrt.m_settingsMap;
             for (int i = 0; i < map.size(); i++)
             {
@@ -263,7 +263,7 @@ namespace Melvizo.UserControls
                         string key1 = map.GetKey(j);
                         if (key1.ToLower().Equals("password"))
                         {
-                            usernameSIP = true;
+                            hasUsernameAndPassword = true;
                             break;
                         }
                     }
@@ -271,7 +271,7 @@ namespace Melvizo.UserControls
                 }
             }
 
-            if (!usernameSIP)
+            if (!hasUsernameAndPassword)
             {
                 MessageBox.Show("Please provide the details", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
