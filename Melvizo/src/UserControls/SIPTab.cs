@@ -415,12 +415,10 @@ namespace Melvizo.UserControls
                 return;
             }
             SIPInfo sipInfoStrt = (SIPInfo)item.Tag;
-            SIPInfo currSipInfoStrt = sipInfoStrt;
             // This is the same object held in the row's Tag, so setting m_registered also changes
             // the listed entry.
-            MainApp.m_mainApp.SIPInfo = currSipInfoStrt;
-            currSipInfoStrt.m_sipGateway = sipInfoStrt.m_sipGateway;
-            currSipInfoStrt.m_registered = true;
+            MainApp.m_mainApp.SIPInfo = sipInfoStrt;
+            sipInfoStrt.m_registered = true;
             // RegisterSip runs only when the account has settings, but SIPInfo and m_registered
             // are set either way.
             if (sipInfoStrt.m_settingsMap.size() > 0)
