@@ -47,7 +47,7 @@ namespace Melvizo.UserControls
         /// <summary>
         /// My current status
         /// </summary>
-        private ShowStatus m_myImageIndex;
+        private ShowStatus m_myStatus;
 
         /// <summary>
         /// Currently selected tab in main form.
@@ -81,7 +81,7 @@ namespace Melvizo.UserControls
             // reads m_statusString, which is still empty here.
             picchat_Click(null, null);
             m_toolStripMenuItems = new List<ToolStripMenuItem>();
-            m_myImageIndex = ShowStatus.SHOW_ONLINE;
+            m_myStatus = ShowStatus.SHOW_ONLINE;
             // The menu list is still empty here, so only the saved status and the avatar are
             // restored. The custom item branch needs a filled list.
             SetMyInitialStatus();
@@ -541,26 +541,26 @@ namespace Melvizo.UserControls
         /// Sends the presence first, then updates the icon, colour and remembered status for
         /// online, busy and away. Any other value updates only the text.
         /// </summary>
-        public void SetMyStatus(ShowStatus picType, string statusString)
+        public void SetMyStatus(ShowStatus status, string statusString)
         {
-            MainApp.m_mainApp.SetMyPresence(picType, statusString);
-            if (picType == ShowStatus.SHOW_ONLINE)
+            MainApp.m_mainApp.SetMyPresence(status, statusString);
+            if (status == ShowStatus.SHOW_ONLINE)
             {
                 this.picStatusIamge.Image = Resources.online;
                 this.lblStatusText.ForeColor = Color.Green;
-                this.m_myImageIndex = ShowStatus.SHOW_ONLINE;
+                this.m_myStatus = ShowStatus.SHOW_ONLINE;
             }
-            else if (picType == ShowStatus.SHOW_DND)
+            else if (status == ShowStatus.SHOW_DND)
             {
                 this.picStatusIamge.Image = Resources.busy;
                 this.lblStatusText.ForeColor = Color.Red;
-                this.m_myImageIndex = ShowStatus.SHOW_DND;
+                this.m_myStatus = ShowStatus.SHOW_DND;
             }
-            else if (picType == ShowStatus.SHOW_AWAY)
+            else if (status == ShowStatus.SHOW_AWAY)
             {
                 this.picStatusIamge.Image = Resources.away;
                 this.lblStatusText.ForeColor = Color.Yellow;
-                this.m_myImageIndex = ShowStatus.SHOW_AWAY;
+                this.m_myStatus = ShowStatus.SHOW_AWAY;
             }
 
             m_statusString = statusString;
@@ -735,7 +735,7 @@ namespace Melvizo.UserControls
         {
             // Returns the label text, which may be the shortened form ending in "..." rather than
             // the full m_statusString.
-            myprevStatus = (int)this.m_myImageIndex;
+            myprevStatus = (int)this.m_myStatus;
            
             myprevStatusString = this.lblStatusText.Text;
         }
@@ -747,17 +747,17 @@ namespace Melvizo.UserControls
         public void SetMyInitialStatus()
         {
             string outString = string.Empty;
-            int tempImgIndex = -1;
-            MainApp.m_mainApp.GetStatus(ref outString, ref tempImgIndex);
+            int savedStatus = -1;
+            MainApp.m_mainApp.GetStatus(ref outString, ref savedStatus);
 
             // An empty saved text keeps the current status and type.
             if (!string.IsNullOrEmpty(outString))
             {
                 this.m_statusString = outString;
                 // The saved int is cast to ShowStatus without a range check.
-                this.m_myImageIndex = (ShowStatus)tempImgIndex;
+                this.m_myStatus = (ShowStatus)savedStatus;
 
-                this.SetMyStatus(this.m_myImageIndex, outString);
+                this.SetMyStatus(this.m_myStatus, outString);
             }
 
             bool existsStatus = false;
@@ -777,14 +777,14 @@ namespace Melvizo.UserControls
                 // away text is not added.
                 if (!existsStatus)
                 {
-                    if (this.m_myImageIndex == ShowStatus.SHOW_DND)
+                    if (this.m_myStatus == ShowStatus.SHOW_DND)
                     {
                         ToolStripMenuItem smi = new ToolStripMenuItem(this.m_statusString, Resources.busy);
                         MainApp.m_mainApp.CustomStatusBusyList.Add(smi);
                         AddBusyItemsToMenuStatus(smi);
                     }
 
-                    else if (this.m_myImageIndex == ShowStatus.SHOW_ONLINE)
+                    else if (this.m_myStatus == ShowStatus.SHOW_ONLINE)
                     {
                         ToolStripMenuItem smi = new ToolStripMenuItem(this.m_statusString, Resources.online);
                         MainApp.m_mainApp.CustomStatusOnlineList.Add(smi);
@@ -879,8 +879,8 @@ namespace Melvizo.UserControls
             // Falls back to online with the default text, keeping the field, the label and the
             // presence in step.
             this.m_statusString = MainApp.m_mainApp.ResourceManager.GetString("IDS_ONCALREFEN");
-            this.m_myImageIndex = ShowStatus.SHOW_ONLINE;
-            this.SetMyStatus(this.m_myImageIndex, this.m_statusString);
+            this.m_myStatus = ShowStatus.SHOW_ONLINE;
+            this.SetMyStatus(this.m_myStatus, this.m_statusString);
         }
 
         #region OnMissedCall
