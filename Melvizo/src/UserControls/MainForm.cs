@@ -404,9 +404,9 @@ namespace Melvizo.UserControls
                     // same object as orgImage, so disposing it releases the loaded file.
                     if (orgImage.Height < 96 || orgImage.Width < 96)
                     {
-                        ErrorBox1Form temp = new ErrorBox1Form(MainApp.m_mainApp.ResourceManager.GetString("IDS_SELECTED_IMAGE_TOO_SMALL"));
-                        temp.SetText(MainApp.m_mainApp.ResourceManager.GetString("IDS_AVATAR_ERROR"));
-                        temp.Show();
+                        ErrorBox1Form tooSmallBox = new ErrorBox1Form(MainApp.m_mainApp.ResourceManager.GetString("IDS_SELECTED_IMAGE_TOO_SMALL"));
+                        tooSmallBox.SetText(MainApp.m_mainApp.ResourceManager.GetString("IDS_AVATAR_ERROR"));
+                        tooSmallBox.Show();
                         newImage.Dispose();
                         newImage = null;
                         return;
@@ -417,18 +417,17 @@ namespace Melvizo.UserControls
                     // Cancelling the crop dialog leaves without saving anything.
                     if (orgImage.Height > 96 || orgImage.Width > 96)
                     {
-                        SelectImageArea temp1 = new SelectImageArea();                        
-                        temp1.SetImage(dialog.FileName);
-                        DialogResult tempResult = temp1.ShowDialog();
-                        if (tempResult == DialogResult.OK)
+                        SelectImageArea selectArea = new SelectImageArea();                        
+                        selectArea.SetImage(dialog.FileName);
+                        if (selectArea.ShowDialog() == DialogResult.OK)
                         {
                             // A crop dialog that returns OK with no image keeps the original,
                             // which is then scaled.
-                            if (null != temp1.FinalImage)
+                            if (null != selectArea.FinalImage)
                             {
                                 orgImage.Dispose();
                                 orgImage = null;
-                                orgImage = temp1.FinalImage;
+                                orgImage = selectArea.FinalImage;
                             }
                         }
                         else
