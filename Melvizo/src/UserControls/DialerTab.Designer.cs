@@ -576,15 +576,15 @@ namespace Melvizo.UserControls
                 return;
             }
 
-            string callNumberI = this.txtcallnumber.Text;
+            string callNumber = this.txtcallnumber.Text;
             if (this.m_callBuddy != null && this.m_callBuddy.IsCallInactive == false)
             {
                 return;
             }
 
-            if (callNumberI.StartsWith("00", StringComparison.Ordinal) || callNumberI.StartsWith("+", StringComparison.Ordinal))
+            if (callNumber.StartsWith("00", StringComparison.Ordinal) || callNumber.StartsWith("+", StringComparison.Ordinal))
             {
-                this.MakeSipCall(callNumberI);
+                this.MakeSipCall(callNumber);
                 this.txtcallnumber.Enabled = false;
             }
             else
@@ -621,14 +621,14 @@ namespace Melvizo.UserControls
                 {
                     if (this.m_callBuddy.IsCallOnhold == false)
                     {
-                        Jid JidI = this.m_callBuddy.GetBuddyId();
-                        Jid SipJidI = MainApp.m_mainApp.GetSIPServer();
-                        if (null != SipJidI && JidI.BareEquals(SipJidI))
+                        Jid jid = this.m_callBuddy.GetBuddyId();
+                        Jid sipJid = MainApp.m_mainApp.GetSIPServer();
+                        if (null != sipJid && jid.BareEquals(sipJid))
                         {
-                            JidI = SipJidI;
+                            jid = sipJid;
                         }
 
-                        MainApp.m_mainApp.HoldCall(JidI);
+                        MainApp.m_mainApp.HoldCall(jid);
                         this.PicHold.Image = Melvizo.Properties.Resources.hold_onclick;
                         this.lblHold.Text = MainApp.m_mainApp.ResourceManager.GetString("IDS_RESUME");
                     }
@@ -642,22 +642,22 @@ namespace Melvizo.UserControls
             }
         }
 
-        void MakeSipCall(string callNumberI)
+        void MakeSipCall(string callNumber)
         {
-            Jid SipJidI = MainApp.m_mainApp.GetSIPServer();
-            if (null == SipJidI)
+            Jid sipJid = MainApp.m_mainApp.GetSIPServer();
+            if (null == sipJid)
             {
                 return;
             }
 
-            Buddy SipBuddyI = MainApp.m_mainApp.BuddyStore.GetBuddy(SipJidI);
-            if (null == SipBuddyI)
+            Buddy sipBuddy = MainApp.m_mainApp.BuddyStore.GetBuddy(sipJid);
+            if (null == sipBuddy)
             {
                 return;
             }
 
-            SipBuddyI.SipPhoneNo = callNumberI;
-            MainApp.m_mainApp.MakeSIPCall(callNumberI);
+            sipBuddy.SipPhoneNo = callNumber;
+            MainApp.m_mainApp.MakeSIPCall(callNumber);
         }
 
         public void SetJid(Jid jid)
@@ -671,17 +671,17 @@ namespace Melvizo.UserControls
                 return;
             }
 
-            Buddy buddyI = MainApp.m_mainApp.BuddyStore.GetBuddy(jid);
-            if (null == buddyI)
+            Buddy buddy = MainApp.m_mainApp.BuddyStore.GetBuddy(jid);
+            if (null == buddy)
             {
                 return;
             }
             else
             {
-                this.m_callBuddy = buddyI;
+                this.m_callBuddy = buddy;
                 if (null != this.m_networkQualityDetailsForm && false == this.m_networkQualityDetailsForm.IsDisposed)
                 {
-                    this.m_networkQualityDetailsForm.ChangeStatBuddy(buddyI);
+                    this.m_networkQualityDetailsForm.ChangeStatBuddy(buddy);
                 }
             }
         }
@@ -1135,22 +1135,22 @@ namespace Melvizo.UserControls
             {
                 if (this.m_callBuddy.IsCallActive)
                 {
-                    Jid fromJidI = this.m_callBuddy.GetBuddyId();
-                    Jid SipJidI = MainApp.m_mainApp.GetSIPServer();
-                    if (null != SipJidI && fromJidI.BareEquals(SipJidI))
+                    Jid fromJid = this.m_callBuddy.GetBuddyId();
+                    Jid sipJid = MainApp.m_mainApp.GetSIPServer();
+                    if (null != sipJid && fromJid.BareEquals(sipJid))
                     {
-                        fromJidI = fromJidI.BareJid();
+                        fromJid = fromJid.BareJid();
                     }
 
                     if (this.m_callBuddy.IsCallMute)
                     {
-                        MainApp.m_mainApp.UnMuteAudio(fromJidI);
+                        MainApp.m_mainApp.UnMuteAudio(fromJid);
                         this.m_callBuddy.SetCallUnmute = true;
                         this.myMediaSlider.Enabled = true;
                     }
                     else
                     {
-                        MainApp.m_mainApp.MuteAudio(fromJidI);
+                        MainApp.m_mainApp.MuteAudio(fromJid);
                         this.m_callBuddy.SetCallMute = true;
                         this.myMediaSlider.Enabled = false;
                     }
@@ -1252,13 +1252,13 @@ namespace Melvizo.UserControls
 
         public void SetTextboxNumber(Jid buddyNumToShow)
         {
-            Jid SipJidI = MainApp.m_mainApp.GetSIPServer();
-            if (null != SipJidI && buddyNumToShow.BareEquals(SipJidI))
+            Jid sipJid = MainApp.m_mainApp.GetSIPServer();
+            if (null != sipJid && buddyNumToShow.BareEquals(sipJid))
             {
-                Buddy SipBuddyI = MainApp.m_mainApp.BuddyStore.GetBuddy(buddyNumToShow);
-                if (null != SipBuddyI)
+                Buddy sipBuddy = MainApp.m_mainApp.BuddyStore.GetBuddy(buddyNumToShow);
+                if (null != sipBuddy)
                 {
-                    this.txtcallnumber.Text = SipBuddyI.SipPhoneNo;
+                    this.txtcallnumber.Text = sipBuddy.SipPhoneNo;
                 }
             }
             else
@@ -1303,10 +1303,10 @@ namespace Melvizo.UserControls
 
         void myMediaSlider_ValueChanged(object sender, EventArgs e)
         {
-            int aVVolumeI = MainApp.m_mainApp.GetAudioVideoVolume();
-            if (this.myMediaSlider.Value != aVVolumeI)
+            int volume = MainApp.m_mainApp.GetAudioVideoVolume();
+            if (this.myMediaSlider.Value != volume)
             {
-                if (this.myMediaSlider.Value > aVVolumeI + 6 || this.myMediaSlider.Value < aVVolumeI - 6)
+                if (this.myMediaSlider.Value > volume + 6 || this.myMediaSlider.Value < volume - 6)
                 {
                     MainApp.m_mainApp.SetAudioVideoVolume(this.myMediaSlider.Value);
                 }
@@ -1433,39 +1433,39 @@ namespace Melvizo.UserControls
                 this.m_videoChannelInfo = channelInfo;
             }
 
-            double fractionLostSumI = (this.m_audioChannelInfo.myFractionLost + this.m_audioChannelInfo.recieverfractionLost) / 2;
-            double videoFractionLostSumI = (this.m_videoChannelInfo.myFractionLost + this.m_videoChannelInfo.recieverfractionLost) / 2;
+            double fractionLostSum = (this.m_audioChannelInfo.myFractionLost + this.m_audioChannelInfo.recieverfractionLost) / 2;
+            double videoFractionLostSum = (this.m_videoChannelInfo.myFractionLost + this.m_videoChannelInfo.recieverfractionLost) / 2;
 
-            if (fractionLostSumI < videoFractionLostSumI)
+            if (fractionLostSum < videoFractionLostSum)
             {
-                fractionLostSumI = videoFractionLostSumI;
+                fractionLostSum = videoFractionLostSum;
             }
 
-            this.m_fractionLost = fractionLostSumI;
+            this.m_fractionLost = fractionLostSum;
 
             if (this.m_callBuddy.ChannelState == 1)
             {
-                if (fractionLostSumI >= 20)
+                if (fractionLostSum >= 20)
                 {
                     this.networkQualityControl.BackgroundImage = Melvizo.Properties.Resources.signal;
                 }
-                else if (fractionLostSumI >= 10)
+                else if (fractionLostSum >= 10)
                 {
                     this.networkQualityControl.BackgroundImage = Melvizo.Properties.Resources.signal_1;
                 }
-                else if (fractionLostSumI < 10 && fractionLostSumI >= 7)
+                else if (fractionLostSum < 10 && fractionLostSum >= 7)
                 {
                     this.networkQualityControl.BackgroundImage = Melvizo.Properties.Resources.signal_2;
                 }
-                else if (fractionLostSumI < 7 && fractionLostSumI >= 4)
+                else if (fractionLostSum < 7 && fractionLostSum >= 4)
                 {
                     this.networkQualityControl.BackgroundImage = Melvizo.Properties.Resources.signal_3;
                 }
-                else if (fractionLostSumI < 4 && fractionLostSumI >= 2)
+                else if (fractionLostSum < 4 && fractionLostSum >= 2)
                 {
                     this.networkQualityControl.BackgroundImage = Melvizo.Properties.Resources.signal_4;
                 }
-                else if (fractionLostSumI < 2 && fractionLostSumI >= 0)
+                else if (fractionLostSum < 2 && fractionLostSum >= 0)
                 {
                     this.networkQualityControl.BackgroundImage = Melvizo.Properties.Resources.signal_5;
                 }
@@ -1477,7 +1477,7 @@ namespace Melvizo.UserControls
 
             if (null != this.m_networkQualityDetailsForm && m_networkQualityDetailsForm.IsDisposed == false)
             {
-                this.m_networkQualityDetailsForm.RedrawNetWorkStatus(fractionLostSumI);
+                this.m_networkQualityDetailsForm.RedrawNetWorkStatus(fractionLostSum);
                 this.m_networkQualityDetailsForm.OnNetworkStatisticsChanged();
             }
         }
