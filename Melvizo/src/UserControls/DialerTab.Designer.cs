@@ -823,10 +823,10 @@ namespace Melvizo.UserControls
             }
 
             TimeSpan ts = DateTime.Now - this.m_callBuddy.CallStartTime;
-            string mstrTotalCallTime = (ts.Hours < 10) ? Convert.ToString("0" + ts.Hours) : Convert.ToString(ts.Hours);
-            mstrTotalCallTime += ":" + ((ts.Minutes < 10) ? Convert.ToString("0" + ts.Minutes) : Convert.ToString(ts.Minutes));
-            mstrTotalCallTime += ":" + ((ts.Seconds < 10) ? Convert.ToString("0" + ts.Seconds) : Convert.ToString(ts.Seconds));
-            return mstrTotalCallTime;
+            string totalCallTime = (ts.Hours < 10) ? Convert.ToString("0" + ts.Hours) : Convert.ToString(ts.Hours);
+            totalCallTime += ":" + ((ts.Minutes < 10) ? Convert.ToString("0" + ts.Minutes) : Convert.ToString(ts.Minutes));
+            totalCallTime += ":" + ((ts.Seconds < 10) ? Convert.ToString("0" + ts.Seconds) : Convert.ToString(ts.Seconds));
+            return totalCallTime;
         }
 
         void PicHold_MouseUp(object sender, MouseEventArgs e)
