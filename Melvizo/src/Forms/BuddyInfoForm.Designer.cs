@@ -140,7 +140,7 @@ namespace Melvizo.Forms
             this.labelName.Cursor = System.Windows.Forms.Cursors.Hand;
             this.labelName.Name = "labelName";
             this.toolTip1.SetToolTip(this.labelName, resources.GetString("labelName.ToolTip"));
-            this.labelName.Click += new System.EventHandler(this.label1_Click);
+            this.labelName.Click += new System.EventHandler(this.labelName_Click);
             // 
             // txtRename
             // 

@@ -189,7 +189,7 @@ namespace Melvizo.Forms
                 return;
             }
                         
-            picAvtaar.BackgroundImage = (Image)m_infoBuddy.AvatarImage;
+            picAvtaar.BackgroundImage = m_infoBuddy.AvatarImage;
 
             string buddyNameForLblName= m_infoBuddy.BuddyName;
             SetLblJid();
@@ -430,7 +430,7 @@ namespace Melvizo.Forms
         /// <summary>
         /// calls lblname_Click
         /// </summary>
-        private void label1_Click(object sender, EventArgs e)
+        private void labelName_Click(object sender, EventArgs e)
         {
             lblName_Click(sender, e);
         }
@@ -548,27 +548,27 @@ namespace Melvizo.Forms
             // character or two past 148 px. For a 200 px name, the result is roughly 148 px of
             // text followed by "...".
             Font nameFont = new Font("Microsoft Sans Serif", 9, FontStyle.Regular);
-            Size tj= TextRenderer.MeasureText(buddyNamefLblName,nameFont);
-            if(tj.Width>150)
+            Size nameSize= TextRenderer.MeasureText(buddyNamefLblName,nameFont);
+            if(nameSize.Width>150)
             {
-                string sj=null;
-                int av=0;
-                foreach(char cj in buddyNamefLblName)
-                   if (av<148)
+                string shortName=null;
+                int width=0;
+                foreach(char c in buddyNamefLblName)
+                   if (width<148)
                    {
-                       // This measures sj before the current character is appended. On the first
-                       // pass sj is null, so av becomes 0.
-                       av = (TextRenderer.MeasureText(sj, nameFont)).Width;
-                       sj = sj + cj;
+                       // This measures shortName before the current character is appended. On
+                       // the first pass shortName is null, so width becomes 0.
+                       width = (TextRenderer.MeasureText(shortName, nameFont)).Width;
+                       shortName = shortName + c;
                    }
                        
                    else
                    {
-                       sj = sj + "...";
+                       shortName = shortName + "...";
                        break;
                    }
 
-                buddyNamefLblName=sj;
+                buddyNamefLblName=shortName;
             }
             nameFont.Dispose();
             lblName.Text = buddyNamefLblName;
