@@ -27,7 +27,7 @@ namespace Melvizo.Forms
         private CallLogSelectedTab m_tabindex;
         private static CallHistoryForm m_callHistoryForm;
         private CallLogStruct[] m_callLog;
-        private List<SipLog> m_list;
+        private List<SipLog> m_sipLogs;
         private ContextMenuStrip menuCall;
         private PictureBox picSip;
         private PictureBox picDialed;

@@ -99,7 +99,7 @@ namespace Melvizo.Forms
 
         private void picMissedCall_MouseHover(object sender, EventArgs e)
         {
-            this.picMissed.Image = (Bitmap)Resources.missed_call_press;
+            this.picMissed.Image = Resources.missed_call_press;
         }
 
         private void picMissedCall_MouseLeave(object sender, EventArgs e)
@@ -108,11 +108,11 @@ namespace Melvizo.Forms
             // their normal image.
             if (m_tabindex == CallLogSelectedTab.MissedCalls)
             {
-                this.picMissed.Image = (Bitmap)Resources.missed_call_press;
+                this.picMissed.Image = Resources.missed_call_press;
             }
             else
             {
-                this.picMissed.Image = (Bitmap)Resources.missed_call;
+                this.picMissed.Image = Resources.missed_call;
             }
         }
 
@@ -127,18 +127,18 @@ namespace Melvizo.Forms
 
         private void picReieved_MouseHover(object sender, EventArgs e)
         {
-            this.picReceived.Image = (Bitmap)Resources.received_call_press;
+            this.picReceived.Image = Resources.received_call_press;
         }
 
         private void picReieved_MouseLeave(object sender, EventArgs e)
         {
             if (m_tabindex == CallLogSelectedTab.ReceivedCalls)
             {
-                this.picReceived.Image = (Bitmap)Resources.received_call_press;
+                this.picReceived.Image = Resources.received_call_press;
             }
             else
             {
-                this.picReceived.Image = (Bitmap)Resources.received_call;
+                this.picReceived.Image = Resources.received_call;
             }
         }
 
@@ -153,18 +153,18 @@ namespace Melvizo.Forms
 
         private void picDialed_MouseHover(object sender, EventArgs e)
         {
-            this.picDialed.Image = (Bitmap)Resources.dialed_call_press;
+            this.picDialed.Image = Resources.dialed_call_press;
         }
 
         private void picDialed_MouseLeave(object sender, EventArgs e)
         {
             if (m_tabindex == CallLogSelectedTab.DialedCalls)
             {
-                this.picDialed.Image = (Bitmap)Resources.dialed_call_press;
+                this.picDialed.Image = Resources.dialed_call_press;
             }
             else
             {
-                this.picDialed.Image = (Bitmap)Resources.dialed_call;
+                this.picDialed.Image = Resources.dialed_call;
             }
         }
 
@@ -261,10 +261,10 @@ namespace Melvizo.Forms
             m_tabindex = CallLogSelectedTab.MissedCalls;
             lblSelectedTab.Text = MainApp.m_mainApp.ResourceManager.GetString("IDS_MISSED");
             //Selected Tab = Missed
-            this.picReceived.Image = (Bitmap)Resources.received_call;
-            this.picDialed.Image = (Bitmap)Resources.dialed_call;
-            this.picMissed.Image = (Bitmap)Resources.missed_call_press;
-            this.picSip.Image = (Bitmap)Resources.sip_call;
+            this.picReceived.Image = Resources.received_call;
+            this.picDialed.Image = Resources.dialed_call;
+            this.picMissed.Image = Resources.missed_call_press;
+            this.picSip.Image = Resources.sip_call;
             picDelete.Visible = true;
             checkBoxSelectAll.Visible = true;
 
@@ -327,10 +327,10 @@ namespace Melvizo.Forms
         {
             m_tabindex = CallLogSelectedTab.ReceivedCalls;
             lblSelectedTab.Text = MainApp.m_mainApp.ResourceManager.GetString("IDS_RECEIVED");
-            this.picMissed.Image = (Bitmap)Resources.missed_call;
-            this.picDialed.Image = (Bitmap)Resources.dialed_call;
-            this.picReceived.Image = (Bitmap)Resources.received_call_press;
-            this.picSip.Image = (Bitmap)Resources.sip_call;
+            this.picMissed.Image = Resources.missed_call;
+            this.picDialed.Image = Resources.dialed_call;
+            this.picReceived.Image = Resources.received_call_press;
+            this.picSip.Image = Resources.sip_call;
             picDelete.Visible = true;
             checkBoxSelectAll.Visible = true;
 
@@ -383,10 +383,10 @@ namespace Melvizo.Forms
         {
             m_tabindex = CallLogSelectedTab.DialedCalls;
             lblSelectedTab.Text = MainApp.m_mainApp.ResourceManager.GetString("IDS_DIALED");
-            this.picMissed.Image = (Bitmap)Resources.missed_call;
-            this.picReceived.Image = (Bitmap)Resources.received_call;
-            this.picDialed.Image = (Bitmap)Resources.dialed_call_press;
-            this.picSip.Image = (Bitmap)Resources.sip_call;
+            this.picMissed.Image = Resources.missed_call;
+            this.picReceived.Image = Resources.received_call;
+            this.picDialed.Image = Resources.dialed_call_press;
+            this.picSip.Image = Resources.sip_call;
             picDelete.Visible = true;
             checkBoxSelectAll.Visible = true;
 
@@ -440,7 +440,7 @@ namespace Melvizo.Forms
                 return;
             }
             // Kept so that FindNumberInList can map a SIP row back to its number.
-            m_list = list;
+            m_sipLogs = list;
             listViewLogs.Clear();
             listViewLogs.Columns.Add(MainApp.m_mainApp.ResourceManager.GetString("IDS_NUMBER"), 100, HorizontalAlignment.Left);
             listViewLogs.Columns.Add(MainApp.m_mainApp.ResourceManager.GetString("IDS_DURATION"), 100, HorizontalAlignment.Left);
@@ -593,8 +593,8 @@ namespace Melvizo.Forms
                 // Delete is not offered on the SIP tab.
                 if (m_tabindex != CallLogSelectedTab.SipCalls)
                 {
-                    ToolStripMenuItem item2 = new ToolStripMenuItem(MainApp.m_mainApp.ResourceManager.GetString("IDS_DELETE"));
-                    menuCall.Items.Add(item2);
+                    ToolStripMenuItem deleteItem = new ToolStripMenuItem(MainApp.m_mainApp.ResourceManager.GetString("IDS_DELETE"));
+                    menuCall.Items.Add(deleteItem);
                 }
                 // If the row maps to no number, the menu is not shown at all.
                 string number = FindNumberInList(listViewLogs.FocusedItem.Index, listViewLogs.FocusedItem.SubItems[2].Text);
@@ -608,8 +608,8 @@ namespace Melvizo.Forms
                 }
                 if (!MainApp.m_mainApp.IsContact(number))
                 {
-                    ToolStripMenuItem item1 = new ToolStripMenuItem(MainApp.m_mainApp.ResourceManager.GetString("IDS_SAVE_CONTACT"));
-                    menuCall.Items.Add(item1);
+                    ToolStripMenuItem saveContactItem = new ToolStripMenuItem(MainApp.m_mainApp.ResourceManager.GetString("IDS_SAVE_CONTACT"));
+                    menuCall.Items.Add(saveContactItem);
                 }
                 menuCall.Show(listViewLogs, new Point(e.X, e.Y));
             }
@@ -632,9 +632,9 @@ namespace Melvizo.Forms
             // Returns null when nothing matches or the list was never loaded.
             if (m_tabindex == CallLogSelectedTab.SipCalls)
             {
-                if (m_list != null)
+                if (m_sipLogs != null)
                 {
-                    foreach (SipLog logStruct in m_list)
+                    foreach (SipLog logStruct in m_sipLogs)
                     {
                         if (logStruct.m_index == index && time.Equals(logStruct.m_stTimeStr))
                         {
@@ -806,10 +806,10 @@ namespace Melvizo.Forms
 
         private void picSip_Click(object sender, EventArgs e)
         {
-            this.picSip.Image = (Bitmap)Resources.sip_call_press;
-            this.picDialed.Image = (Bitmap)Resources.dialed_call;
-            this.picMissed.Image = (Bitmap)Resources.missed_call;
-            this.picReceived.Image = (Bitmap)Resources.received_call;
+            this.picSip.Image = Resources.sip_call_press;
+            this.picDialed.Image = Resources.dialed_call;
+            this.picMissed.Image = Resources.missed_call;
+            this.picReceived.Image = Resources.received_call;
             picDelete.Visible = false;
             lblSelectedTab.Text = "Sip Calls";
             checkBoxSelectAll.Visible = false;
@@ -828,18 +828,18 @@ namespace Melvizo.Forms
 
         private void picSip_MouseHover(object sender, EventArgs e)
         {
-            this.picSip.Image = (Bitmap)Resources.sip_call_press;
+            this.picSip.Image = Resources.sip_call_press;
         }
 
         private void picSip_MouseLeave(object sender, EventArgs e)
         {
             if (m_tabindex == CallLogSelectedTab.SipCalls)
             {
-                this.picSip.Image = (Bitmap)Resources.sip_call_press;
+                this.picSip.Image = Resources.sip_call_press;
             }
             else
             {
-                this.picSip.Image = (Bitmap)Resources.sip_call;
+                this.picSip.Image = Resources.sip_call;
             }
         }
         #endregion
