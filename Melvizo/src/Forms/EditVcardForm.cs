@@ -81,19 +81,19 @@ namespace Melvizo.Forms
 
         private void buttonChangeAvatar_Click(object sender, EventArgs e)
         {
-            OpenFileDialog saveFileDialog = new OpenFileDialog();
-            saveFileDialog.Filter = "All Picture Files(PNG, JPEG, BMP,GIF)|*.JPG;*.JPEG;*.BMP;*.PNG;*.GIF";
-            saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
-            DialogResult result = saveFileDialog.ShowDialog();
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = "All Picture Files(PNG, JPEG, BMP,GIF)|*.JPG;*.JPEG;*.BMP;*.PNG;*.GIF";
+            openFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+            DialogResult result = openFileDialog.ShowDialog();
 
             if (result == DialogResult.OK)
             {
-                if (saveFileDialog.FileName == null || saveFileDialog.FileName.Length == 0)
+                if (openFileDialog.FileName == null || openFileDialog.FileName.Length == 0)
                 {
                     return;
                 }
 
-                FileInfo fi = new FileInfo(saveFileDialog.FileName);
+                FileInfo fi = new FileInfo(openFileDialog.FileName);
                 string fileName = fi.Name;
                 string fileExtn = fi.Extension;
 
@@ -114,7 +114,7 @@ namespace Melvizo.Forms
                     Bitmap image = null;
                     // Bitmap throws ArgumentException for files that are not valid images; the
                     // catch below turns that into an error box.
-                    Bitmap orignalImage = new Bitmap(saveFileDialog.FileName);
+                    Bitmap orignalImage = new Bitmap(openFileDialog.FileName);
                     image = orignalImage;
 
                     // Below 96 px on either side is refused; exactly 96x96 is saved without
@@ -135,7 +135,7 @@ namespace Melvizo.Forms
                         // Larger images go through the crop dialog; cancelling it abandons the
                         // change.
                         SelectImageArea selectImageForm = new SelectImageArea();
-                        selectImageForm.SetImage(saveFileDialog.FileName);
+                        selectImageForm.SetImage(openFileDialog.FileName);
 
                         DialogResult Result = selectImageForm.ShowDialog();
                         // The crop result is the form's own field, kept after the form is disposed.
@@ -148,7 +148,7 @@ namespace Melvizo.Forms
                             {
                                 orignalImage.Dispose();
                                 orignalImage = null;
-                                orignalImage = (Bitmap)selectImageForm.FinalImage;
+                                orignalImage = selectImageForm.FinalImage;
                             }
                         }
                         else
