@@ -89,7 +89,7 @@ namespace Melvizo.Forms
             InitializeComponent();
             m_wallPosts = null;
             m_facebookApi = MainApp.m_mainApp.GetFacebookApi();
-            MainApp.m_mainApp.OpenFormsList.Add(this as Form);
+            MainApp.m_mainApp.OpenFormsList.Add(this);
         }
 
         protected override void OnClosed(EventArgs e)
@@ -98,7 +98,7 @@ namespace Melvizo.Forms
             // Disposes and clears the shared instance so that a closed form is never shown again.
             if (m_facebookPage != null && !m_facebookPage.IsDisposed)
             {
-                MainApp.m_mainApp.OpenFormsList.Remove(this as Form);
+                MainApp.m_mainApp.OpenFormsList.Remove(this);
                 m_facebookPage.Dispose();
                 m_facebookPage = null;
             }
@@ -155,13 +155,13 @@ namespace Melvizo.Forms
         private void facebookBrowser_Navigated(object sender, WebBrowserNavigatedEventArgs e)
         {
             string currentUrl = e.Url.ToString();
-            string temp1 = "www.facebook.com/connect/login_failure.html";
+            string failureAddress = "www.facebook.com/connect/login_failure.html";
             // The length guard keeps Substring from throwing on short addresses. A short address
             // gives an empty string, which never equals the failure address.
-            string temp2 = currentUrl.Length >= 8 + temp1.Length ? currentUrl.Substring(8, temp1.Length) : string.Empty;
-            string temp3 = currentUrl.Length >= 7 + temp1.Length ? currentUrl.Substring(7, temp1.Length) : string.Empty;
+            string afterHttps = currentUrl.Length >= 8 + failureAddress.Length ? currentUrl.Substring(8, failureAddress.Length) : string.Empty;
+            string afterHttp = currentUrl.Length >= 7 + failureAddress.Length ? currentUrl.Substring(7, failureAddress.Length) : string.Empty;
 
-            if (temp2.Equals(temp1) || temp3.Equals(temp1))
+            if (afterHttps.Equals(failureAddress) || afterHttp.Equals(failureAddress))
             {
                 // Closing runs OnClosed, which disposes the shared instance. The next
                 // GetFacebookPage then builds a new one.
@@ -170,16 +170,16 @@ namespace Melvizo.Forms
             }
 
             string temp = currentUrl;
-            string leftOverString = "session_key\":\"";
-            string sessionSecret = "secret\":\"";
-            int index = temp.IndexOf(leftOverString);
+            string marker = "session_key\":\"";
+            string secretMarker = "secret\":\"";
+            int index = temp.IndexOf(marker);
             if (index != -1)
             {
                 // Worked example: from `...session_key":"abc123","uid":...` removing through the
                 // marker leaves `abc123","uid":...`, cutting at the first comma leaves `abc123"`,
                 // and dropping the last character leaves `abc123`. With no comma the rest of the
                 // address is kept and only its final character is dropped.
-                temp = temp.Remove(0, index + leftOverString.Length);
+                temp = temp.Remove(0, index + marker.Length);
                 index = temp.IndexOf(',');
                 if (index != -1)
                     temp = temp.Remove(index);
@@ -187,12 +187,12 @@ namespace Melvizo.Forms
                 temp = temp.Remove(temp.Length - 1);
                 m_facebookApi.SessionKey = temp;
                 temp = currentUrl;
-                index = temp.IndexOf(sessionSecret);
+                index = temp.IndexOf(secretMarker);
                 if (index != -1)
                 {
                     // The secret is cut the same way as the session key. If the marker is absent,
                     // SessionSecret keeps whatever value it already had.
-                    temp = temp.Remove(0, index + sessionSecret.Length);
+                    temp = temp.Remove(0, index + secretMarker.Length);
                     index = temp.IndexOf(',');
                     if (index != -1)
                         temp = temp.Remove(index);
@@ -206,7 +206,7 @@ namespace Melvizo.Forms
                 // no access_token.
                 MainApp.m_mainApp.SignInForFacebookChat();
 
-                leftOverString = "access_token\":\"";
+                marker = "access_token\":\"";
                 WebClient wc = new WebClient();
 
                 // Aggregate only joins the six pieces in order. Nothing is escaped, so the values
@@ -223,28 +223,28 @@ namespace Melvizo.Forms
                     currentUrl = string.Empty;
                 }
 
-                index = currentUrl.IndexOf(leftOverString);
+                index = currentUrl.IndexOf(marker);
                 if (index != -1)
                 {
                     // The token runs up to the first `",`. For example
                     // `"access_token":"tok","expires":...` yields `tok`. If no `",` follows, the
                     // whole remainder is kept.
-                    string temp1_ = currentUrl.Remove(0, index + leftOverString.Length);
+                    string accessToken = currentUrl.Remove(0, index + marker.Length);
                     string delimiter = "\",";
-                    index = temp1_.IndexOf(delimiter);
+                    index = accessToken.IndexOf(delimiter);
                     if (index != -1)
-                        temp1_ = temp1_.Remove(index);
+                        accessToken = accessToken.Remove(index);
 
-                    m_facebookApi.AccessToken = temp1_;
+                    m_facebookApi.AccessToken = accessToken;
                     string expiry = "expires\":";
                     index = currentUrl.IndexOf(expiry);
                     if (index != -1)
                     {
-                        string temp2_ = currentUrl.Remove(0, index + expiry.Length);
+                        string expiresValue = currentUrl.Remove(0, index + expiry.Length);
                         // The last two characters of everything after the marker are dropped, so
                         // the value is only clean when expires is the final field. For example
                         // `5183999}]` gives `5183999`.
-                        m_facebookApi.ExpiryTime = temp2_.Remove(temp2_.Length - 2);
+                        m_facebookApi.ExpiryTime = expiresValue.Remove(expiresValue.Length - 2);
 
                     }
                     // This is reached even when no expires field was found, and then passes on the
@@ -411,8 +411,8 @@ namespace Melvizo.Forms
             }
             catch (System.Net.WebException webExec)
             {
-                System.IO.StreamReader readStream_1 = new System.IO.StreamReader(webExec.Response.GetResponseStream());
-                string errorMesage = readStream_1.ReadToEnd();
+                System.IO.StreamReader readStream = new System.IO.StreamReader(webExec.Response.GetResponseStream());
+                string errorMesage = readStream.ReadToEnd();
 
                 string errorCode = "";
 
