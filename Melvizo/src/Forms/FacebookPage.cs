@@ -452,8 +452,8 @@ namespace Melvizo.Forms
                 JSONObject fbApiObj = m_facebookApi.Get("/me/posts");
                 if (fbApiObj.Dictionary["data"].IsArray) //checks we have got an array of data
                 {
-                    JSONObject[] fbApiBooks = fbApiObj.Dictionary["data"].Array;
-                    int noOfPosts = fbApiBooks.Length;
+                    JSONObject[] fbApiPosts = fbApiObj.Dictionary["data"].Array;
+                    int noOfPosts = fbApiPosts.Length;
 
                     // The array is rebuilt on each call, replacing any earlier posts. A field
                     // whose key is missing keeps its default.
@@ -461,26 +461,26 @@ namespace Melvizo.Forms
 
                     for (int index = 0; index < noOfPosts; index++)
                     {
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("id"))
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("id"))
                         {
-                            m_wallPosts[index].id = fbApiBooks[index].Dictionary["id"].String;
+                            m_wallPosts[index].id = fbApiPosts[index].Dictionary["id"].String;
 
                         }
 
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("from"))
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("from"))
                         {
-                            m_wallPosts[index].from.id = fbApiBooks[index].Dictionary["from"].Dictionary["id"].String;
-                            m_wallPosts[index].from.name = fbApiBooks[index].Dictionary["from"].Dictionary["name"].String;
+                            m_wallPosts[index].from.id = fbApiPosts[index].Dictionary["from"].Dictionary["id"].String;
+                            m_wallPosts[index].from.name = fbApiPosts[index].Dictionary["from"].Dictionary["name"].String;
                         }
 
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("message"))
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("message"))
                         {
-                            m_wallPosts[index].message = fbApiBooks[index].Dictionary["message"].String;
+                            m_wallPosts[index].message = fbApiPosts[index].Dictionary["message"].String;
                         }
 
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("actions") && fbApiBooks[index].Dictionary["actions"].IsArray)
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("actions") && fbApiPosts[index].Dictionary["actions"].IsArray)
                         {
-                            JSONObject[] actions = fbApiBooks[index].Dictionary["actions"].Array;
+                            JSONObject[] actions = fbApiPosts[index].Dictionary["actions"].Array;
                             int noOfActions = actions.Length;
                             if (noOfActions > 0)
                             {
@@ -499,56 +499,56 @@ namespace Melvizo.Forms
                             }
                         }
 
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("privacy"))
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("privacy"))
                         {
 
-                            if (fbApiBooks[index].Dictionary["privacy"].Dictionary.Keys.Contains("description"))
+                            if (fbApiPosts[index].Dictionary["privacy"].Dictionary.Keys.Contains("description"))
                             {
-                                m_wallPosts[index].privacy.description = fbApiBooks[index].Dictionary["privacy"].Dictionary["description"].String;
+                                m_wallPosts[index].privacy.description = fbApiPosts[index].Dictionary["privacy"].Dictionary["description"].String;
                             }
 
-                            if (fbApiBooks[index].Dictionary["privacy"].Dictionary.Keys.Contains("value"))
+                            if (fbApiPosts[index].Dictionary["privacy"].Dictionary.Keys.Contains("value"))
                             {
-                                m_wallPosts[index].privacy.value = fbApiBooks[index].Dictionary["privacy"].Dictionary["value"].String;
-                            }
-
-                        }
-
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("type"))
-                        {
-                            m_wallPosts[index].type = fbApiBooks[index].Dictionary["type"].String;
-                        }
-
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("application"))
-                        {
-
-                            if (fbApiBooks[index].Dictionary["application"].Dictionary.Keys.Contains("name"))
-                            {
-                                m_wallPosts[index].application.name = fbApiBooks[index].Dictionary["application"].Dictionary["name"].String;
-                            }
-
-                            if (fbApiBooks[index].Dictionary["application"].Dictionary.Keys.Contains("id"))
-                            {
-                                m_wallPosts[index].application.id = fbApiBooks[index].Dictionary["application"].Dictionary["id"].String;
+                                m_wallPosts[index].privacy.value = fbApiPosts[index].Dictionary["privacy"].Dictionary["value"].String;
                             }
 
                         }
 
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("created_time"))
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("type"))
                         {
-                            m_wallPosts[index].createdTime = fbApiBooks[index].Dictionary["created_time"].String;
+                            m_wallPosts[index].type = fbApiPosts[index].Dictionary["type"].String;
                         }
 
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("updated_time"))
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("application"))
                         {
-                            m_wallPosts[index].updatedTime = fbApiBooks[index].Dictionary["updated_time"].String;
-                        }
 
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("to"))
-                        {
-                            if (fbApiBooks[index].Dictionary["to"].Dictionary.Keys.Contains("data") && fbApiBooks[index].Dictionary["to"].Dictionary["data"].IsArray)
+                            if (fbApiPosts[index].Dictionary["application"].Dictionary.Keys.Contains("name"))
                             {
-                                JSONObject[] toObjArray = fbApiBooks[index].Dictionary["to"].Dictionary["data"].Array;
+                                m_wallPosts[index].application.name = fbApiPosts[index].Dictionary["application"].Dictionary["name"].String;
+                            }
+
+                            if (fbApiPosts[index].Dictionary["application"].Dictionary.Keys.Contains("id"))
+                            {
+                                m_wallPosts[index].application.id = fbApiPosts[index].Dictionary["application"].Dictionary["id"].String;
+                            }
+
+                        }
+
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("created_time"))
+                        {
+                            m_wallPosts[index].createdTime = fbApiPosts[index].Dictionary["created_time"].String;
+                        }
+
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("updated_time"))
+                        {
+                            m_wallPosts[index].updatedTime = fbApiPosts[index].Dictionary["updated_time"].String;
+                        }
+
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("to"))
+                        {
+                            if (fbApiPosts[index].Dictionary["to"].Dictionary.Keys.Contains("data") && fbApiPosts[index].Dictionary["to"].Dictionary["data"].IsArray)
+                            {
+                                JSONObject[] toObjArray = fbApiPosts[index].Dictionary["to"].Dictionary["data"].Array;
                                 int noOfObjInToArray = toObjArray.Length;
                                 if (noOfObjInToArray > 0)
                                 {
@@ -569,11 +569,11 @@ namespace Melvizo.Forms
                             }
                         }
 
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("likes"))
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("likes"))
                         {
-                            if (fbApiBooks[index].Dictionary["likes"].Dictionary.Keys.Contains("data") && fbApiBooks[index].Dictionary["likes"].Dictionary["data"].IsArray)
+                            if (fbApiPosts[index].Dictionary["likes"].Dictionary.Keys.Contains("data") && fbApiPosts[index].Dictionary["likes"].Dictionary["data"].IsArray)
                             {
-                                JSONObject[] likesArray = fbApiBooks[index].Dictionary["likes"].Dictionary["data"].Array;
+                                JSONObject[] likesArray = fbApiPosts[index].Dictionary["likes"].Dictionary["data"].Array;
                                 int noOfLikesObj = likesArray.Length;
                                 if (noOfLikesObj > 0)
                                 {
@@ -592,23 +592,23 @@ namespace Melvizo.Forms
                                 }
                             }
 
-                            if (fbApiBooks[index].Dictionary["likes"].Dictionary.Keys.Contains("count"))
+                            if (fbApiPosts[index].Dictionary["likes"].Dictionary.Keys.Contains("count"))
                             {
-                                m_wallPosts[index].likesCount = fbApiBooks[index].Dictionary["likes"].Dictionary["count"].Integer;
+                                m_wallPosts[index].likesCount = fbApiPosts[index].Dictionary["likes"].Dictionary["count"].Integer;
                             }
                         }
 
-                        if (fbApiBooks[index].Dictionary.Keys.Contains("comments"))
+                        if (fbApiPosts[index].Dictionary.Keys.Contains("comments"))
                         {
-                            if (fbApiBooks[index].Dictionary["comments"].Dictionary.Keys.Contains("data") && fbApiBooks[index].Dictionary["comments"].Dictionary["data"].IsArray)
+                            if (fbApiPosts[index].Dictionary["comments"].Dictionary.Keys.Contains("data") && fbApiPosts[index].Dictionary["comments"].Dictionary["data"].IsArray)
                             {
-                                JSONObject[] commentsArray = fbApiBooks[index].Dictionary["comments"].Dictionary["data"].Array;
-                                int noOfLikesObj = commentsArray.Length;
-                                if (noOfLikesObj > 0)
+                                JSONObject[] commentsArray = fbApiPosts[index].Dictionary["comments"].Dictionary["data"].Array;
+                                int noOfCommentsObj = commentsArray.Length;
+                                if (noOfCommentsObj > 0)
                                 {
-                                    m_wallPosts[index].comments = new comments[noOfLikesObj];
+                                    m_wallPosts[index].comments = new comments[noOfCommentsObj];
                                 }
-                                for (int i = 0; i < noOfLikesObj; i++)
+                                for (int i = 0; i < noOfCommentsObj; i++)
                                 {
                                     if (commentsArray[i].Dictionary.Keys.Contains("id"))
                                     {
@@ -636,9 +636,9 @@ namespace Melvizo.Forms
                                 }
                             }
 
-                            if (fbApiBooks[index].Dictionary["comments"].Dictionary.Keys.Contains("count"))
+                            if (fbApiPosts[index].Dictionary["comments"].Dictionary.Keys.Contains("count"))
                             {
-                                m_wallPosts[index].commentsCount = fbApiBooks[index].Dictionary["comments"].Dictionary["count"].Integer;
+                                m_wallPosts[index].commentsCount = fbApiPosts[index].Dictionary["comments"].Dictionary["count"].Integer;
                             }
 
                         }
