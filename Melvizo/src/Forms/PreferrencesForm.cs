@@ -67,15 +67,15 @@ namespace Melvizo.Forms
                 m_preferenceForm = new PreferrencesForm();
             if (MainApp.m_mainApp.ContainerForm.WindowState != FormWindowState.Minimized && MainApp.m_mainApp.ContainerForm.Visible)
             {
-                int width = 0;
-                int height = 0;
+                int x = 0;
+                int y = 0;
                 Point form_loc = MainApp.m_mainApp.ContainerForm.Location;
                 // Centres on the main window, shifted 16 pixels right. For example, a window at X
                 // = 100 and 800 wide with a dialog 304 wide gives 100 + 16 + 496 / 2 = 364.
                 // Integer division drops any odd half pixel.
-                width = form_loc.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - m_preferenceForm.Width) / 2;
-                height = MainApp.m_mainApp.ContainerForm.Location.Y + (MainApp.m_mainApp.ContainerForm.Height - m_preferenceForm.Height) / 2;
-                m_preferenceForm.Location = new Point(width, height);
+                x = form_loc.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - m_preferenceForm.Width) / 2;
+                y = MainApp.m_mainApp.ContainerForm.Location.Y + (MainApp.m_mainApp.ContainerForm.Height - m_preferenceForm.Height) / 2;
+                m_preferenceForm.Location = new Point(x, y);
             }
             else
                 m_preferenceForm.Location = new Point(Screen.FromControl(MainApp.m_mainApp.ContainerForm).WorkingArea.Right - m_preferenceForm.Width, Screen.FromControl(MainApp.m_mainApp.ContainerForm).WorkingArea.Bottom - m_preferenceForm.Height);
