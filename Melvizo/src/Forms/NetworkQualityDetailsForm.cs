@@ -159,9 +159,7 @@ namespace Melvizo.Forms
 
 		private void SetBackground()
 		{
-			int backGroundPath = MainApp.m_mainApp.GetBackGround();
-			string backgroundColor = string.Empty;
-			Buddy m_statBuddy = this.m_statBuddy;
+			int backgroundNumber = MainApp.m_mainApp.GetBackGround();
 		}
 
 		public override void Refresh()
@@ -172,18 +170,18 @@ namespace Melvizo.Forms
 
 		private void NetworkQualityDetailsForm_Load( object sender, EventArgs e )
 		{
-			uint RTT;
+			uint rtt;
 			if( m_statBuddy != null && !m_statBuddy.IsCallInactive )
 			{
-				RTT = m_statBuddy.RTT;
+				rtt = m_statBuddy.RTT;
 				// An RTT of 0 is treated as not yet measured, not as 0 ms.
-				if( RTT == 0 )
+				if( rtt == 0 )
 				{
 					lblRTT.Text = MainApp.m_mainApp.ResourceManager.GetString( "IDS_RETRIEVING_VALUE" );
 				}
 				else
 				{
-					lblRTT.Text = string.Format( MainApp.m_mainApp.ResourceManager.GetString( "IDS_MS" ), RTT );
+					lblRTT.Text = string.Format( MainApp.m_mainApp.ResourceManager.GetString( "IDS_MS" ), rtt );
 				}
 			}
 			else
@@ -483,9 +481,9 @@ namespace Melvizo.Forms
 			}
 		}
 
-		public void SetRTT( uint RTT )
+		public void SetRTT( uint rtt )
 		{
-			lblRTT.Text = string.Format( MainApp.m_mainApp.ResourceManager.GetString( "IDS_MS" ), RTT );
+			lblRTT.Text = string.Format( MainApp.m_mainApp.ResourceManager.GetString( "IDS_MS" ), rtt );
 		}
 
 		public void SetBlankRtt()
