@@ -78,7 +78,7 @@ namespace Melvizo.Forms
             resources.ApplyResources(this.picAdd, "picAdd");
             this.picAdd.Name = "picAdd";
             this.picAdd.TabStop = false;
-            this.picAdd.Click += new System.EventHandler(this.picBox1_Click);
+            this.picAdd.Click += new System.EventHandler(this.picAdd_Click);
             // 
             // AddBuddyForm
             // 

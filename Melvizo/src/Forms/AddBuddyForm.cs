@@ -99,7 +99,7 @@ namespace Melvizo.Forms
             m_addContact = null;
             this.Dispose();
         }
-        private void picBox1_Click(object sender, EventArgs e)
+        private void picAdd_Click(object sender, EventArgs e)
         {
             string finalId = textBox2.Text;
             // An empty ID shows a non-modal error and returns, leaving this dialog open for
@@ -138,7 +138,7 @@ namespace Melvizo.Forms
         {
             // Enter in textBox1 submits the same as clicking Add.
             if (e.KeyCode == Keys.Return)
-                picBox1_Click(sender, e);
+                picAdd_Click(sender, e);
         }
         private void AddBuddyForm_KeyDown(object sender, KeyEventArgs e)
         {

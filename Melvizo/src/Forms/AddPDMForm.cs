@@ -30,7 +30,7 @@ namespace Melvizo.Forms
         {
             if (e.KeyCode == Keys.Escape)
             {
-                this.pictureBox1_Click_1(sender, e);
+                this.picClose_Click(sender, e);
             }
         }
 
@@ -99,7 +99,7 @@ namespace Melvizo.Forms
             this.picOK.ImageLeave = null;
             this.picOK.Name = "picOK";
             this.picOK.TabStop = false;
-            this.picOK.Click += new EventHandler(this.pictureBox4_Click);
+            this.picOK.Click += new EventHandler(this.picOK_Click);
             manager.ApplyResources(this, "$this");
             base.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = SystemColors.Control;
@@ -132,7 +132,7 @@ namespace Melvizo.Forms
             }
         }
 
-        private void pictureBox1_Click_1(object sender, EventArgs e)
+        private void picClose_Click(object sender, EventArgs e)
         {
             // Clears the static field before disposing, so the next GetAddPDMForm call creates a
             // fresh form instead of reusing a disposed one.
@@ -142,7 +142,7 @@ namespace Melvizo.Forms
             base.Dispose();
         }
 
-        private void pictureBox4_Click(object sender, EventArgs e)
+        private void picOK_Click(object sender, EventArgs e)
         {
             if ((this.textBox1.Text == null) || (this.textBox1.Text.Length == 0))
             {
@@ -187,7 +187,7 @@ namespace Melvizo.Forms
                 // Marks Enter as handled so the text box does not process it further, then submits
                 // as the OK image does.
                 e.Handled = true;
-                this.pictureBox4_Click(sender, e);
+                this.picOK_Click(sender, e);
             }
         }
 

@@ -63,7 +63,7 @@ namespace Melvizo.Forms
             this.CallpicBox.Name = "CallpicBox";
             this.CallpicBox.TabStop = false;
             this.toolTip1.SetToolTip(this.CallpicBox, resources.GetString("CallpicBox.ToolTip"));
-            this.CallpicBox.Click += new System.EventHandler(this.AddpicBox_Click);
+            this.CallpicBox.Click += new System.EventHandler(this.CallpicBox_Click);
             // 
             // listView1
             // 
@@ -96,18 +96,18 @@ namespace Melvizo.Forms
             this.picDelete.Name = "picDelete";
             this.picDelete.TabStop = false;
             this.toolTip1.SetToolTip(this.picDelete, resources.GetString("picDelete.ToolTip"));
-            this.picDelete.Click += new System.EventHandler(this.pictureBox2_Click);
+            this.picDelete.Click += new System.EventHandler(this.picDelete_Click);
             // 
             // txtFind
             // 
             this.txtFind.BackColor = System.Drawing.Color.WhiteSmoke;
             resources.ApplyResources(this.txtFind, "txtFind");
             this.txtFind.Name = "txtFind";
-            this.txtFind.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
+            this.txtFind.TextChanged += new System.EventHandler(this.txtFind_TextChanged);
             this.txtFind.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.txtFind_PreviewKeyDown);
-            this.txtFind.Leave += new System.EventHandler(this.textBox1_Leave);
-            this.txtFind.MouseDown += new System.Windows.Forms.MouseEventHandler(this.textBox1_MouseDown);
-            this.txtFind.Enter += new System.EventHandler(this.textBox1_Enter);
+            this.txtFind.Leave += new System.EventHandler(this.txtFind_Leave);
+            this.txtFind.MouseDown += new System.Windows.Forms.MouseEventHandler(this.txtFind_MouseDown);
+            this.txtFind.Enter += new System.EventHandler(this.txtFind_Enter);
             // 
             // picEdit
             // 

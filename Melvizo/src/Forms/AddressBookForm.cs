@@ -25,7 +25,7 @@ namespace Melvizo.Forms
         
         /// <summary>
         /// Only GetAdressBookForm creates the form. It registers in OpenFormsList, and
-        /// pictureBox1_Click removes it again.
+        /// picClose_Click removes it again.
         /// </summary>
         private AddressBookForm()
         {
@@ -144,7 +144,7 @@ namespace Melvizo.Forms
             }
         }
 
-        private void AddpicBox_Click(object sender, EventArgs e)
+        private void CallpicBox_Click(object sender, EventArgs e)
         {
             // Calling needs a selected row. ItemActivate then dials the focused row.
             if (listView1.SelectedItems.Count == 0)
@@ -191,7 +191,7 @@ namespace Melvizo.Forms
         /// The static reference is cleared before Dispose so that GetAdressBookForm never returns a
         /// disposed form.
         /// </summary>
-        private void pictureBox1_Click(object sender, EventArgs e)
+        private void picClose_Click(object sender, EventArgs e)
         {
             MainApp.m_mainApp.OpenFormsList.Remove(this);
             m_addressBookForm = null;
@@ -206,11 +206,11 @@ namespace Melvizo.Forms
             if (listView1.FocusedItem != null)
             {
                 MainApp.m_mainApp.ContainerForm.MainForm.UpdateNumber(listView1.FocusedItem.SubItems[2].Text);
-                pictureBox1_Click(sender, e);
+                picClose_Click(sender, e);
             }
         }
 
-        private void pictureBox2_Click(object sender, EventArgs e)
+        private void picDelete_Click(object sender, EventArgs e)
         {
             // "ALL" is passed to DeleteContact to wipe every contact. The box is unchecked
             // afterwards so the next delete removes one contact only.
@@ -233,11 +233,11 @@ namespace Melvizo.Forms
         {
             if (e.KeyCode == Keys.Escape)
             {
-                pictureBox1_Click(sender, e);
+                picClose_Click(sender, e);
             }
         }
 
-        private void textBox1_Leave(object sender, EventArgs e)
+        private void txtFind_Leave(object sender, EventArgs e)
         {
             // An empty box restores the full list and puts the placeholder back. The placeholder's
             // own TextChanged then filters nothing.
@@ -248,7 +248,7 @@ namespace Melvizo.Forms
             }
         }
 
-        private void textBox1_TextChanged(object sender, EventArgs e)
+        private void txtFind_TextChanged(object sender, EventArgs e)
         {
             // Empty text shows all contacts again. Filtering uses the cached array, not a fresh
             // fetch.
@@ -285,7 +285,7 @@ namespace Melvizo.Forms
         /// <summary>
         /// Clears the placeholder so typing starts from an empty box.
         /// </summary>
-        private void textBox1_Enter(object sender, EventArgs e)
+        private void txtFind_Enter(object sender, EventArgs e)
         {
             if (txtFind.Text.Equals(MainApp.m_mainApp.ResourceManager.GetString("IDS_FIND_CONTACT")))
             {
@@ -293,11 +293,11 @@ namespace Melvizo.Forms
             }
         }
 
-        private void textBox1_MouseDown(object sender, MouseEventArgs e)
+        private void txtFind_MouseDown(object sender, MouseEventArgs e)
         {
             // Also clears the placeholder when the box already has focus, for example after Escape
             // has restored it.
-            textBox1_Enter(sender, e);
+            txtFind_Enter(sender, e);
         }
 
         private void txtFind_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
@@ -307,7 +307,7 @@ namespace Melvizo.Forms
                 // Clear fires TextChanged, which reloads the full list. The Leave logic then
                 // restores the placeholder while focus stays in the box.
                 txtFind.Clear();
-                textBox1_Leave(sender, e);
+                txtFind_Leave(sender, e);
             }
         }
 
@@ -347,7 +347,7 @@ namespace Melvizo.Forms
             // an item.
             if (e.ClickedItem.Text.Equals(MainApp.m_mainApp.ResourceManager.GetString("IDS_CALL")) || e.ClickedItem.Text.Equals(MainApp.m_mainApp.ResourceManager.GetString("IDS_ADD_TO_RECIEPIENTS_LIST")))
             {
-                AddpicBox_Click(sender, e);
+                CallpicBox_Click(sender, e);
             }
             else if (e.ClickedItem.Text.Equals(MainApp.m_mainApp.ResourceManager.GetString("IDS_EDIT")))
             {
@@ -355,7 +355,7 @@ namespace Melvizo.Forms
             }
             else if (e.ClickedItem.Text.Equals(MainApp.m_mainApp.ResourceManager.GetString("IDS_DELETE")))
             {
-                pictureBox2_Click(sender, e);
+                picDelete_Click(sender, e);
             }
         }
     }

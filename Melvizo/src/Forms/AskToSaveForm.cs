@@ -63,7 +63,7 @@ namespace Melvizo.Forms
             resources.ApplyResources(picYes, "picYes");
             picYes.Name = "picYes";
             picYes.TabStop = false;
-            picYes.Click += new EventHandler(pictureBox2_Click);
+            picYes.Click += new EventHandler(picYes_Click);
             // 
             // picNo
             // 
@@ -75,7 +75,7 @@ namespace Melvizo.Forms
             resources.ApplyResources(picNo, "picNo");
             picNo.Name = "picNo";
             picNo.TabStop = false;
-            picNo.Click += new EventHandler(pictureBox3_Click);
+            picNo.Click += new EventHandler(picNo_Click);
             // 
             // AskToSaveForm
             // 
@@ -104,7 +104,7 @@ namespace Melvizo.Forms
             m_contactNumber = contact;
             Icon = Resources.melvizo_logo;
             SetControlsAccordingToLanguage();
-            // Registered here and removed again in pictureBox1_Click, or in FormClosed when the
+            // Registered here and removed again in picClose_Click, or in FormClosed when the
             // title bar's close button closes the dialog.
             MainApp.m_mainApp.OpenFormsList.Add(this);
         }
@@ -169,7 +169,7 @@ namespace Melvizo.Forms
         /// Shared close path for Yes, No and Escape. The static field is cleared before Dispose, so
         /// the next GetAskToSaveForm call builds a new instance.
         /// </summary>
-        private void pictureBox1_Click(object sender, EventArgs e)
+        private void picClose_Click(object sender, EventArgs e)
         {
             MainApp.m_mainApp.OpenFormsList.Remove(this);
             m_askToSaveForm = null;
@@ -182,24 +182,24 @@ namespace Melvizo.Forms
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void pictureBox2_Click(object sender, EventArgs e)
+        private void picYes_Click(object sender, EventArgs e)
         {
             // A null or empty number skips the add-contact form, but the dialog still closes.
             if (!string.IsNullOrEmpty(m_contactNumber))
             {
                 AddContactForm.GetAddContactForm(m_contactNumber, Melvizo.Core.Action.add, null, null);
             }
-            pictureBox1_Click(sender, e);
+            picClose_Click(sender, e);
         }
-        private void pictureBox3_Click(object sender, EventArgs e)
+        private void picNo_Click(object sender, EventArgs e)
         {
-            pictureBox1_Click(sender, e);
+            picClose_Click(sender, e);
         }
         private void AskToSaveForm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Escape)
             {
-                pictureBox1_Click(sender, e);
+                picClose_Click(sender, e);
             }
         }
         private void AskToSaveForm_Load(object sender, EventArgs e)

@@ -78,7 +78,7 @@ namespace Melvizo.Forms
             resources.ApplyResources(this.picApply, "picApply");
             this.picApply.Name = "picApply";
             this.picApply.TabStop = false;
-            this.picApply.Click += new System.EventHandler(this.pictureBox3_Click);
+            this.picApply.Click += new System.EventHandler(this.picApply_Click);
             // 
             // picCancel
             // 
@@ -90,7 +90,7 @@ namespace Melvizo.Forms
             resources.ApplyResources(this.picCancel, "picCancel");
             this.picCancel.Name = "picCancel";
             this.picCancel.TabStop = false;
-            this.picCancel.Click += new System.EventHandler(this.pictureBox4_Click);
+            this.picCancel.Click += new System.EventHandler(this.picCancel_Click);
             // 
             // CustomStatusForm
             // 

@@ -69,7 +69,7 @@ namespace Melvizo.Forms
             m_customStatusForm.BringToFront();
 
         }       
-        private void pictureBox1_Click(object sender, EventArgs e)
+        private void picClose_Click(object sender, EventArgs e)
         {
             // Common close path for Cancel, Escape and a successful apply. It clears the instance,
             // undoes the registration made in the constructor, then disposes.
@@ -77,7 +77,7 @@ namespace Melvizo.Forms
             MainApp.m_mainApp.OpenFormsList.Remove(this);
             this.Dispose();
         }
-        private void pictureBox3_Click(object sender, EventArgs e)
+        private void picApply_Click(object sender, EventArgs e)
         {
             // Only null or empty text is rejected. Whitespace-only text passes.
             if (string.IsNullOrEmpty(textBox1.Text))
@@ -109,25 +109,25 @@ namespace Melvizo.Forms
                 MainApp.m_mainApp.AddToCustomStatusListOnline(new ToolStripMenuItem(textBox1.Text, Melvizo.Properties.Resources.online ));
             }
             // The dialog closes only after the status is set and added to its list.
-            pictureBox1_Click(sender, e);
+            picClose_Click(sender, e);
         }
-        private void pictureBox4_Click(object sender, EventArgs e)
+        private void picCancel_Click(object sender, EventArgs e)
         {
-            pictureBox1_Click(sender, e);
+            picClose_Click(sender, e);
         }
 
         private void textBox1_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
             if (e.KeyCode == Keys.Enter)
             {
-                pictureBox3_Click(sender, e);
+                picApply_Click(sender, e);
             }
         }
         private void CustomStatusForm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Escape)
             {
-                pictureBox1_Click(sender, e);
+                picClose_Click(sender, e);
             }
         }
 

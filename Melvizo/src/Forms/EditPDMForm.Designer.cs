@@ -54,7 +54,7 @@ namespace Melvizo.Forms
             resources.ApplyResources(this.picOK, "picOK");
             this.picOK.Name = "picOK";
             this.picOK.TabStop = false;
-            this.picOK.Click += new System.EventHandler(this.pictureBox3_Click);
+            this.picOK.Click += new System.EventHandler(this.picOK_Click);
             // 
             // textBox1
             // 

@@ -68,7 +68,7 @@ namespace Melvizo.Forms
             m_editPDM.BringToFront();
         }
 
-        private void pictureBox3_Click(object sender, EventArgs e)
+        private void picOK_Click(object sender, EventArgs e)
         {
             if (String.IsNullOrEmpty(textBox1.Text))
             {
@@ -99,10 +99,10 @@ namespace Melvizo.Forms
             m_index = -1;
 
 
-            pictureBox1_Click(sender, e);
+            picClose_Click(sender, e);
         }
 
-        private void pictureBox1_Click(object sender, EventArgs e)
+        private void picClose_Click(object sender, EventArgs e)
         {
             MainApp.m_mainApp.OpenFormsList.Remove(this);
             this.Hide();
@@ -119,7 +119,7 @@ namespace Melvizo.Forms
                 // Marks the Enter key as handled before running the same save path as the OK
                 // button.
                 e.Handled = true;
-                pictureBox3_Click(sender, e);
+                picOK_Click(sender, e);
             }
         }
 
@@ -145,7 +145,7 @@ namespace Melvizo.Forms
         {
             if (e.KeyCode == Keys.Escape)
             {
-                pictureBox1_Click(sender, e);
+                picClose_Click(sender, e);
             }
         }
 

@@ -68,7 +68,7 @@ namespace Melvizo.Tests
                 Assert.Equal(new[] { "5554321|Ann|Long" }, Contacts());
                 Assert.Equal("5554321", book.SelectedItems.Cast<ListViewItem>().Single().SubItems[2].Text);
                 // Closed through its own close path, which clears the instance UpdateForm refreshes.
-                Call(Open<AddressBookForm>(), "pictureBox1_Click", null, EventArgs.Empty);
+                Call(Open<AddressBookForm>(), "picClose_Click", null, EventArgs.Empty);
             });
         }
 

@@ -72,7 +72,7 @@ namespace Melvizo.Tests
 
         static void CloseBook()
         {
-            if (Book != null) Call(Book, "pictureBox1_Click", null, EventArgs.Empty);
+            if (Book != null) Call(Book, "picClose_Click", null, EventArgs.Empty);
         }
 
         /// <summary>Right-clicks the focused row and picks the item with that text from its menu.</summary>
