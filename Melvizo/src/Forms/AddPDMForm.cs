@@ -54,9 +54,9 @@ namespace Melvizo.Forms
             if ((MainApp.m_mainApp.ContainerForm.WindowState != FormWindowState.Minimized) && MainApp.m_mainApp.ContainerForm.Visible)
             {
                 Point location = MainApp.m_mainApp.ContainerForm.Location;
-                // Centres over the main window, then shifts 0x10 (16) to the right. Example: main
+                // Centres over the main window, then shifts 16 to the right. Example: main
                 // window at X=100 and 600 wide, dialog 300 wide gives 100 + 16 + 150 = 266.
-                int x = (location.X + 0x10) + ((MainApp.m_mainApp.ContainerForm.Width - m_addPDMForm.Width) / 2);
+                int x = (location.X + 16) + ((MainApp.m_mainApp.ContainerForm.Width - m_addPDMForm.Width) / 2);
                 int y = MainApp.m_mainApp.ContainerForm.Location.Y + ((MainApp.m_mainApp.ContainerForm.Height - m_addPDMForm.Height) / 2);
                 m_addPDMForm.Location = new Point(x, y);
             }

@@ -82,8 +82,8 @@ namespace Melvizo.Forms
                     int locationX, locationY;
                     // Centred over the main window, shifted 16 px right; e.g. X 100, width 800,
                     // form width 334 gives 100 + 16 + 233 = 349.
-                    locationX = MainApp.m_mainApp.ContainerForm.Location.X + 15 + 1 + (MainApp.m_mainApp.ContainerForm.Width - m_facebookLikePage.Width) / 2;
-                    locationY = MainApp.m_mainApp.ContainerForm.Location.Y + +(MainApp.m_mainApp.ContainerForm.Height - m_facebookLikePage.Height) / 2;
+                    locationX = MainApp.m_mainApp.ContainerForm.Location.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - m_facebookLikePage.Width) / 2;
+                    locationY = MainApp.m_mainApp.ContainerForm.Location.Y + (MainApp.m_mainApp.ContainerForm.Height - m_facebookLikePage.Height) / 2;
                     m_facebookLikePage.Location = new System.Drawing.Point(locationX, locationY);
                 }
                 else
