@@ -53,8 +53,8 @@ namespace Melvizo.Forms
             if (MainApp.m_mainApp.ContainerForm.WindowState != FormWindowState.Minimized && MainApp.m_mainApp.ContainerForm.Visible)
             {
                 int x, y;
-                Point p2 = MainApp.m_mainApp.ContainerForm.Location;
-                x = p2.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - m_editPDM.Width) / 2;
+                Point location = MainApp.m_mainApp.ContainerForm.Location;
+                x = location.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - m_editPDM.Width) / 2;
                 y = MainApp.m_mainApp.ContainerForm.Location.Y + (MainApp.m_mainApp.ContainerForm.Height - m_editPDM.Height) / 2;
 
                 m_editPDM.Location = new Point(x, y);
@@ -195,8 +195,8 @@ namespace Melvizo.Forms
             if (MainApp.m_mainApp.ContainerForm.WindowState != FormWindowState.Minimized && MainApp.m_mainApp.ContainerForm.Visible)
             {
                 int x, y;
-                Point p2 = MainApp.m_mainApp.ContainerForm.Location;
-                x = p2.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - this.Width) / 2;
+                Point location = MainApp.m_mainApp.ContainerForm.Location;
+                x = location.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - this.Width) / 2;
                 y = MainApp.m_mainApp.ContainerForm.Location.Y + (MainApp.m_mainApp.ContainerForm.Height - this.Height) / 2;
                 this.Location = new Point(x, y);
             }

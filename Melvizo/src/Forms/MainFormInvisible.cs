@@ -25,7 +25,7 @@ namespace Melvizo.Forms
             this.Resize += new System.EventHandler(this.MainFormInvisible_Resize);
 
             // Not kept in a field; code here reaches the app through MainApp.m_mainApp.
-            MainApp tmpMainApp = new MainApp(this);
+            new MainApp(this);
             CreateAndShowLoginForm();
 
 

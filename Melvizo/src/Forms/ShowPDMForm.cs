@@ -104,9 +104,9 @@ namespace Melvizo.Forms
             }
             // Cuts the form background to the list's bounds so the list shows the matching part of
             // the theme. A null crop leaves the list's background unchanged.
-            Image tempimage1 = HelperFunctions.CropImage(this.BackgroundImage, new Rectangle(listView1.Location, listView1.Size));
-            if (tempimage1 != null)
-                listView1.BackgroundImage = tempimage1;
+            Image croppedImage = HelperFunctions.CropImage(this.BackgroundImage, new Rectangle(listView1.Location, listView1.Size));
+            if (croppedImage != null)
+                listView1.BackgroundImage = croppedImage;
         }
         //This method is overridden to set the background image of the form each time its refreshed
         public override void Refresh()
