@@ -127,11 +127,11 @@ namespace Melvizo.Forms
             string id = inBuddy.GetBuddyId().BareJid().Str();
             Jid sipServerJid = MainApp.m_mainApp.GetSIPServer();
             bool viaSipServer = sipServerJid != null && inBuddy.GetBuddyId().BareEquals(sipServerJid);
-            foreach (ListViewItem i in m_holdCallForm.listViewHoldCalls.Items)
+            foreach (ListViewItem item in m_holdCallForm.listViewHoldCalls.Items)
             {
-                if (i.Tag.Equals(id) && (!viaSipServer || i.Text.Equals(inBuddy.SipPhoneNo)))
+                if (item.Tag.Equals(id) && (!viaSipServer || item.Text.Equals(inBuddy.SipPhoneNo)))
                 {
-                    m_holdCallForm.listViewHoldCalls.Items.Remove(i);
+                    m_holdCallForm.listViewHoldCalls.Items.Remove(item);
                     if (m_holdCallForm.listViewHoldCalls.Items.Count == 0)
                     {
                         m_holdCallForm.CloseThis();
@@ -220,17 +220,17 @@ namespace Melvizo.Forms
 
             Jid sipServerJid = MainApp.m_mainApp.GetSIPServer();
 
-            foreach (Buddy i in MainApp.m_mainApp.HoldCallList)
+            foreach (Buddy buddy in MainApp.m_mainApp.HoldCallList)
             {
-                if (sipServerJid!=null && i.GetBuddyId().BareEquals(sipServerJid))
+                if (sipServerJid!=null && buddy.GetBuddyId().BareEquals(sipServerJid))
                 {
                     // All SIP entries share the server's JID as Tag, so a number mismatch must
                     // skip the Tag check below, or any SIP entry would match.
-                    if (!i.SipPhoneNo.Equals(listViewHoldCalls.FocusedItem.SubItems[0].Text))
+                    if (!buddy.SipPhoneNo.Equals(listViewHoldCalls.FocusedItem.SubItems[0].Text))
                         continue;
 
                     // SIP calls are always resumed as audio only.
-                    MainApp.m_mainApp.MakeCall(i, AudioVideoSessionType.EAudio);
+                    MainApp.m_mainApp.MakeCall(buddy, AudioVideoSessionType.EAudio);
                     // The window closes after any resume, even if other calls stay on hold.
                     CloseThis();
                     if (MainApp.m_mainApp.ContainerForm.MainForm.DialerTab != null)
@@ -240,14 +240,14 @@ namespace Melvizo.Forms
                     return;
                 }
 
-                if (i.GetBuddyId().BareJid().Str().Equals(listViewHoldCalls.FocusedItem.Tag))
+                if (buddy.GetBuddyId().BareJid().Str().Equals(listViewHoldCalls.FocusedItem.Tag))
                 {
                     // If neither flag is set, no call is made, but the window still closes.
-                    if (i.IsVideoCall)
-                        MainApp.m_mainApp.MakeCall(i, AudioVideoSessionType.EAudioVideo);
-                    else if (i.IsAudioCall)
+                    if (buddy.IsVideoCall)
+                        MainApp.m_mainApp.MakeCall(buddy, AudioVideoSessionType.EAudioVideo);
+                    else if (buddy.IsAudioCall)
                     {
-                        MainApp.m_mainApp.MakeCall(i, AudioVideoSessionType.EAudio);
+                        MainApp.m_mainApp.MakeCall(buddy, AudioVideoSessionType.EAudio);
                         if (MainApp.m_mainApp.ContainerForm.MainForm.DialerTab != null)
                         {
                             MainApp.m_mainApp.ContainerForm.MainForm.DialerTab.SetHoldImage();
@@ -265,15 +265,15 @@ namespace Melvizo.Forms
             {
                 Jid sipServerJid = MainApp.m_mainApp.GetSIPServer();
 
-                foreach (Buddy i in MainApp.m_mainApp.HoldCallList)
+                foreach (Buddy buddy in MainApp.m_mainApp.HoldCallList)
                 {
-                    if (sipServerJid != null && i.GetBuddyId().BareEquals(sipServerJid))
+                    if (sipServerJid != null && buddy.GetBuddyId().BareEquals(sipServerJid))
                     {
-                        if (!i.SipPhoneNo.Equals(listViewHoldCalls.FocusedItem.SubItems[0].Text))
+                        if (!buddy.SipPhoneNo.Equals(listViewHoldCalls.FocusedItem.SubItems[0].Text))
                             continue;
 
                         // SIP calls are hung up by bare JID. Other calls use the full buddy id.
-                        MainApp.m_mainApp.HangUp(i.GetBuddyId().BareJid());
+                        MainApp.m_mainApp.HangUp(buddy.GetBuddyId().BareJid());
                         listViewHoldCalls.Items.Remove(listViewHoldCalls.FocusedItem);
                         if (MainApp.m_mainApp.ContainerForm.MainForm.DialerTab != null)
                         {
@@ -283,9 +283,9 @@ namespace Melvizo.Forms
                         break;
                     }
 
-                    if (i.GetBuddyId().BareJid().Str().Equals(listViewHoldCalls.FocusedItem.Tag))
+                    if (buddy.GetBuddyId().BareJid().Str().Equals(listViewHoldCalls.FocusedItem.Tag))
                     {
-                        MainApp.m_mainApp.HangUp(i.GetBuddyId());
+                        MainApp.m_mainApp.HangUp(buddy.GetBuddyId());
                         listViewHoldCalls.Items.Remove(listViewHoldCalls.FocusedItem);
                         if (MainApp.m_mainApp.ContainerForm.MainForm.DialerTab != null)
                         {
@@ -348,11 +348,11 @@ namespace Melvizo.Forms
 
             // Crops the form background to the list's bounds, so the list shows the matching part
             // of it.
-            Image i = HelperFunctions.CropImage(this.BackgroundImage, new Rectangle(listViewHoldCalls.Location, listViewHoldCalls.Size));
-            if (i != null)
+            Image croppedImage = HelperFunctions.CropImage(this.BackgroundImage, new Rectangle(listViewHoldCalls.Location, listViewHoldCalls.Size));
+            if (croppedImage != null)
             {
                 Image oldListBackground = listViewHoldCalls.BackgroundImage;
-                listViewHoldCalls.BackgroundImage = i;
+                listViewHoldCalls.BackgroundImage = croppedImage;
                 if (oldListBackground != null)
                 {
                     oldListBackground.Dispose();
