@@ -383,10 +383,10 @@ namespace Melvizo.Forms
             else
                 Cursor = Cursors.Default;
 
-           Point mouseUpLocation = new Point(e.X, e.Y);
+           Point pointerLocation = new Point(e.X, e.Y);
             if (m_isMovingRect)
             {
-                Point newPoint = new Point(mouseUpLocation.X - m_horizonOffset, mouseUpLocation.Y - m_vertOffset);
+                Point newPoint = new Point(pointerLocation.X - m_horizonOffset, pointerLocation.Y - m_vertOffset);
                 if (newPoint.X < 0)
                 {
                     newPoint.X = 0;
@@ -418,23 +418,23 @@ namespace Melvizo.Forms
             if (m_isResizingBottomRight)
             {
                 if (e.X > pictureBox1.Image.Width)
-                    mouseUpLocation.X = pictureBox1.Image.Width;
+                    pointerLocation.X = pictureBox1.Image.Width;
 
                 if (e.Y > pictureBox1.Image.Height)
-                    mouseUpLocation.Y = pictureBox1.Image.Height;
+                    pointerLocation.Y = pictureBox1.Image.Height;
 
                 if (e.X < m_drawRect.X + MINIMUMSIDE)
-                    mouseUpLocation.X = m_drawRect.X + MINIMUMSIDE;
+                    pointerLocation.X = m_drawRect.X + MINIMUMSIDE;
 
                 if (e.Y < m_drawRect.Y + MINIMUMSIDE)
-                    mouseUpLocation.Y = m_drawRect.Y + MINIMUMSIDE;
+                    pointerLocation.Y = m_drawRect.Y + MINIMUMSIDE;
 
-                if ((mouseUpLocation.X - m_drawRect.Left) > (mouseUpLocation.Y - m_drawRect.Top))
-                    mouseUpLocation.X = m_drawRect.Left + (mouseUpLocation.Y - m_drawRect.Top);
+                if ((pointerLocation.X - m_drawRect.Left) > (pointerLocation.Y - m_drawRect.Top))
+                    pointerLocation.X = m_drawRect.Left + (pointerLocation.Y - m_drawRect.Top);
                 else
-                    mouseUpLocation.Y = (mouseUpLocation.X - m_drawRect.Left) + m_drawRect.Top;
+                    pointerLocation.Y = (pointerLocation.X - m_drawRect.Left) + m_drawRect.Top;
 
-                m_drawRect = MakeRect(new Point(m_drawRect.X, m_drawRect.Y), mouseUpLocation);
+                m_drawRect = MakeRect(new Point(m_drawRect.X, m_drawRect.Y), pointerLocation);
                 m_resizeBottomRight = new Rectangle(m_drawRect.Right - 5, m_drawRect.Bottom - 5, 10, 10);
                 m_resizeTopLeft = new Rectangle(m_drawRect.Left - 5, m_drawRect.Top - 5, 10, 10);
                 m_resizeBottomLeft = new Rectangle(m_drawRect.Left - 5, m_drawRect.Bottom - 5, 10, 10);
@@ -449,25 +449,25 @@ namespace Melvizo.Forms
             if (m_isResizingTopRight)
             {
                 if (e.X > pictureBox1.Image.Width)
-                    mouseUpLocation.X = pictureBox1.Image.Width;
+                    pointerLocation.X = pictureBox1.Image.Width;
 
                 if (e.Y < 0)
-                    mouseUpLocation.Y = 0;
+                    pointerLocation.Y = 0;
 
                 if (e.X < m_drawRect.X + MINIMUMSIDE)
-                    mouseUpLocation.X = m_drawRect.X + MINIMUMSIDE;
+                    pointerLocation.X = m_drawRect.X + MINIMUMSIDE;
 
 
                 if (e.Y > m_drawRect.Bottom - MINIMUMSIDE)
-                    mouseUpLocation.Y = m_drawRect.Bottom - MINIMUMSIDE;
+                    pointerLocation.Y = m_drawRect.Bottom - MINIMUMSIDE;
 
 
-                if ((mouseUpLocation.X - m_drawRect.Left) > (m_drawRect.Bottom - mouseUpLocation.Y))
-                    mouseUpLocation.X = m_drawRect.Left + (m_drawRect.Bottom - mouseUpLocation.Y);
+                if ((pointerLocation.X - m_drawRect.Left) > (m_drawRect.Bottom - pointerLocation.Y))
+                    pointerLocation.X = m_drawRect.Left + (m_drawRect.Bottom - pointerLocation.Y);
                 else
-                    mouseUpLocation.Y = m_drawRect.Bottom - (mouseUpLocation.X - m_drawRect.Left);
+                    pointerLocation.Y = m_drawRect.Bottom - (pointerLocation.X - m_drawRect.Left);
 
-                m_drawRect = MakeRect(new Point(m_drawRect.Left, mouseUpLocation.Y), new Point(mouseUpLocation.X, m_drawRect.Bottom));
+                m_drawRect = MakeRect(new Point(m_drawRect.Left, pointerLocation.Y), new Point(pointerLocation.X, m_drawRect.Bottom));
                 m_resizeBottomRight = new Rectangle(m_drawRect.Right - 5, m_drawRect.Bottom - 5, 10, 10);
                 m_resizeTopLeft = new Rectangle(m_drawRect.Left - 5, m_drawRect.Top - 5, 10, 10);
                 m_resizeBottomLeft = new Rectangle(m_drawRect.Left - 5, m_drawRect.Bottom - 5, 10, 10);
@@ -483,23 +483,23 @@ namespace Melvizo.Forms
             {
 
                 if (e.X > m_drawRect.Right - MINIMUMSIDE)
-                    mouseUpLocation.X = m_drawRect.Right - MINIMUMSIDE;
+                    pointerLocation.X = m_drawRect.Right - MINIMUMSIDE;
 
                 if (e.Y > m_drawRect.Bottom - MINIMUMSIDE)
-                    mouseUpLocation.Y = m_drawRect.Bottom - MINIMUMSIDE;
+                    pointerLocation.Y = m_drawRect.Bottom - MINIMUMSIDE;
 
                 if (e.X < 0)
-                    mouseUpLocation.X = 0;
+                    pointerLocation.X = 0;
 
                 if (e.Y < 0)
-                    mouseUpLocation.Y = 0;
+                    pointerLocation.Y = 0;
 
-                if ((m_drawRect.Right - mouseUpLocation.X) > (m_drawRect.Bottom - mouseUpLocation.Y))
-                    mouseUpLocation.X = m_drawRect.Right - (m_drawRect.Bottom - mouseUpLocation.Y);
+                if ((m_drawRect.Right - pointerLocation.X) > (m_drawRect.Bottom - pointerLocation.Y))
+                    pointerLocation.X = m_drawRect.Right - (m_drawRect.Bottom - pointerLocation.Y);
                 else
-                    mouseUpLocation.Y = m_drawRect.Bottom - (m_drawRect.Right - mouseUpLocation.X);
+                    pointerLocation.Y = m_drawRect.Bottom - (m_drawRect.Right - pointerLocation.X);
 
-                m_drawRect = MakeRect(mouseUpLocation, new Point(m_drawRect.Right, m_drawRect.Bottom));
+                m_drawRect = MakeRect(pointerLocation, new Point(m_drawRect.Right, m_drawRect.Bottom));
                 m_resizeBottomRight = new Rectangle(m_drawRect.Right - 5, m_drawRect.Bottom - 5, 10, 10);
                 m_resizeTopLeft = new Rectangle(m_drawRect.Left - 5, m_drawRect.Top - 5, 10, 10);
                 m_resizeBottomLeft = new Rectangle(m_drawRect.Left - 5, m_drawRect.Bottom - 5, 10, 10);
@@ -514,23 +514,23 @@ namespace Melvizo.Forms
             if (m_isResizingBottomLeft)
             {
                 if (e.X < 0)
-                    mouseUpLocation.X = 0;
+                    pointerLocation.X = 0;
 
                 if (e.Y < m_drawRect.Y + MINIMUMSIDE)
-                    mouseUpLocation.Y = m_drawRect.Y + MINIMUMSIDE;
+                    pointerLocation.Y = m_drawRect.Y + MINIMUMSIDE;
 
                 if (e.X > m_drawRect.Right - MINIMUMSIDE)
-                    mouseUpLocation.X = m_drawRect.Right - MINIMUMSIDE;
+                    pointerLocation.X = m_drawRect.Right - MINIMUMSIDE;
 
                 if (e.Y > pictureBox1.Image.Height)
-                    mouseUpLocation.Y = pictureBox1.Image.Height;
+                    pointerLocation.Y = pictureBox1.Image.Height;
 
-                if ((m_drawRect.Right - mouseUpLocation.X) > (mouseUpLocation.Y - m_drawRect.Top))
-                    mouseUpLocation.X = m_drawRect.Right - (mouseUpLocation.Y - m_drawRect.Top);
+                if ((m_drawRect.Right - pointerLocation.X) > (pointerLocation.Y - m_drawRect.Top))
+                    pointerLocation.X = m_drawRect.Right - (pointerLocation.Y - m_drawRect.Top);
                 else
-                    mouseUpLocation.Y = m_drawRect.Right - mouseUpLocation.X + m_drawRect.Top;
+                    pointerLocation.Y = m_drawRect.Right - pointerLocation.X + m_drawRect.Top;
 
-                m_drawRect = MakeRect(new Point(mouseUpLocation.X, m_drawRect.Top), new Point(m_drawRect.Right, mouseUpLocation.Y));
+                m_drawRect = MakeRect(new Point(pointerLocation.X, m_drawRect.Top), new Point(m_drawRect.Right, pointerLocation.Y));
                 m_resizeBottomRight = new Rectangle(m_drawRect.Right - 5, m_drawRect.Bottom - 5, 10, 10);
                 m_resizeTopLeft = new Rectangle(m_drawRect.Left - 5, m_drawRect.Top - 5, 10, 10);
                 m_resizeBottomLeft = new Rectangle(m_drawRect.Left - 5, m_drawRect.Bottom - 5, 10, 10);
