@@ -140,10 +140,10 @@ namespace Melvizo.Forms
             if (MainApp.m_mainApp.ContainerForm.WindowState != FormWindowState.Minimized && MainApp.m_mainApp.ContainerForm.Visible)
             {
                 int left, top;
-                Point pointToScreen = MainApp.m_mainApp.ContainerForm.Location;
+                Point containerLocation = MainApp.m_mainApp.ContainerForm.Location;
                 // Example: container at X 100, width 500, dialog width 260 gives 100 + 16 + 120 =
                 // 236.
-                left = pointToScreen.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - m_askToSaveForm.Width) / 2;
+                left = containerLocation.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - m_askToSaveForm.Width) / 2;
                 top = MainApp.m_mainApp.ContainerForm.Location.Y + (MainApp.m_mainApp.ContainerForm.Height - m_askToSaveForm.Height) / 2;
                 m_askToSaveForm.Location = new Point(left, top);
             }

@@ -493,11 +493,11 @@ namespace Melvizo.Forms
         private void SetBackground()
         {
             int bkNum = MainApp.m_mainApp.GetBackGround();
-            string exeName = MainApp.m_mainApp.GetExePath();
+            string exePath = MainApp.m_mainApp.GetExePath();
             string fileName;
             // For example, bkNum 3 gives "<exe path>\themes\history3.png". If the file is missing,
             // the current background is kept.
-            fileName = exeName + "\\themes\\history" + bkNum + ".png";
+            fileName = exePath + "\\themes\\history" + bkNum + ".png";
             if (File.Exists(fileName))
             {
                 // The images of the previous refresh are released once the new ones are set.
@@ -509,11 +509,11 @@ namespace Melvizo.Forms
            
             // The list view gets the part of the form background that lies under its own bounds,
             // so it blends with the form.
-            Image bi = HelperFunctions.CropImage(this.BackgroundImage, new Rectangle(listViewLogs.Location, listViewLogs.Size));
-            if(bi!=null)
+            Image croppedImage = HelperFunctions.CropImage(this.BackgroundImage, new Rectangle(listViewLogs.Location, listViewLogs.Size));
+            if(croppedImage!=null)
             {
                 Image oldListImage = listViewLogs.BackgroundImage;
-                listViewLogs.BackgroundImage = bi;
+                listViewLogs.BackgroundImage = croppedImage;
                 if (oldListImage != null)
                     oldListImage.Dispose();
             }

@@ -51,12 +51,12 @@ namespace Melvizo.Forms
             }
             if (MainApp.m_mainApp.ContainerForm.WindowState != FormWindowState.Minimized && MainApp.m_mainApp.ContainerForm.Visible)
             {
-                int Left, Top;
+                int left, top;
                 // Centres the dialog on the main window, shifted 16 px right. Example: window at
                 // X=100, width 600, dialog width 300 gives 100 + 16 + 150 = 266.
-                Left = MainApp.m_mainApp.ContainerForm.Location.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - m_customStatusForm.Width) / 2;
-                Top = MainApp.m_mainApp.ContainerForm.Location.Y + ((MainApp.m_mainApp.ContainerForm.Height - m_customStatusForm.Height) / 2);
-                m_customStatusForm.Location = new Point(Left, Top);
+                left = MainApp.m_mainApp.ContainerForm.Location.X + 16 + (MainApp.m_mainApp.ContainerForm.Width - m_customStatusForm.Width) / 2;
+                top = MainApp.m_mainApp.ContainerForm.Location.Y + ((MainApp.m_mainApp.ContainerForm.Height - m_customStatusForm.Height) / 2);
+                m_customStatusForm.Location = new Point(left, top);
             }
             else
             {

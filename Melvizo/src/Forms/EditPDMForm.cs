@@ -43,13 +43,13 @@ namespace Melvizo.Forms
         /// 600, dialog width 300 gives x = 100 + 16 + 150 = 266. When the container is minimized or
         /// hidden, the dialog goes to the bottom-right corner of that screen's working area.
         /// </summary>
-        public static void GetEditForm(String myString, int myIndex)
+        public static void GetEditForm(String text, int index)
         {
             if (m_editPDM == null || m_editPDM.IsDisposed)
                 m_editPDM = new EditPDMForm();
-            m_editPDM.m_index = myIndex;
+            m_editPDM.m_index = index;
 
-            m_editPDM.textBox1.Text = myString;
+            m_editPDM.textBox1.Text = text;
             if (MainApp.m_mainApp.ContainerForm.WindowState != FormWindowState.Minimized && MainApp.m_mainApp.ContainerForm.Visible)
             {
                 int x, y;

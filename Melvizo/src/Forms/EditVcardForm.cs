@@ -137,10 +137,10 @@ namespace Melvizo.Forms
                         SelectImageArea selectImageForm = new SelectImageArea();
                         selectImageForm.SetImage(openFileDialog.FileName);
 
-                        DialogResult Result = selectImageForm.ShowDialog();
+                        DialogResult cropResult = selectImageForm.ShowDialog();
                         // The crop result is the form's own field, kept after the form is disposed.
                         selectImageForm.Dispose();
-                        if (Result == DialogResult.OK)
+                        if (cropResult == DialogResult.OK)
                         {
                             // If OK is pressed with no crop result, the whole original image is
                             // scaled instead.

@@ -100,10 +100,10 @@ namespace Melvizo.Forms
             // control bar.
             pnlMyVideo.Location = new Point(Width - pnlMyVideo.Width, Height - (pnlControls.Height + pnlMyVideo.Height));
 
-            Bitmap mAvatar = MainApp.m_mainApp.MyAvatar;
-            if(mAvatar != null)
+            Bitmap myAvatar = MainApp.m_mainApp.MyAvatar;
+            if(myAvatar != null)
             {
-                pnlMyVideo.BackgroundImage = mAvatar;
+                pnlMyVideo.BackgroundImage = myAvatar;
             }
             pnlMyVideo.DoubleBufferingOn = true;
 
