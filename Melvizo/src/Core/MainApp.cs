@@ -41,7 +41,7 @@ namespace Melvizo.Core
         private readonly string m_avatarDir;
         private readonly string m_AppDir;
         private string m_statusString;
-        private readonly threadswitching m_thread;
+        private readonly threadswitching m_uiThreadCallback;
         private readonly Dictionary<String, InComingCall> m_audioVideoCallMap;
         private readonly Dictionary<int, InComingFile> m_incomingFileMap;
         private List<ToolStripMenuItem> m_customStatusBusy;
@@ -93,7 +93,7 @@ namespace Melvizo.Core
 
             m_avatarDir = Path.Combine(m_AppDir, "AvatarCache") + Path.DirectorySeparatorChar;
             GetAvatarCacheFolder();
-            m_thread = CallBackUIThread;
+            m_uiThreadCallback = CallBackUIThread;
             m_facebookId = new Jid("buddyId@chat.facebook.com");
             m_buddyStore = new BuddyStore();
             m_audioVideoCallMap = new Dictionary<String, InComingCall>();
@@ -273,7 +273,7 @@ namespace Melvizo.Core
                         string jidString = Marshal.PtrToStringAnsi(JidString);
                         object[] temp = { jabberCode, (JabberState)show, jidString };
 
-                        m_containerForm.BeginInvoke(m_thread, (object)temp); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); break;
                     }
                 case JabberMessages.MSG_LOGGEDIN:
                 case JabberMessages.MSG_KEY_MATCHED:
@@ -294,7 +294,7 @@ namespace Melvizo.Core
 
                 //ChatRooms
                 case JabberMessages.MSG_ROOM_LOOKUP_ERROR:
-                    m_containerForm.BeginInvoke(m_thread, (object)parameters); break;
+                    m_containerForm.BeginInvoke(m_uiThreadCallback, (object)parameters); break;
                 case JabberMessages.MSG_BUDDY_RECEIVED:
                     {
                         string buddyJid = MarshalStringFromUTF8(JidString);
@@ -302,25 +302,25 @@ namespace Melvizo.Core
                         string group = MarshalStringFromUTF8(GroupName);
                         string subscription = MarshalStringFromUTF8(statusString);
                         object[] temp = { jabberCode, buddyJid, buddyName, group, subscription };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); break;
                     }
                 case JabberMessages.MSG_MESSAGE_RECEIVED:
                     {
                         string jidString = Marshal.PtrToStringAnsi(JidString);
                         string messageText = MarshalStringFromUTF8(statusString);
                         object[] temp = { jabberCode, jidString, show, messageText };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); break;
                     }
                 case JabberMessages.MSG_LOGGEDOUT:
                     {
                         object[] temp = { jabberCode, show, Convert.ToInt32(Marshal.PtrToStringAnsi(statusString)) };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); break;
                     }
                 case JabberMessages.MSG_SUBSCRIPTION_RECEIVED:
                     {
                         string jidString = Marshal.PtrToStringAnsi(JidString);
                         object[] temp = { jabberCode, jidString };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); break;
                     }
                 case JabberMessages.MSG_RESET_DC:
                     {
@@ -332,27 +332,27 @@ namespace Melvizo.Core
                         int.TryParse(MarshalStringFromUTF8(Name), out height);
                         hasFlag = Convert.ToBoolean(int.TryParse(MarshalStringFromUTF8(GroupName), out flagValue));
                         object[] temp = { jabberCode, show, width, height, hasFlag };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); break;
                     }
                 case JabberMessages.MSG_SET_SYNC_CAPABILITY:
                     {
                         string jidString = Marshal.PtrToStringAnsi(JidString);
                         object[] temp = { jabberCode, jidString };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); break;
                     }
                 case JabberMessages.MSG_SIP_GATEWAY_ERROR:
                 case JabberMessages.MSG_SIP_ERROR:
                     {
                         string jidString = MarshalStringFromUTF8(JidString);
                         object[] temp = { jabberCode, jidString };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); break;
                     }
                 case JabberMessages.MSG_BUDDYVCARD_UPDATED:
                     {
                         string jstring = Marshal.PtrToStringAnsi(JidString);
                         string photo_name = Marshal.PtrToStringAnsi(Name);
                         object[] temp = { jabberCode, jstring, photo_name };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); break;
                     }
                 case JabberMessages.MSG_GET_STATUS_SUCCESS:
                     {
@@ -363,10 +363,10 @@ namespace Melvizo.Core
                         if (String.IsNullOrEmpty(slastStatusIndex) == false)
                         {
                             bool bconvert = Int32.TryParse(slastStatusIndex, out istate);
-                            if (bconvert) { object[] temp = { jabberCode, statusStr, istate }; m_containerForm.BeginInvoke(m_thread, (object)temp); }
-                            else { object[] temp = { JabberMessages.MSG_GET_STATUS_ERROR }; m_containerForm.BeginInvoke(m_thread, (object)temp); }
+                            if (bconvert) { object[] temp = { jabberCode, statusStr, istate }; m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); }
+                            else { object[] temp = { JabberMessages.MSG_GET_STATUS_ERROR }; m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); }
                         }
-                        else { object[] temp = { JabberMessages.MSG_GET_STATUS_ERROR }; m_containerForm.BeginInvoke(m_thread, (object)temp); }
+                        else { object[] temp = { JabberMessages.MSG_GET_STATUS_ERROR }; m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); }
 
                     }
 
@@ -374,13 +374,13 @@ namespace Melvizo.Core
                 case JabberMessages.STOP_MISSEDCALL_TIMER:
                     {
                         object[] temp = { jabberCode };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp);
                     }
                     break;
                 case JabberMessages.STOP_SMS_MESSAGE_TIMER:
                     {
                         object[] temp = { jabberCode };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp);
                     }
                     break;
                 case JabberMessages.MSG_MUC_INVITE_RECEIVED:
@@ -389,7 +389,7 @@ namespace Melvizo.Core
                         string inviteName = MarshalStringFromUTF8(Name);
                         object[] @params = new object[3];
                         @params[0] = jabberCode; @params[1] = invite; @params[2] = inviteName;
-                        m_containerForm.BeginInvoke(m_thread, (object)@params);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)@params);
                         break;
                     }
                 case JabberMessages.MSG_MUC_JOINED:
@@ -397,16 +397,16 @@ namespace Melvizo.Core
                         var roomJid = MarshalStringFromUTF8(JidString);
                         var myJid = MarshalStringFromUTF8(Name);
                         object[] t = { jabberCode, roomJid, myJid };
-                        m_containerForm.BeginInvoke(m_thread, (object)t); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)t); break;
                     }
                 case JabberMessages.MSG_MUC_LEFT:
                     {
                         object[] t = { jabberCode, show };
-                        m_containerForm.BeginInvoke(m_thread, (object)t); break;
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)t); break;
                     }
                 case JabberMessages.MSG_ROOM_LOOKUP_RESPONSE:
                     {
-                        m_containerForm.BeginInvoke(m_thread, (object)parameters);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)parameters);
                         break;
                     }
                 #region Info protocol
@@ -415,7 +415,7 @@ namespace Melvizo.Core
                         var id = MarshalStringFromUTF8(JidString);
                         var text = MarshalStringFromUTF8(Name);
                         object[] @params = { jabberCode, id, text };
-                        m_containerForm.BeginInvoke(m_thread, (object)@params);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)@params);
                         break;
                     }
                 case JabberMessages.MSG_INFO_EXPIRED:
@@ -424,7 +424,7 @@ namespace Melvizo.Core
                         var text = MarshalStringFromUTF8(Name);
                         var errorCode = MarshalStringFromUTF8(GroupName);
                         object[] @params = { jabberCode, id, text, errorCode };
-                        m_containerForm.BeginInvoke(m_thread, (object)@params);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)@params);
                         break;
                     }
                 case JabberMessages.MSG_INFO_GET_UPDATE:
@@ -432,7 +432,7 @@ namespace Melvizo.Core
                         var username = MarshalStringFromUTF8(JidString);
                         var pwd = MarshalStringFromUTF8(Name);
                         object[] @params = { jabberCode, username, pwd };
-                        m_containerForm.BeginInvoke(m_thread, (object)@params);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)@params);
                         break;
                     }
                 case JabberMessages.MSG_INFO_SET_UPDATE:
@@ -514,14 +514,14 @@ namespace Melvizo.Core
                 case JabberMessages.MSG_STATUS_UPDATE:
                 case JabberMessages.MSG_MUC_STATUS_UPDATE:
                     {
-                        this.m_containerForm.BeginInvoke(this.m_thread, (object)parameters);
+                        this.m_containerForm.BeginInvoke(this.m_uiThreadCallback, (object)parameters);
                         break;
 
                     }
                 case JabberMessages.MSG_INFO_SET_UPDATE:
                     {
                         object[] info = { jabberCode, jid, stat, nickname, error, clientVersion, Convert.ToBoolean(feedback_probation) };
-                        this.m_containerForm.BeginInvoke(this.m_thread, (object)info);
+                        this.m_containerForm.BeginInvoke(this.m_uiThreadCallback, (object)info);
                         break;
                     }
                 default:
@@ -539,7 +539,7 @@ namespace Melvizo.Core
                     {
                         var jidString = Marshal.PtrToStringAnsi(jid);
                         object[] p = { jabberCode, jidString, cumLost };
-                        m_containerForm.BeginInvoke(m_thread, (object)p);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)p);
 
                     }
                     break;
@@ -547,7 +547,7 @@ namespace Melvizo.Core
                 case JabberMessages.MSG_FPS_RECVD:
                     {
                         object[] p = { jabberCode, cumLost, extMax };
-                        m_containerForm.BeginInvoke(m_thread, (object)p);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)p);
                     }
                     break;
                 case JabberMessages.MSG_CHANNEL_QUALITY_AUDIO:
@@ -556,7 +556,7 @@ namespace Melvizo.Core
                         var jidString = Marshal.PtrToStringAnsi(jid);
                         object[] p = {jabberCode,jidString,myFractionLost,recieverFractionLost,cumLost,extMax,jitter, byteSent,
                                       packetSent,bytesRecieved,packetRecieved,rxBitrate,txBitrate };
-                        m_containerForm.BeginInvoke(m_thread, (object)p);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)p);
                     }
                     break;
 
@@ -584,7 +584,7 @@ namespace Melvizo.Core
                 oldStr = string.Empty;
             }
             object[] temp = { JabberMessages.MSG_AUDIOVIDEO_FOCUSCHANGE, newStr, oldStr, newSessionType, oldSessionType };
-            m_containerForm.BeginInvoke(m_thread, (object)temp);
+            m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp);
         }
         private void AudioVideoStateChangeCallBack(int stateCall, IntPtr Jid, IntPtr name, IntPtr number, int video)
         {
@@ -597,43 +597,43 @@ namespace Melvizo.Core
                         string nameString = Marshal.PtrToStringAnsi(name);
                         string numberString = Marshal.PtrToStringAnsi(number);
                         object[] temp = { stateCall, jidString, nameString, numberString, video };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp);
                     } break;
                 case JabberMessages.MSG_OUT_AUDIOVIDEO:
                     {
                         string jidString = Marshal.PtrToStringAnsi(Jid);
                         object[] temp = { stateCall, jidString, video };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp);
                     } break;
                 case JabberMessages.MSG_AUDIOVIDEO_ACCEPTED:
                     {
                         string jidString = Marshal.PtrToStringAnsi(Jid);
                         object[] temp = { stateCall, jidString, video };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp);
                     } break;
                 case JabberMessages.MSG_AUDIOVIDEO_AWNSERED:
                     {
                         string jidString = Marshal.PtrToStringAnsi(Jid);
                         object[] temp = { stateCall, jidString, video };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp);
                     } break;
                 case JabberMessages.MSG_AUDIOVIDEO_RECTERMINATE:
                     {
                         string jidString = Marshal.PtrToStringAnsi(Jid);
                         object[] temp = { stateCall, jidString, video };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp);
                     } break;
                 case JabberMessages.MSG_AUDIOVIDEO_MYTERMINATE:
                     {
                         string jidString = Marshal.PtrToStringAnsi(Jid);
                         object[] temp = { stateCall, jidString, video };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp);
                     } break;
                 case JabberMessages.MSG_CHANNEL_STATE:
                     {
                         string jidString = Marshal.PtrToStringAnsi(Jid);
                         object[] temp = { stateCall, jidString, video };
-                        m_containerForm.BeginInvoke(m_thread, (object)temp);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp);
                     } break;
             }
         }
@@ -647,7 +647,7 @@ namespace Melvizo.Core
                     {
                         var j = Marshal.PtrToStringAnsi(jid);
                         object[] parameters = { jabbercode, id, type, j };
-                        m_containerForm.BeginInvoke(m_thread, (object)parameters);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)parameters);
                         break;
                     }
                 case JabberMessages.MSG_FILEPROGRESS:
@@ -655,7 +655,7 @@ namespace Melvizo.Core
                         var fileName = Marshal.PtrToStringAnsi(filename);
                         var j = Marshal.PtrToStringAnsi(jid);
                         object[] parameters = { jabbercode, id, type, fileName, j };
-                        m_containerForm.BeginInvoke(m_thread, (object)parameters);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)parameters);
                         break;
                     }
                 case JabberMessages.MSG_FILESHAREINIT:
@@ -666,7 +666,7 @@ namespace Melvizo.Core
                         var c = Marshal.PtrToStringAnsi(anychar);
 
                         object[] parameters = { jabbercode, id, type, fileCount, folderCount, imageCount, fileName, j, str, c,one };
-                        m_containerForm.BeginInvoke(m_thread, (object)parameters);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)parameters);
                         break;
                     }
                 case JabberMessages.MSG_FILESHARE_MANIFESTUPDATE:
@@ -674,7 +674,7 @@ namespace Melvizo.Core
                         var fileName = Marshal.PtrToStringAnsi(filename);
 
                         object[] parameters = { jabbercode, id, fileName };
-                        m_containerForm.BeginInvoke(m_thread, (object)parameters);
+                        m_containerForm.BeginInvoke(m_uiThreadCallback, (object)parameters);
                         break;
                     }
             }
