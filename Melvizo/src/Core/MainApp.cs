@@ -2841,41 +2841,42 @@ namespace Melvizo.Core
             m_containerForm.CreateAndShowLoginForm();
             m_myAvatar = null;
             m_friendInfo = null;
-            if (loggedoutstate == 2 || loggedoutstate == 3 || loggedoutstate == 4 || loggedoutstate == 5 || loggedoutstate == 13
-                || dologout != 0)
+            if (loggedoutstate == (int)LogginError.ERROR_STREAM || loggedoutstate == (int)LogginError.ERROR_VERSION
+                || loggedoutstate == (int)LogginError.ERROR_UNAUTHORIZED || loggedoutstate == (int)LogginError.ERROR_TLS
+                || loggedoutstate == (int)LogginError.ERROR_REGISTERATION_CONFLICT || dologout != 0)
             {
                 FacebookPage.LogoutFromFacebook();
             }
             switch (loggedoutstate)
             {
-                case 2:
+                case (int)LogginError.ERROR_STREAM:
                     {
                         ErrorBox1Form errorform1 = new ErrorBox1Form(m_resourceManager.GetString("IDS_SIGNED_IN_FROM_OTHER_LOCATION"));
                         errorform1.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT")); errorform1.ShowDialog();
                     }
                     break;
-                case 3:
+                case (int)LogginError.ERROR_VERSION:
                     {
                         ErrorBox1Form errorform2 = new ErrorBox1Form(m_resourceManager.GetString("IDS_VERSION_JABBER_NOT_SUPPORTED"));
                         errorform2.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
                         errorform2.ShowDialog();
                     }
                     break;
-                case 4:
+                case (int)LogginError.ERROR_UNAUTHORIZED:
                     {
                         ErrorBox1Form errorform3 = new ErrorBox1Form(m_resourceManager.GetString("IDS_USER_NOT_AUTHORISED"), m_resourceManager.GetString("IDS_CHECK_USERNAME_PASSWORD"));
                         errorform3.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
                         errorform3.ShowDialog();
                     }
                     break;
-                case 5:
+                case (int)LogginError.ERROR_TLS:
                     {
                         ErrorBox1Form errorform4 = new ErrorBox1Form(m_resourceManager.GetString("IDS_TLS_NOT_NEGOTIATED"));
                         errorform4.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
                         errorform4.ShowDialog();
                     }
                     break;
-                case 13:
+                case (int)LogginError.ERROR_REGISTERATION_CONFLICT:
                     {
                         ErrorBox1Form errorform5 = new ErrorBox1Form(m_resourceManager.GetString("IDS_USERNAME_ALREADY_INUSE"), m_resourceManager.GetString("IDS_TRY_ANOTHER_USERNAME"));
                         errorform5.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
@@ -3636,34 +3637,34 @@ namespace Melvizo.Core
             }
             switch (loggedoutstate)
             {
-                case 2:
+                case (int)LogginError.ERROR_STREAM:
                     {
                         ErrorBox1Form errorform1 = new ErrorBox1Form(ResourceManager.GetString("IDS_SIGNED_IN_FROM_OTHER_LOCATION") + "On Facebook");
                         errorform1.SetText(ResourceManager.GetString("IDS_LOGGED_OUT")); errorform1.ShowDialog();
                     }
                     break;
-                case 3:
+                case (int)LogginError.ERROR_VERSION:
                     {
                         ErrorBox1Form errorform2 = new ErrorBox1Form(ResourceManager.GetString("IDS_VERSION_JABBER_NOT_SUPPORTED") + "On Facebook");
                         errorform2.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
                         errorform2.ShowDialog();
                     }
                     break;
-                case 4:
+                case (int)LogginError.ERROR_UNAUTHORIZED:
                     {
                         ErrorBox1Form errorform3 = new ErrorBox1Form(ResourceManager.GetString("IDS_USER_NOT_AUTHORISED") + "On Facebook", ResourceManager.GetString("IDS_CHECK_USERNAME_PASSWORD"));
                         errorform3.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
                         errorform3.ShowDialog();
                     }
                     break;
-                case 5:
+                case (int)LogginError.ERROR_TLS:
                     {
                         ErrorBox1Form errorform4 = new ErrorBox1Form(ResourceManager.GetString("IDS_TLS_NOT_NEGOTIATED") + "On Facebook");
                         errorform4.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
                         errorform4.ShowDialog();
                     }
                     break;
-                case 13:
+                case (int)LogginError.ERROR_REGISTERATION_CONFLICT:
                     {
                         ErrorBox1Form errorform5 = new ErrorBox1Form(ResourceManager.GetString("IDS_USERNAME_ALREADY_INUSE") + "On Facebook", ResourceManager.GetString("IDS_TRY_ANOTHER_USERNAME"));
                         errorform5.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
