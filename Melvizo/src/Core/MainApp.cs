@@ -2851,36 +2851,36 @@ namespace Melvizo.Core
             {
                 case (int)LogginError.ERROR_STREAM:
                     {
-                        ErrorBox1Form errorform1 = new ErrorBox1Form(m_resourceManager.GetString("IDS_SIGNED_IN_FROM_OTHER_LOCATION"));
-                        errorform1.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT")); errorform1.ShowDialog();
+                        ErrorBox1Form errorForm = new ErrorBox1Form(m_resourceManager.GetString("IDS_SIGNED_IN_FROM_OTHER_LOCATION"));
+                        errorForm.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT")); errorForm.ShowDialog();
                     }
                     break;
                 case (int)LogginError.ERROR_VERSION:
                     {
-                        ErrorBox1Form errorform2 = new ErrorBox1Form(m_resourceManager.GetString("IDS_VERSION_JABBER_NOT_SUPPORTED"));
-                        errorform2.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
-                        errorform2.ShowDialog();
+                        ErrorBox1Form errorForm = new ErrorBox1Form(m_resourceManager.GetString("IDS_VERSION_JABBER_NOT_SUPPORTED"));
+                        errorForm.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
+                        errorForm.ShowDialog();
                     }
                     break;
                 case (int)LogginError.ERROR_UNAUTHORIZED:
                     {
-                        ErrorBox1Form errorform3 = new ErrorBox1Form(m_resourceManager.GetString("IDS_USER_NOT_AUTHORISED"), m_resourceManager.GetString("IDS_CHECK_USERNAME_PASSWORD"));
-                        errorform3.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
-                        errorform3.ShowDialog();
+                        ErrorBox1Form errorForm = new ErrorBox1Form(m_resourceManager.GetString("IDS_USER_NOT_AUTHORISED"), m_resourceManager.GetString("IDS_CHECK_USERNAME_PASSWORD"));
+                        errorForm.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
+                        errorForm.ShowDialog();
                     }
                     break;
                 case (int)LogginError.ERROR_TLS:
                     {
-                        ErrorBox1Form errorform4 = new ErrorBox1Form(m_resourceManager.GetString("IDS_TLS_NOT_NEGOTIATED"));
-                        errorform4.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
-                        errorform4.ShowDialog();
+                        ErrorBox1Form errorForm = new ErrorBox1Form(m_resourceManager.GetString("IDS_TLS_NOT_NEGOTIATED"));
+                        errorForm.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
+                        errorForm.ShowDialog();
                     }
                     break;
                 case (int)LogginError.ERROR_REGISTERATION_CONFLICT:
                     {
-                        ErrorBox1Form errorform5 = new ErrorBox1Form(m_resourceManager.GetString("IDS_USERNAME_ALREADY_INUSE"), m_resourceManager.GetString("IDS_TRY_ANOTHER_USERNAME"));
-                        errorform5.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
-                        errorform5.ShowDialog();
+                        ErrorBox1Form errorForm = new ErrorBox1Form(m_resourceManager.GetString("IDS_USERNAME_ALREADY_INUSE"), m_resourceManager.GetString("IDS_TRY_ANOTHER_USERNAME"));
+                        errorForm.SetText(m_resourceManager.GetString("IDS_LOGGED_OUT"));
+                        errorForm.ShowDialog();
                     }
                     break;
                 default:
@@ -3639,36 +3639,36 @@ namespace Melvizo.Core
             {
                 case (int)LogginError.ERROR_STREAM:
                     {
-                        ErrorBox1Form errorform1 = new ErrorBox1Form(ResourceManager.GetString("IDS_SIGNED_IN_FROM_OTHER_LOCATION") + "On Facebook");
-                        errorform1.SetText(ResourceManager.GetString("IDS_LOGGED_OUT")); errorform1.ShowDialog();
+                        ErrorBox1Form errorForm = new ErrorBox1Form(ResourceManager.GetString("IDS_SIGNED_IN_FROM_OTHER_LOCATION") + "On Facebook");
+                        errorForm.SetText(ResourceManager.GetString("IDS_LOGGED_OUT")); errorForm.ShowDialog();
                     }
                     break;
                 case (int)LogginError.ERROR_VERSION:
                     {
-                        ErrorBox1Form errorform2 = new ErrorBox1Form(ResourceManager.GetString("IDS_VERSION_JABBER_NOT_SUPPORTED") + "On Facebook");
-                        errorform2.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
-                        errorform2.ShowDialog();
+                        ErrorBox1Form errorForm = new ErrorBox1Form(ResourceManager.GetString("IDS_VERSION_JABBER_NOT_SUPPORTED") + "On Facebook");
+                        errorForm.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
+                        errorForm.ShowDialog();
                     }
                     break;
                 case (int)LogginError.ERROR_UNAUTHORIZED:
                     {
-                        ErrorBox1Form errorform3 = new ErrorBox1Form(ResourceManager.GetString("IDS_USER_NOT_AUTHORISED") + "On Facebook", ResourceManager.GetString("IDS_CHECK_USERNAME_PASSWORD"));
-                        errorform3.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
-                        errorform3.ShowDialog();
+                        ErrorBox1Form errorForm = new ErrorBox1Form(ResourceManager.GetString("IDS_USER_NOT_AUTHORISED") + "On Facebook", ResourceManager.GetString("IDS_CHECK_USERNAME_PASSWORD"));
+                        errorForm.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
+                        errorForm.ShowDialog();
                     }
                     break;
                 case (int)LogginError.ERROR_TLS:
                     {
-                        ErrorBox1Form errorform4 = new ErrorBox1Form(ResourceManager.GetString("IDS_TLS_NOT_NEGOTIATED") + "On Facebook");
-                        errorform4.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
-                        errorform4.ShowDialog();
+                        ErrorBox1Form errorForm = new ErrorBox1Form(ResourceManager.GetString("IDS_TLS_NOT_NEGOTIATED") + "On Facebook");
+                        errorForm.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
+                        errorForm.ShowDialog();
                     }
                     break;
                 case (int)LogginError.ERROR_REGISTERATION_CONFLICT:
                     {
-                        ErrorBox1Form errorform5 = new ErrorBox1Form(ResourceManager.GetString("IDS_USERNAME_ALREADY_INUSE") + "On Facebook", ResourceManager.GetString("IDS_TRY_ANOTHER_USERNAME"));
-                        errorform5.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
-                        errorform5.ShowDialog();
+                        ErrorBox1Form errorForm = new ErrorBox1Form(ResourceManager.GetString("IDS_USERNAME_ALREADY_INUSE") + "On Facebook", ResourceManager.GetString("IDS_TRY_ANOTHER_USERNAME"));
+                        errorForm.SetText(ResourceManager.GetString("IDS_LOGGED_OUT"));
+                        errorForm.ShowDialog();
                     }
                     break;
                 default:
