@@ -1898,7 +1898,7 @@ namespace Melvizo.Core
         {
             int iCount = 0;
             char* audio_input_strings_array_ptr = m_mainAppWrapper.GetInputAudioDeviceWrapper(&iCount);
-            sbyte* ss11 = (sbyte*)audio_input_strings_array_ptr;
+            sbyte* bufferStart = (sbyte*)audio_input_strings_array_ptr;
             int i = 0;
             string[] inputDeviceArray = null;
             if (iCount > 0)
@@ -1913,14 +1913,14 @@ namespace Melvizo.Core
                 }
             }
 
-            m_mainAppWrapper.MyFreeW((void*)ss11);
+            m_mainAppWrapper.MyFreeW((void*)bufferStart);
             return inputDeviceArray;
         }
         public unsafe string[] GetOutputAudioDevice()
         {
             int iCount = 0;
             char* audio_output_strings_array_ptr = m_mainAppWrapper.GetOutputAudioDeviceWrapper(&iCount);
-            sbyte* ss11 = (sbyte*)audio_output_strings_array_ptr;
+            sbyte* bufferStart = (sbyte*)audio_output_strings_array_ptr;
             int i = 0;
             string[] outputDeviceArray = null;
             if (iCount > 0)
@@ -1934,14 +1934,14 @@ namespace Melvizo.Core
                     audio_output_strings_array_ptr = audio_output_strings_array_ptr + temp + 1;
                 }
             }
-            m_mainAppWrapper.MyFreeW((void*)ss11);
+            m_mainAppWrapper.MyFreeW((void*)bufferStart);
             return outputDeviceArray;
         }
         public unsafe string[] GetVideoDevice()
         {
             int iCount = 0;
             char* video_strings_array_ptr = m_mainAppWrapper.GetVideoDeviceWrapper(&iCount);
-            sbyte* ss11 = (sbyte*)video_strings_array_ptr;
+            sbyte* bufferStart = (sbyte*)video_strings_array_ptr;
             int i = 0;
             string[] videoDeviceArray = null;
             if (iCount > 0)
@@ -1955,54 +1955,54 @@ namespace Melvizo.Core
                     video_strings_array_ptr = video_strings_array_ptr + temp + 1;
                 }
             }
-            m_mainAppWrapper.MyFreeW((void*)ss11);
+            m_mainAppWrapper.MyFreeW((void*)bufferStart);
             return videoDeviceArray;
         }
         public unsafe void GetVideoBuffer(JabberMessages InMessage)
         {
-            byte* bsp = null;
+            byte* frameBuffer = null;
             int videoH = -1, videoW = -1;
-            bool ret = m_mainAppWrapper.GetVideoBufferWrapper(&bsp, &videoH, &videoW);
+            bool ret = m_mainAppWrapper.GetVideoBufferWrapper(&frameBuffer, &videoH, &videoW);
             if (!ret)
             {
                 return;
             }
-            Bitmap tit = null;
-            if (videoH > 0 && videoW > 0 && (IntPtr)bsp != IntPtr.Zero)
+            Bitmap frame = null;
+            if (videoH > 0 && videoW > 0 && (IntPtr)frameBuffer != IntPtr.Zero)
             {
-                tit = BitmapFromRgb565(bsp, videoW, videoH);
+                frame = BitmapFromRgb565(frameBuffer, videoW, videoH);
             }
-            if (tit == null)
+            if (frame == null)
             {
                 return;
             }
             if (InMessage == JabberMessages.MSG_DRAW_VIDEO_RECIEVED && m_activeAudioVideoBuddy != null && m_activeAudioVideoBuddy.m_audioVideoChatForm != null && !m_activeAudioVideoBuddy.m_audioVideoChatForm.IsDisposed)
             {
-                m_activeAudioVideoBuddy.m_audioVideoChatForm.AudioVideoControl.SetVideoImage(tit, JabberMessages.MSG_DRAW_VIDEO_RECIEVED);
+                m_activeAudioVideoBuddy.m_audioVideoChatForm.AudioVideoControl.SetVideoImage(frame, JabberMessages.MSG_DRAW_VIDEO_RECIEVED);
 
             }
-            tit.Dispose();
+            frame.Dispose();
         }
         public unsafe void GetVideoBufferSent(JabberMessages InMessage)
         {
-            byte* bsp = null;
+            byte* frameBuffer = null;
             int videoH = -1, videoW = -1;
-            bool ret = m_mainAppWrapper.GetVideoBufferWrapperSent(&bsp, &videoH, &videoW);
+            bool ret = m_mainAppWrapper.GetVideoBufferWrapperSent(&frameBuffer, &videoH, &videoW);
             if (!ret)
             {
                 return;
             }
-            if ((IntPtr)(bsp) == IntPtr.Zero || videoH <= 0 || videoW <= 0)
+            if ((IntPtr)(frameBuffer) == IntPtr.Zero || videoH <= 0 || videoW <= 0)
             {
                 return;
             }
-            Bitmap tit = BitmapFromRgb565(bsp, videoW, videoH);
-            if (tit != null && InMessage == JabberMessages.MSG_DRAW_VIDEO_SENT && m_activeAudioVideoBuddy != null && m_activeAudioVideoBuddy.m_audioVideoChatForm != null && !m_activeAudioVideoBuddy.m_audioVideoChatForm.IsDisposed)
+            Bitmap frame = BitmapFromRgb565(frameBuffer, videoW, videoH);
+            if (frame != null && InMessage == JabberMessages.MSG_DRAW_VIDEO_SENT && m_activeAudioVideoBuddy != null && m_activeAudioVideoBuddy.m_audioVideoChatForm != null && !m_activeAudioVideoBuddy.m_audioVideoChatForm.IsDisposed)
             {
-                m_activeAudioVideoBuddy.m_audioVideoChatForm.AudioVideoControl.SetVideoImage(tit, JabberMessages.MSG_DRAW_VIDEO_SENT);
+                m_activeAudioVideoBuddy.m_audioVideoChatForm.AudioVideoControl.SetVideoImage(frame, JabberMessages.MSG_DRAW_VIDEO_SENT);
 
             }
-            tit.Dispose();
+            frame.Dispose();
         }
         /// <summary>
         /// The engine's RGB565 frame as a 32bpp copy: Mono's libgdiplus can't draw a
@@ -2076,8 +2076,8 @@ namespace Melvizo.Core
             {
                 ct = null;
                 ct = new CallLogStruct[dbArrayCount];
-                sbyte* ss11 = null;
-                ss11 = phonestr;
+                sbyte* bufferStart = null;
+                bufferStart = phonestr;
                 do
                 {
                     ct[arrayCount].iNumber = Marshal.PtrToStringAnsi((IntPtr)phonestr);
@@ -2114,7 +2114,7 @@ namespace Melvizo.Core
                 }
                 while (*phonestr != 0);
 
-                m_mainAppWrapper.MyFreeW((void*)ss11);
+                m_mainAppWrapper.MyFreeW((void*)bufferStart);
             }
         }
         public unsafe void GetContactsList(ref contacts[] contactsArray)
@@ -2139,8 +2139,8 @@ namespace Melvizo.Core
             {
                 contactsArray = null;
                 contactsArray = new contacts[dbArrayCount];
-                char* ss11 = null;
-                ss11 = phonestrnew;
+                char* bufferStart = null;
+                bufferStart = phonestrnew;
                 do
                 {
                     contactsArray[arrayCount].number = Marshal.PtrToStringUni((IntPtr)phonestrnew);
@@ -2153,7 +2153,7 @@ namespace Melvizo.Core
                 }
                 while (*phonestrnew != 0);
 
-                m_mainAppWrapper.MyFreeW((void*)ss11);
+                m_mainAppWrapper.MyFreeW((void*)bufferStart);
             }
         }
         public void DeleteContact(string num)
