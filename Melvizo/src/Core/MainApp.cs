@@ -164,9 +164,9 @@ namespace Melvizo.Core
         #region Login-LogOut
         internal void LogoutJabber()
         {
-            object[] objl = { JabberMessages.MSG_JABBERSTATECHANGE, JabberState.STATE_CLOSED, "offline" };
+            object[] parameters = { JabberMessages.MSG_JABBERSTATECHANGE, JabberState.STATE_CLOSED, "offline" };
 
-            CallBackUIThread(objl);
+            CallBackUIThread(parameters);
         }
 
         #region User Settings
@@ -2192,15 +2192,15 @@ namespace Melvizo.Core
             m_mainAppWrapper.MakeCall(stringJid, (int)sessionType);
 
         }
-        public void MakeSIPCall(string call1Number)
+        public void MakeSIPCall(string number)
         {
             Jid inJid = GetSIPServer();
             if (inJid == null) { return; }
-            m_mainAppWrapper.MakeSipCallWrap(inJid.Str(), 0, call1Number);
+            m_mainAppWrapper.MakeSipCallWrap(inJid.Str(), 0, number);
         }
-        public void SendSubScription(string inJid, bool what)
+        public void SendSubScription(string inJid, bool accept)
         {
-            m_mainAppWrapper.SendSubSciptionAction(inJid, what);
+            m_mainAppWrapper.SendSubSciptionAction(inJid, accept);
         }
         private void HandleAudioVideoFocusChange(Jid newJid, Jid oldJid, AudioVideoSessionType newType,
             AudioVideoSessionType oldType)
@@ -3154,19 +3154,19 @@ namespace Melvizo.Core
         #endregion
         private string MarshalStringFromUTF8(IntPtr pointer)
         {
-            string stringg;
+            string text;
             if (pointer.Equals(IntPtr.Zero))
             {
-                stringg = string.Empty;
+                text = string.Empty;
             }
             else
             {
-                stringg = Marshal.PtrToStringAnsi(pointer);
+                text = Marshal.PtrToStringAnsi(pointer);
 
-                var bytes = Encoding.Default.GetBytes(stringg);
-                stringg = Encoding.UTF8.GetString(bytes);
+                var bytes = Encoding.Default.GetBytes(text);
+                text = Encoding.UTF8.GetString(bytes);
             }
-            return stringg;
+            return text;
         }
         public bool HasUnreadMessages()
         {
@@ -3233,12 +3233,12 @@ namespace Melvizo.Core
 
         private void HideIncomingFileDialog(int id)
         {
-            InComingFile ificForm = null;
-            m_incomingFileMap.TryGetValue(id, out ificForm);
-            if (ificForm != null && !ificForm.IsDisposed)
+            InComingFile incomingFileForm = null;
+            m_incomingFileMap.TryGetValue(id, out incomingFileForm);
+            if (incomingFileForm != null && !incomingFileForm.IsDisposed)
             {
-                m_openForms.Remove(ificForm);
-                ificForm.Close();
+                m_openForms.Remove(incomingFileForm);
+                incomingFileForm.Close();
             }
             EraseFormFileShareMap(id);
         }
@@ -3507,12 +3507,12 @@ namespace Melvizo.Core
         }
         private void UpdateAudioVideoFormBuddyStatus(Buddy retBuddy)
         {
-            MainAudioVideoChatForm ibVideoChatForm;
-            if ((ibVideoChatForm = retBuddy.m_audioVideoChatForm) == null || ibVideoChatForm.IsDisposed)
+            MainAudioVideoChatForm chatForm;
+            if ((chatForm = retBuddy.m_audioVideoChatForm) == null || chatForm.IsDisposed)
             {
                 return;
             }
-            ibVideoChatForm.AudioVideoControl.OnBuddyStatusUpdate();
+            chatForm.AudioVideoControl.OnBuddyStatusUpdate();
         }
         #endregion
         #region SettingsForm Functionality
