@@ -207,10 +207,9 @@ namespace Melvizo.Core
             {
                 foreach (Buddy buddy in m_buddyStore.GetBuddyList())
                 {
-                    Buddy retBuddy = buddy;
-                    if (retBuddy.m_audioVideoChatForm != null && !retBuddy.m_audioVideoChatForm.IsDisposed)
+                    if (buddy.m_audioVideoChatForm != null && !buddy.m_audioVideoChatForm.IsDisposed)
                     {
-                        retBuddy.m_audioVideoChatForm.Dispose(); retBuddy = null;
+                        buddy.m_audioVideoChatForm.Dispose();
                     }
                 }
                 m_buddyStore.GetBuddyList().Clear();
@@ -330,7 +329,7 @@ namespace Melvizo.Core
                         bool hasFlag = false;
                         int.TryParse(MarshalStringFromUTF8(JidString), out width);
                         int.TryParse(MarshalStringFromUTF8(Name), out height);
-                        hasFlag = Convert.ToBoolean(int.TryParse(MarshalStringFromUTF8(GroupName), out flagValue));
+                        hasFlag = int.TryParse(MarshalStringFromUTF8(GroupName), out flagValue);
                         object[] temp = { jabberCode, show, width, height, hasFlag };
                         m_containerForm.BeginInvoke(m_uiThreadCallback, (object)temp); break;
                     }
@@ -520,7 +519,7 @@ namespace Melvizo.Core
                     }
                 case JabberMessages.MSG_INFO_SET_UPDATE:
                     {
-                        object[] info = { jabberCode, jid, stat, nickname, error, clientVersion, Convert.ToBoolean(feedback_probation) };
+                        object[] info = { jabberCode, jid, stat, nickname, error, clientVersion, feedback_probation };
                         this.m_containerForm.BeginInvoke(this.m_uiThreadCallback, (object)info);
                         break;
                     }
@@ -2229,7 +2228,7 @@ namespace Melvizo.Core
                     }
                     else
                     {
-                        m_openForms.Remove((Form)oldBuddy.m_audioVideoChatForm);
+                        m_openForms.Remove(oldBuddy.m_audioVideoChatForm);
                         oldBuddy.m_audioVideoChatForm.Close(); oldBuddy.m_audioVideoChatForm = null;
                     }
                 }
@@ -2455,7 +2454,7 @@ namespace Melvizo.Core
                             {
                                 if (m_containerForm.MainForm.DialerTab != null)
                                 {
-                                    if (m_activeAudioVideoBuddy != null && (object)m_activeAudioVideoBuddy == retBuddy)
+                                    if (m_activeAudioVideoBuddy != null && m_activeAudioVideoBuddy == retBuddy)
                                     {
                                         m_containerForm.MainForm.DialerTab.StopCallTimer();
                                     }
@@ -2786,9 +2785,8 @@ namespace Melvizo.Core
             {
                 foreach (Form frm in m_openForms)
                 {
-                    Form tempForm = frm;
-                    tempForm.Hide();
-                    tempForm.Dispose(); tempForm = null;
+                    frm.Hide();
+                    frm.Dispose();
                 }
                 m_openForms.Clear();
             }
@@ -3250,8 +3248,7 @@ namespace Melvizo.Core
             {
                 if (fileCount > 0 && folderCount > 0 && imageCount > 0)
                 {
-                    string str_IDS_IMAGES_FILES_AND_FOLDERS = (string)m_resourceManager.GetString("IDS_IMAGES_FILES_AND_FOLDERS");
-                    sizestring = string.Format(str_IDS_IMAGES_FILES_AND_FOLDERS, imageCount, fileCount, folderCount, manifest_size_desc);
+                    sizestring = string.Format(m_resourceManager.GetString("IDS_IMAGES_FILES_AND_FOLDERS"), imageCount, fileCount, folderCount, manifest_size_desc);
                 }
 
                 else if (fileCount > 0 && folderCount > 0 && imageCount == 0)
