@@ -1325,7 +1325,7 @@ namespace Melvizo.Core
                         }
                     }
                     break;
-                #region DEVELOP-286
+                #region Group chat
                 case JabberMessages.MSG_MUC_STATUS_UPDATE:
                     {
                         var jid = new Jid((string)parameters[1]);
