@@ -90,19 +90,19 @@ namespace Melvizo.Core
             //already migrated read from new location
             else
             {
-                const string key2 = @"Software\Melvizo, Inc.\MelvizoTalk\accounts";
-                var baseKey2 = m_currentUser.OpenSubKey(key2);
-                if (baseKey2 != null)
+                const string newKeyName = @"Software\Melvizo, Inc.\MelvizoTalk\accounts";
+                var newBaseKey = m_currentUser.OpenSubKey(newKeyName);
+                if (newBaseKey != null)
                 {
-                    uName = (string)Registry.GetValue(baseKey2.Name, "user",
+                    uName = (string)Registry.GetValue(newBaseKey.Name, "user",
                                                       MainApp.m_mainApp.ResourceManager.GetString("IDS_USERNAME"));
-                    server = (string)Registry.GetValue(baseKey2.Name, "server", string.Empty);
-                    port = (string)Registry.GetValue(baseKey2.Name, "port", "5222");
-                    ignoreBadcert = (int)Registry.GetValue(baseKey2.Name, "ignore_bad_cert", 1);
-                    useTls = (int)Registry.GetValue(baseKey2.Name, "use_tls", 1);
-                    account = (string)Registry.GetValue(baseKey2.Name, "account", "GoogleTalk");
+                    server = (string)Registry.GetValue(newBaseKey.Name, "server", string.Empty);
+                    port = (string)Registry.GetValue(newBaseKey.Name, "port", "5222");
+                    ignoreBadcert = (int)Registry.GetValue(newBaseKey.Name, "ignore_bad_cert", 1);
+                    useTls = (int)Registry.GetValue(newBaseKey.Name, "use_tls", 1);
+                    account = (string)Registry.GetValue(newBaseKey.Name, "account", "GoogleTalk");
                     
-                    var passBytes = baseKey2.GetValue("pass", null);
+                    var passBytes = newBaseKey.GetValue("pass", null);
                     if (passBytes != null && passBytes is byte[])
                     {
                         try
@@ -116,7 +116,7 @@ namespace Melvizo.Core
                         }
                     }
                     
-                    baseKey2.Close();
+                    newBaseKey.Close();
                 }
             }
         }
@@ -510,15 +510,15 @@ namespace Melvizo.Core
             }
             key.Close();
         }
-        internal void SetSipInfoToRegistryIfExists(Jid uid, SIPInfo sipInfo1)
+        internal void SetSipInfoToRegistryIfExists(Jid uid, SIPInfo sipInfo)
         {
             const string strPath = @"Software\Melvizo, Inc.\MelvizoTalk\sipSettings";
             string usernamestrPath = strPath + uid.Str();
-            var userKey3 = m_currentUser.OpenSubKey(usernamestrPath);
-            if (userKey3 != null)
+            var userKey = m_currentUser.OpenSubKey(usernamestrPath);
+            if (userKey != null)
             {
-                string[] sipAccounts = userKey3.GetSubKeyNames();
-                userKey3.Close();
+                string[] sipAccounts = userKey.GetSubKeyNames();
+                userKey.Close();
                 if (sipAccounts != null)
                 {
                     Array.Sort(sipAccounts, new RegistrykeyComparator());
@@ -526,8 +526,8 @@ namespace Melvizo.Core
                     for (int i = 0; i < sipAccounts.Count(); i++)
                     {
                         strTemp = sipAccounts[i];
-                        string usernamestrPath1 = usernamestrPath + @"\" + strTemp;
-                        var key = m_currentUser.OpenSubKey(usernamestrPath1);
+                        string accountPath = usernamestrPath + @"\" + strTemp;
+                        var key = m_currentUser.OpenSubKey(accountPath);
                         var strt = new BelsaTo.SIPInfo();
                         strt.m_settingsMap = new BelsaTo.MelvizoMap();
 
@@ -535,21 +535,21 @@ namespace Melvizo.Core
                         strt.m_registered = Convert.ToBoolean((int)Registry.GetValue(key.Name, "register", 0));
                         strt.m_server = (string)Registry.GetValue(key.Name, "server", "sip@voip-switch.example");
                         strt.m_sipGateway = (string)Registry.GetValue(key.Name, "gateway", string.Empty);
-                        var strField2 = key.GetValueNames();
-                        if (strField2 != null)
+                        var valueNames = key.GetValueNames();
+                        if (valueNames != null)
                         {
-                            foreach (string keyName in strField2)
+                            foreach (string keyName in valueNames)
                             {
                                 if (keyName.Contains("key"))
                                 {
-                                    string val = (string)Registry.GetValue(key.Name, keyName, string.Empty);
-                                    string val1 = (string)Registry.GetValue(key.Name, keyName.Replace("key", "value"), string.Empty);
-                                    strt.m_settingsMap.push_back(val, val1);
+                                    string settingKey = (string)Registry.GetValue(key.Name, keyName, string.Empty);
+                                    string settingValue = (string)Registry.GetValue(key.Name, keyName.Replace("key", "value"), string.Empty);
+                                    strt.m_settingsMap.push_back(settingKey, settingValue);
                                 }
                             }
                         }
 
-                        if (HelperFunctions.CompareSipAccounts(sipInfo1, strt))
+                        if (HelperFunctions.CompareSipAccounts(sipInfo, strt))
                         {
                             Registry.SetValue(key.Name, "register", Convert.ToInt32(false));
                             key.Close();
@@ -560,16 +560,16 @@ namespace Melvizo.Core
                 }
             }
         }
-        private RegistryKey GetKeyToStore(Jid uid, SIPInfo sipInfo1)
+        private RegistryKey GetKeyToStore(Jid uid, SIPInfo sipInfo)
         {
             const string strPath = @"Software\Melvizo, Inc.\MelvizoTalk\sipSettings";
             string usernamestrPath = strPath + uid.Str();
-            var userKey3 = m_currentUser.OpenSubKey(usernamestrPath);
+            var userKey = m_currentUser.OpenSubKey(usernamestrPath);
             RegistryKey keyCreated = null;
-            if (userKey3 != null)
+            if (userKey != null)
             {
-                string[] sipAccounts = userKey3.GetSubKeyNames();
-                userKey3.Close();
+                string[] sipAccounts = userKey.GetSubKeyNames();
+                userKey.Close();
                 if (sipAccounts != null)
                 {
                     Array.Sort(sipAccounts, new RegistrykeyComparator());
@@ -578,8 +578,8 @@ namespace Melvizo.Core
                     for (int i = 0; i < sipAccounts.Count(); i++)
                     {
                         strTemp = sipAccounts[i];
-                        string usernamestrPath1 = usernamestrPath + @"\" + strTemp;
-                        var key = m_currentUser.OpenSubKey(usernamestrPath1);
+                        string accountPath = usernamestrPath + @"\" + strTemp;
+                        var key = m_currentUser.OpenSubKey(accountPath);
                         var strt = new BelsaTo.SIPInfo();
                         strt.m_settingsMap = new BelsaTo.MelvizoMap();
 
@@ -587,21 +587,21 @@ namespace Melvizo.Core
                         strt.m_registered = Convert.ToBoolean((int)Registry.GetValue(key.Name, "register", 0));
                         strt.m_server = (string)Registry.GetValue(key.Name, "server", "sip@voip-switch.example");
                         strt.m_sipGateway = (string)Registry.GetValue(key.Name, "gateway", string.Empty);
-                        var strField2 = key.GetValueNames();
-                        if (strField2 != null)
+                        var valueNames = key.GetValueNames();
+                        if (valueNames != null)
                         {
-                            foreach (string keyName in strField2)
+                            foreach (string keyName in valueNames)
                             {
                                 if (keyName.Contains("key"))
                                 {
-                                    string val = (string)Registry.GetValue(key.Name, keyName, string.Empty);
-                                    string val1 = (string)Registry.GetValue(key.Name, keyName.Replace("key", "value"), string.Empty);
-                                    strt.m_settingsMap.push_back(val, val1);
+                                    string settingKey = (string)Registry.GetValue(key.Name, keyName, string.Empty);
+                                    string settingValue = (string)Registry.GetValue(key.Name, keyName.Replace("key", "value"), string.Empty);
+                                    strt.m_settingsMap.push_back(settingKey, settingValue);
                                 }
                             }
                         }
 
-                        if (HelperFunctions.CompareSipAccounts(sipInfo1, strt))
+                        if (HelperFunctions.CompareSipAccounts(sipInfo, strt))
                         {
                             keyCreated = key;
                             bfound = true;
@@ -637,7 +637,7 @@ namespace Melvizo.Core
         {
             const string strPath = @"Software\Melvizo, Inc.\MelvizoTalk\sipSettings";
             string usernamestrPath = strPath + uid.Str();
-            var userKey2 = m_currentUser.OpenSubKey(usernamestrPath);
+            var userKey = m_currentUser.OpenSubKey(usernamestrPath);
             strt = new BelsaTo.SIPInfo();
             strt.m_settingsMap = new BelsaTo.MelvizoMap();
             strt.m_disable = false;
@@ -646,28 +646,28 @@ namespace Melvizo.Core
             strt.m_registered = false;
             strt.m_server = "sip@voip-switch.example";
             strt.m_sipGateway = string.Empty;
-            if (userKey2 == null)
+            if (userKey == null)
             {
                 return;
             }
-            string[] sipAccounts = userKey2.GetSubKeyNames();
-            userKey2.Close();
+            string[] sipAccounts = userKey.GetSubKeyNames();
+            userKey.Close();
 
             if (strPath == null || sipAccounts.Count() == 0)
             {
                 return;
             }
-            SIPInfo[] strctArray = null;
-            GetAllSipInfoFromRegistry(uid,ref strctArray);
-            if (strctArray == null)
+            SIPInfo[] sipInfos = null;
+            GetAllSipInfoFromRegistry(uid,ref sipInfos);
+            if (sipInfos == null)
             {
                 return ;
             }
-            foreach (var strct1 in strctArray)
+            foreach (var sipInfo in sipInfos)
             {
-                if(strct1.m_registered)
+                if(sipInfo.m_registered)
                 {
-                    strt = strct1;
+                    strt = sipInfo;
                 }
             }
             return ;
@@ -676,11 +676,11 @@ namespace Melvizo.Core
         {
             const string strPath = @"Software\Melvizo, Inc.\MelvizoTalk\sipSettings";
             string usernamestrPath = strPath + uid.Str();
-            var userKey2 = m_currentUser.OpenSubKey(usernamestrPath);
-            if (userKey2 != null)
+            var userKey = m_currentUser.OpenSubKey(usernamestrPath);
+            if (userKey != null)
             {
-                string[] sipAccounts = userKey2.GetSubKeyNames();
-                userKey2.Close();
+                string[] sipAccounts = userKey.GetSubKeyNames();
+                userKey.Close();
                 if (sipAccounts == null)
                 {
                     return;
@@ -690,8 +690,8 @@ namespace Melvizo.Core
 
                 for (int j = 0; j < i; j++)
                 {
-                    string usernamestrPath1 = usernamestrPath + @"\" + sipAccounts[j];
-                    var key = m_currentUser.OpenSubKey(usernamestrPath1);
+                    string accountPath = usernamestrPath + @"\" + sipAccounts[j];
+                    var key = m_currentUser.OpenSubKey(accountPath);
                     sipInfo[j] = new BelsaTo.SIPInfo();
                     sipInfo[j].m_settingsMap = new BelsaTo.MelvizoMap();
 				
@@ -699,16 +699,16 @@ namespace Melvizo.Core
                     sipInfo[j].m_registered = Convert.ToBoolean((int)Registry.GetValue(key.Name, "register", 0));
                     sipInfo[j].m_server = (string)Registry.GetValue(key.Name, "server", "sip@voip-switch.example");
                     sipInfo[j].m_sipGateway = (string)Registry.GetValue(key.Name, "gateway", string.Empty);
-                    var strField2 = key.GetValueNames();
-                    if (strField2 != null)
+                    var valueNames = key.GetValueNames();
+                    if (valueNames != null)
                     {
-                        foreach (string keyName in strField2)
+                        foreach (string keyName in valueNames)
                         {
                             if (keyName.Contains("key"))
                             {
-                                string val = (string)Registry.GetValue(key.Name, keyName, string.Empty);
-                                string val1 = (string)Registry.GetValue(key.Name, keyName.Replace("key", "value"), string.Empty);
-                                sipInfo[j].m_settingsMap.push_back(val, val1);
+                                string settingKey = (string)Registry.GetValue(key.Name, keyName, string.Empty);
+                                string settingValue = (string)Registry.GetValue(key.Name, keyName.Replace("key", "value"), string.Empty);
+                                sipInfo[j].m_settingsMap.push_back(settingKey, settingValue);
                             }
                         }
                     }
@@ -722,15 +722,15 @@ namespace Melvizo.Core
             string strPath = @"Software\Melvizo, Inc.\MelvizoTalk\sipSettings" + uid.Str();
 
 
-            var userKey2 = m_currentUser.OpenSubKey(strPath);
+            var userKey = m_currentUser.OpenSubKey(strPath);
 
-            if (userKey2 == null)
+            if (userKey == null)
             {
                 return;
             }
 
-            string[] sipAccounts = userKey2.GetSubKeyNames();
-            userKey2.Close();
+            string[] sipAccounts = userKey.GetSubKeyNames();
+            userKey.Close();
 
             if (strPath == null || sipAccounts.Count() == 0)
             {
@@ -739,32 +739,32 @@ namespace Melvizo.Core
 
             foreach(string account in sipAccounts)
             {
-                string usernamestrPath1 = strPath + @"\" + account;
-                var keytoCheck = m_currentUser.OpenSubKey(usernamestrPath1);
-                var sipInfo1 = new BelsaTo.SIPInfo();
-                sipInfo1.m_settingsMap = new BelsaTo.MelvizoMap();
+                string accountPath = strPath + @"\" + account;
+                var keytoCheck = m_currentUser.OpenSubKey(accountPath);
+                var storedInfo = new BelsaTo.SIPInfo();
+                storedInfo.m_settingsMap = new BelsaTo.MelvizoMap();
 
-                sipInfo1.m_disable = Convert.ToBoolean((int)Registry.GetValue(keytoCheck.Name, "disable", 0));
-                sipInfo1.m_registered = Convert.ToBoolean((int)Registry.GetValue(keytoCheck.Name, "register", 0));
-                sipInfo1.m_server = (string)Registry.GetValue(keytoCheck.Name, "server", "sip@voip-switch.example");
-                sipInfo1.m_sipGateway = (string)Registry.GetValue(keytoCheck.Name, "gateway", string.Empty);
-                var strField2 = keytoCheck.GetValueNames();
-                if (strField2 != null)
+                storedInfo.m_disable = Convert.ToBoolean((int)Registry.GetValue(keytoCheck.Name, "disable", 0));
+                storedInfo.m_registered = Convert.ToBoolean((int)Registry.GetValue(keytoCheck.Name, "register", 0));
+                storedInfo.m_server = (string)Registry.GetValue(keytoCheck.Name, "server", "sip@voip-switch.example");
+                storedInfo.m_sipGateway = (string)Registry.GetValue(keytoCheck.Name, "gateway", string.Empty);
+                var valueNames = keytoCheck.GetValueNames();
+                if (valueNames != null)
                 {
-                    foreach (string keyName in strField2)
+                    foreach (string keyName in valueNames)
                     {
                         if (keyName.Contains("key"))
                         {
-                            string val = (string)Registry.GetValue(keytoCheck.Name, keyName, string.Empty);
-                            string val1 = (string)Registry.GetValue(keytoCheck.Name, keyName.Replace("key", "value"), string.Empty);
-                            sipInfo1.m_settingsMap.push_back(val, val1);
+                            string settingKey = (string)Registry.GetValue(keytoCheck.Name, keyName, string.Empty);
+                            string settingValue = (string)Registry.GetValue(keytoCheck.Name, keyName.Replace("key", "value"), string.Empty);
+                            storedInfo.m_settingsMap.push_back(settingKey, settingValue);
                         }
                     }
                 }
                 keytoCheck.Close();
-                if (HelperFunctions.CompareSipAccounts(sipInfo, sipInfo1))
+                if (HelperFunctions.CompareSipAccounts(sipInfo, storedInfo))
                 {
-                    m_currentUser.DeleteSubKey(usernamestrPath1);
+                    m_currentUser.DeleteSubKey(accountPath);
                     break;
                 }
             }
