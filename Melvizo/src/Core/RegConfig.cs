@@ -161,7 +161,7 @@ namespace Melvizo.Core
             if (key != null)
             {
                 Registry.SetValue(key.Name,
-                    inJid.Str(), (string)Convert.ToString(hash, CultureInfo.InvariantCulture));
+                    inJid.Str(), Convert.ToString(hash, CultureInfo.InvariantCulture));
                 key.Close();
             }
         }
@@ -175,7 +175,7 @@ namespace Melvizo.Core
                 // Named by the bare JID: by the node alone, alice@a and alice@b would share one
                 // entry, and a buddy's picture could replace the user's own.
                 Registry.SetValue(key.Name,
-                   inJid.BareJid().Str(), (string)Convert.ToString(filename, CultureInfo.InvariantCulture));
+                   inJid.BareJid().Str(), Convert.ToString(filename, CultureInfo.InvariantCulture));
                 key.Close();
             }
         }
