@@ -91,14 +91,14 @@ namespace Melvizo.Core
             }
         }
 
-        public JSONObject Get(string str)
+        public JSONObject Get(string relativePath)
         {
-           return facebookAPI.Get(str);
+           return facebookAPI.Get(relativePath);
         }
 
-        public JSONObject Post(string relativePath, Dictionary<string, string> obj)
+        public JSONObject Post(string relativePath, Dictionary<string, string> args)
         {
-             return facebookAPI.Post(relativePath, obj);
+             return facebookAPI.Post(relativePath, args);
         }
 
         public JSONObject Delete(string relativePath)
