@@ -46,12 +46,12 @@ namespace Melvizo.Core
         /// <param name="format">Format.</param>
         private static ImageCodecInfo GetImageCodecInfo(ImageFormat format)
         {
-            ImageCodecInfo[] Array = ImageCodecInfo.GetImageDecoders();
-            foreach (ImageCodecInfo Info in Array)
+            ImageCodecInfo[] codecs = ImageCodecInfo.GetImageDecoders();
+            foreach (ImageCodecInfo codec in codecs)
             {
-                if (Info.FormatID == format.Guid)
+                if (codec.FormatID == format.Guid)
                 {
-                    return Info;
+                    return codec;
                 }
             }
             return null;
@@ -175,7 +175,7 @@ namespace Melvizo.Core
             g.Dispose();
             // Unlike ResizeBitmap, this leaves imgToResize undisposed, so the caller still owns
             // it.
-            return (Image)b;
+            return b;
         }
     }
 }
