@@ -46,8 +46,7 @@ namespace Melvizo.Core
                 return String.Empty;
             SHA1CryptoServiceProvider provider = new SHA1CryptoServiceProvider();
             // Yields 40 uppercase hex digits with the dashes removed.
-            String hash = BitConverter.ToString(provider.ComputeHash(data)).Replace("-", "");
-            return hash;
+            return BitConverter.ToString(provider.ComputeHash(data)).Replace("-", "");
         }
         internal static System.Drawing.Image CropImage(System.Drawing.Image img, System.Drawing.Rectangle cropArea)
         {
@@ -85,8 +84,7 @@ namespace Melvizo.Core
                 image.Save(ms, formatOfImage);
                 byte[] imageBytes = ms.ToArray();
 
-                string base64String = Convert.ToBase64String(imageBytes);
-                return base64String;
+                return Convert.ToBase64String(imageBytes);
             }
         }
 
@@ -147,8 +145,6 @@ namespace Melvizo.Core
                 return null;
             }
 
-            Bitmap scaledBitmap;
-
             int height = controlHeight;
             int width = controlWidth;
 
@@ -168,9 +164,7 @@ namespace Melvizo.Core
                 width = System.Convert.ToInt32((double)controlHeight / aspectRatio);
             }
                       
-            scaledBitmap = new Bitmap(inImage, width, height);
-
-            return scaledBitmap;
+            return new Bitmap(inImage, width, height);
         }
     };
 }
