@@ -107,7 +107,7 @@ namespace Melvizo.Core
             DateTime time = DateTime.Now;
             // This builds a 12-hour clock. For example, hour 0 gives 12 AM, 12 gives 12 PM and 13
             // gives 1 PM.
-            int hour = Convert.ToInt32(time.Hour < 10 ? Convert.ToString("0" + time.Hour) : Convert.ToString(time.Hour));
+            int hour = time.Hour;
             string ampm;
             if (hour >= 12)
             {
