@@ -1031,19 +1031,19 @@ namespace Melvizo.Core
                         ShowStatus show = (ShowStatus)parameters[2];
 
                         var culture = new CultureInfo("en-US");
-                        var arcultute = new CultureInfo("ar-JO");
+                        var arabicCulture = new CultureInfo("ar-JO");
 
                         if (iStatus.Equals(m_resourceManager.GetString("IDS_ONCALL", culture)) ||
                             iStatus.Equals(m_resourceManager.GetString("IDS_WATCHINGTV", culture))
                             ||
-                            (iStatus.Equals(m_resourceManager.GetString("IDS_ONCALL", arcultute)) ||
-                            iStatus.Equals(m_resourceManager.GetString("IDS_WATCHINGTV", arcultute))))
+                            (iStatus.Equals(m_resourceManager.GetString("IDS_ONCALL", arabicCulture)) ||
+                            iStatus.Equals(m_resourceManager.GetString("IDS_WATCHINGTV", arabicCulture))))
                         {
                             iStatus = m_resourceManager.GetString("IDS_ONCALREFEN");
                             show = ShowStatus.SHOW_ONLINE;
                         }
                         culture = null;
-                        arcultute = null;
+                        arabicCulture = null;
 
                         m_statusString = iStatus;
                         m_statusIndex = show;
@@ -3128,11 +3128,11 @@ namespace Melvizo.Core
             Byte[] bytes = null;
             ImageConverter converter = new ImageConverter();
             bytes = (byte[])(converter.ConvertTo(image, typeof(byte[])));
-            var base64str = HelperFunctions.ComputeSha1Hash(bytes);
-            if (!string.IsNullOrEmpty(base64str))
+            var hash = HelperFunctions.ComputeSha1Hash(bytes);
+            if (!string.IsNullOrEmpty(hash))
             {
-                m_mainAppWrapper.BroadcastHash(base64str);
-                m_regConfig.SetVCardHash(m_myJid.BareJid(), base64str);
+                m_mainAppWrapper.BroadcastHash(hash);
+                m_regConfig.SetVCardHash(m_myJid.BareJid(), hash);
             }
         }
         #endregion
