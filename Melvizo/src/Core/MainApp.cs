@@ -1154,7 +1154,7 @@ namespace Melvizo.Core
                         buddy.SetSharingFile(id);
                         string secondLine = string.Empty;
                         string firstLine = m_resourceManager.GetString("IDS_WANT_TO_ACCEPT_THE_FILE");
-                        string firstString = GetFileShareString(fileCount, folderCount, imageCount, manifest_size_desc, type, ref secondLine, buddy.BuddyName, manifestItem);
+                        string fileNames = GetFileShareString(fileCount, folderCount, imageCount, manifest_size_desc, type, ref secondLine, buddy.BuddyName, manifestItem);
                         if (string.IsNullOrEmpty(secondLine))
                         {
                             secondLine = "Share File";
@@ -1191,7 +1191,7 @@ namespace Melvizo.Core
 
                         if (manifestItem != null)
                         {
-                            buddy.AddToFileIdStruct(id, manifestItem[0].FileName, one, manifestItem[0].FileType, secondLine, firstString);
+                            buddy.AddToFileIdStruct(id, manifestItem[0].FileName, one, manifestItem[0].FileType, secondLine, fileNames);
                         }
                         break;
                     }
