@@ -2195,7 +2195,7 @@ namespace Melvizo.Core
         {
             Jid inJid = GetSIPServer();
             if (inJid == null) { return; }
-            m_mainAppWrapper.MakeSipCallWrap(inJid.Str(), 0, number);
+            m_mainAppWrapper.MakeSipCallWrap(inJid.Str(), (int)AudioVideoSessionType.EAudio, number);
         }
         public void SendSubScription(string inJid, bool accept)
         {
