@@ -12,7 +12,7 @@ namespace Melvizo.Tests
     /// Core behaviour, each case through the code the application runs, in an application
     /// started as the program starts it (no user signed in unless a test sets one).
     /// </summary>
-    public class CoreSlipsTests
+    public class CoreBehaviourTests
     {
         static readonly CoreApp s_app = new CoreApp();
 
